@@ -1,0 +1,42 @@
+namespace SoltaRen.Consts
+{
+    public static class BuildConfig
+    {
+        public const bool IsRelease = true;
+        public static bool IsDebug = false;
+
+        private const string Verify = "https://test.portal.example/GarteLixAPI";
+        private const string LocationChinaVerify = "https://location-test.portal-cn.example/GarteLixAPI/";
+        private const string Product = "https://app.portal.example/GarteLixAPI";
+        private const string LocationProduct = "https://app.portal.example/GarteLixAPI";
+        private const string China = "https://app.portal-cn.example/GarteLixAPI";
+        private const string LocationChina = "https://location.portal-cn.example/GarteLixAPI";
+        private const string Origin = "https://app.portal-cn.example/GarteLixAPI";
+
+        /// <summary>
+        /// A null or empty country selects Origin. Only the exact, case-sensitive "CHN" selects
+        /// China, and every other code gets Product.
+        /// </summary>
+        public static string ApiAddress(string countryCode)
+        {
+            if (string.IsNullOrEmpty(countryCode))
+            {
+                return Origin;
+            }
+            return countryCode == "CHN" ? China : Product;
+        }
+
+        /// <summary>
+        /// Same rule as ApiAddress, but "CHN" selects LocationChina, while other codes still get
+        /// Product.
+        /// </summary>
+        public static string LocationApiAddress(string countryCode)
+        {
+            if (string.IsNullOrEmpty(countryCode))
+            {
+                return Origin;
+            }
+            return countryCode == "CHN" ? LocationChina : Product;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using Newtonsoft.Json;
+
+namespace SoltaRen.Network.Model
+{
+    /// <summary>
+    /// Registration response carrying the issued report number.
+    /// </summary>
+    public class ResponseModelSoltaRenReceiveReportRegistration
+    {
+        [JsonProperty("ReportNo")]
+        public string ReportId;
+    }
+}
