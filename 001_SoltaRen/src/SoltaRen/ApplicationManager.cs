@@ -456,6 +456,11 @@ namespace SoltaRen
         /// </summary>
         public sealed class Settings : BindableBase
         {
+            /// <summary>
+            /// デバッグログを出すかどうか（BuildConfig.IsDebug に従う）。
+            /// </summary>
+            public bool IsDebugLog => BuildConfig.IsDebug;
+
             bool _canUseLocationInfo = true;
             /// <summary>
             /// 個人情報が利用可能かどうか

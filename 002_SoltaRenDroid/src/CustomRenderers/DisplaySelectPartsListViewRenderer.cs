@@ -7,6 +7,8 @@ using SoltaRen.Droid.CustomViews;
 using SoltaRen.Models;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.DisplaySelectPartsListView), typeof(SoltaRen.Droid.CustomRenderers.DisplaySelectPartsListViewRenderer))]
+
 namespace SoltaRen.Droid.CustomRenderers {
 	
 	/// <summary>

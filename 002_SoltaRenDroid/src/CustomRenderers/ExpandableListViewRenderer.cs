@@ -143,7 +143,7 @@ namespace SoltaRen.Droid.CustomRenderers
         {
             // Command receives a Result carrying the mode and the tapped header, not the header
             // alone.
-            var com = new ExpandableListView.Result(ExpandableListView.Mode.CarmeraClick, item);
+            var com = new ExpandableListView.Result(ExpandableListView.Mode.Photo, item);
             var command = Element.Command;
             if (command == null) return;
 
@@ -155,7 +155,7 @@ namespace SoltaRen.Droid.CustomRenderers
         }
         void PopupPictureClick(CommonInspectionHeader item)
         {
-            var com = new ExpandableListView.Result(ExpandableListView.Mode.PopupPictureClick, item);
+            var com = new ExpandableListView.Result(ExpandableListView.Mode.PopupPicture, item);
             var command = Element.Command;
             if (command == null) return;
 

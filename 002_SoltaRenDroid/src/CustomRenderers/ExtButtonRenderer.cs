@@ -3,6 +3,8 @@ using Android.Text;
 
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.ExtButton), typeof(SoltaRen.Droid.CustomRenderers.ExtButtonRenderer))]
+
 namespace SoltaRen.Droid.CustomRenderers
 {
 

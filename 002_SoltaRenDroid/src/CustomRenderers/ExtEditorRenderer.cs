@@ -7,6 +7,8 @@ using Android.Content;
 using Android.Widget;
 using Android.Views;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.ExtEditor), typeof(SoltaRen.Droid.CustomRenderers.ExtEditorRenderer))]
+
 namespace SoltaRen.Droid.CustomRenderers
 {
     /// <summary>

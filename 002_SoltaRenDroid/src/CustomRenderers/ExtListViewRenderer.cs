@@ -7,6 +7,8 @@ using SoltaRen.Droid.CustomViews;
 using Xamarin.Forms.Platform.Android;
 using Object = Java.Lang.Object;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.ExtListView), typeof(SoltaRen.Droid.CustomRenderers.ExtListViewRenderer))]
+
 namespace SoltaRen.Droid.CustomRenderers
 {
 	/// <summary>

@@ -12,6 +12,8 @@ using SoltaRen.Droid.Utils;
 using SoltaRen.Models;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.InspectionImageFlipper), typeof(SoltaRen.Droid.CustomRenderers.InspectionImageFlipperRenderer))]
+
 namespace SoltaRen.Droid.CustomRenderers {
 	
 	/// <summary>
@@ -174,7 +176,7 @@ namespace SoltaRen.Droid.CustomRenderers {
 				if ((Element.Command != null) && Element.Command.CanExecute(null)) {
 					var command = Element.Command;
 					
-					var result = new InspectionImageFlipper.Result(InspectionImageFlipper.Click.Rotation, _list[_index]);
+					var result = new InspectionImageFlipper.Result(InspectionImageFlipper.Click.Rotate, _list[_index]);
 					
 					command.Execute(result);
 				}

@@ -12,6 +12,8 @@ using Android.Widget;
 
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.InspectionModeSelector), typeof(SoltaRen.Droid.CustomRenderers.InspectionModeSelectorRenderer))]
+
 namespace SoltaRen.Droid.CustomRenderers
 {
 	/// <summary>

@@ -9,6 +9,8 @@ using Android.Views;
 
 using View = Android.Views.View;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.Cell.LocationSearchCell), typeof(SoltaRen.Droid.CustomRenderers.LocationSearchCellRenderer))]
+
 namespace SoltaRen.Droid.CustomRenderers
 {
     /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using Android.Text.Method;
 using Android.Views;
 using Android.Widget;
 using SoltaRen.Controls.Cell;
@@ -126,7 +125,7 @@ namespace SoltaRen.Droid.CustomRenderers
                 }
                 else if (resId == Resource.Id.searchButton)
                 {
-                    command.Execute(LocationSearchFooter.ButtonType.Search);
+                    command.Execute(LocationSearchFooter.ButtonType.ReSearch);
                 }
             }
         }

@@ -8,6 +8,8 @@ using SoltaRen.Controls.Cell;
 
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.Cell.MachineSearchFooter), typeof(SoltaRen.Droid.CustomRenderers.MachineSearchFooterRenderer))]
+
 namespace SoltaRen.Droid.CustomRenderers
 {
     /// <summary>
@@ -127,17 +129,17 @@ namespace SoltaRen.Droid.CustomRenderers
             {
                 case Resource.Id.closeButton:
                     {
-                        command.Execute(MachineSearchFooter.ClickValue.CommandClose);
+                        command.Execute(MachineSearchFooter.ClickValue.Close);
                         break;
                     }
                 case Resource.Id.searchButton:
                     {
-                        command.Execute(MachineSearchFooter.ClickValue.CommandSearch);
+                        command.Execute(Element.IsShowingSearchResult ? MachineSearchFooter.ClickValue.NextSearch : MachineSearchFooter.ClickValue.Search);
                         break;
                     }
                 case Resource.Id.otherManufacturerButton:
                     {
-                        command.Execute(MachineSearchFooter.ClickValue.CommandOtherManufacture);
+                        command.Execute(MachineSearchFooter.ClickValue.OtherManufacturer);
                         break;
                     }
             }

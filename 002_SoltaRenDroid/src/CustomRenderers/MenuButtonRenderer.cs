@@ -7,6 +7,8 @@ using Xamarin.Forms.Platform.Android;
 using SoltaRen.Controls;
 using SoltaRen.Droid.Utils;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.MenuButton), typeof(SoltaRen.Droid.CustomRenderers.MenuButtonRenderer))]
+
 namespace SoltaRen.Droid.CustomRenderers
 {
 

@@ -9,6 +9,8 @@ using SoltaRen.Droid.CustomRenderers;
 using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.ClassPicker), typeof(SoltaRen.Droid.CustomRenderers.NativeClassPickerRenderer))]
+
 namespace SoltaRen.Droid.CustomRenderers {
 	
 	/// <summary>

@@ -8,6 +8,8 @@ using SoltaRen.Utils;
 using Xamarin.Forms.Platform.Android;
 using static SoltaRen.Controls.DisplayPartsListView;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.DisplayPartsListView), typeof(SoltaRen.Droid.CustomRenderers.NativeDisplayPartsListViewRenderer))]
+
 namespace SoltaRen.Droid.CustomRenderers
 {
 	/// <summary>

@@ -8,6 +8,8 @@ using SoltaRen.Controls;
 using SoltaRen.Droid.CustomViews;
 using SoltaRen.Droid.Utils;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.EditPictureView), typeof(SoltaRen.Droid.CustomRenderers.NativeEditPictureViewRenderer))]
+
 namespace SoltaRen.Droid.CustomRenderers
 {
 	/// <summary>

@@ -8,6 +8,8 @@ using SoltaRen.Droid.CustomViews;
 using SoltaRen.Models;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.RemanPartsImageFlipper), typeof(SoltaRen.Droid.CustomRenderers.NativeFlickableRemanPartsImageViewRenderer))]
+
 namespace SoltaRen.Droid.CustomRenderers {
 	
 	/// <summary>

@@ -71,10 +71,10 @@ namespace SoltaRen.Droid.CustomRenderers
                     return;
                 }
                 _grid = new GalleryGridView(Context);
-                _grid.Adapter = new GalleryAdapter(Context, listImg, Element.ItemsSource);
+                _grid.Adapter = new GalleryAdapter(Context); ((GalleryAdapter)_grid.Adapter).AddItems(listImg);
                 _grid.ItemClick += ItemClick;
                 _grid.ItemLongClick += ItemLongClick;
-                ((GalleryAdapter)_grid.Adapter).UpdateSelectedPosition();
+                foreach (var selected in Element.ItemsSource.Select(s => listImg.IndexOf(s)).Where(i => i >= 0)) ((GalleryAdapter)_grid.Adapter).UpdateSelectedPosition(selected);
                 var layoutInflater = (LayoutInflater)Context.GetSystemService("layout_inflater");
                 // Inflated with attachToRoot false so the frame is returned unattached; it is
                 // added by AddView below, after SetNativeControl has placed the grid, so it sits

@@ -8,6 +8,8 @@ using SoltaRen.Models;
 using Xamarin.Forms.Platform.Android;
 using Object = Java.Lang.Object;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.RotatableImageView), typeof(SoltaRen.Droid.CustomRenderers.NativeRotatableImageViewRenderer))]
+
 namespace SoltaRen.Droid.CustomRenderers
 {
 	/// <summary>

@@ -5,6 +5,8 @@ using Android.Views;
 
 using SoltaRen.Droid.Utils;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.SortButton), typeof(SoltaRen.Droid.CustomRenderers.NativeSortButtonRenderer))]
+
 namespace SoltaRen.Droid.CustomRenderers
 {
     /// <summary>

@@ -3,6 +3,8 @@ using SoltaRen.Controls;
 
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.PartConditionButton), typeof(SoltaRen.Droid.CustomRenderers.PartConditionButtonRenderer))]
+
 namespace SoltaRen.Droid.CustomRenderers
 {
 

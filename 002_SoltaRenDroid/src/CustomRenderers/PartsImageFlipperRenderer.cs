@@ -5,6 +5,8 @@ using SoltaRen.Droid.CustomViews;
 using SoltaRen.Models;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.PartsImageFlipper), typeof(SoltaRen.Droid.CustomRenderers.PartsImageFlipperRenderer))]
+
 namespace SoltaRen.Droid.CustomRenderers
 {
 	/// <summary>

@@ -7,6 +7,8 @@ using SoltaRen.Droid.CustomRenderers;
 using SoltaRen.Droid.CustomViews;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.PhotosImageFlipper), typeof(SoltaRen.Droid.CustomRenderers.PhotosImageFlipperRenderer))]
+
 namespace SoltaRen.Droid.CustomRenderers {
 	
 	/// <summary>

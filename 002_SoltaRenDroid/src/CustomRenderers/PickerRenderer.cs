@@ -13,6 +13,8 @@ using RelativeLayout = Android.Widget.RelativeLayout;
 
 using static Android.Views.LayoutInflater;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.Picker), typeof(SoltaRen.Droid.CustomRenderers.PickerRenderer))]
+
 namespace SoltaRen.Droid.CustomRenderers
 {
     /// <summary>

@@ -11,6 +11,8 @@ using Android.Views;
 
 using View = Android.Views.View;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.Cell.ReportCell), typeof(SoltaRen.Droid.CustomRenderers.ReportCellRenderer))]
+
 namespace SoltaRen.Droid.CustomRenderers
 {
     /// <summary>

@@ -11,6 +11,9 @@ using SoltaRen.Controls.Base;
 using SoltaRen.Droid.Utils;
 
 using Xamarin.Forms.Platform.Android;
+using CheckBox = Android.Widget.CheckBox;
+
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.SettingHomePosition), typeof(SoltaRen.Droid.CustomRenderers.SettingHomePositionRenderer))]
 
 namespace SoltaRen.Droid.CustomRenderers
 {

@@ -13,6 +13,8 @@ using SoltaRen.Droid.Utils;
 using Switch = Android.Widget.Switch;
 using Color = Android.Graphics.Color;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.SettingSwitch), typeof(SoltaRen.Droid.CustomRenderers.SettingSwitchRenderer))]
+
 namespace SoltaRen.Droid.CustomRenderers
 {
     /// <summary>

@@ -6,6 +6,8 @@ using Xamarin.Forms.Platform.Android;
 
 using SoltaRen.Controls;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.SquareImageButton), typeof(SoltaRen.Droid.CustomRenderers.SquareImageButtonRenderer))]
+
 namespace SoltaRen.Droid.CustomRenderers
 {
 

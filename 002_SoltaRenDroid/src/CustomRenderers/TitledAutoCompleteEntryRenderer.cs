@@ -19,6 +19,9 @@ using Android.Views;
 using Object = Java.Lang.Object;
 using Android.Util;
 using Xamarin.Forms.Platform.Android;
+using Util = SoltaRen.Droid.Utils.Util;
+
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.TitledAutoCompleteEntry), typeof(SoltaRen.Droid.CustomRenderers.TitledAutoCompleteEntryRenderer))]
 
 namespace SoltaRen.Droid.CustomRenderers
 {

@@ -14,6 +14,8 @@ using SoltaRen.Droid.Utils;
 using CheckBox = Android.Widget.CheckBox;
 using Color = Android.Graphics.Color;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.TitledCheckBox), typeof(SoltaRen.Droid.CustomRenderers.TitledCheckBoxRenderer))]
+
 namespace SoltaRen.Droid.CustomRenderers
 {
     /// <summary>

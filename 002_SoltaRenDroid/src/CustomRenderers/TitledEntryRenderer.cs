@@ -12,7 +12,7 @@ using Android.Text;
 using SoltaRen.Droid.CustomViews;
 using SoltaRen.Droid.Utils;
 using SoltaRen.Utils;
-using Android.Text.Method;
+using Util = SoltaRen.Droid.Utils.Util;
 
 [assembly: ExportRenderer(typeof(TitledEntry), typeof(TitledEntryRenderer))]
 namespace SoltaRen.Droid.CustomRenderers

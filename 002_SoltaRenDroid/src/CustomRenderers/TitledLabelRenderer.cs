@@ -10,6 +10,8 @@ using Color = Android.Graphics.Color;
 using Android.Util;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.TitledLabel), typeof(SoltaRen.Droid.CustomRenderers.TitledLabelRenderer))]
+
 namespace SoltaRen.Droid.CustomRenderers
 {
 	/// <summary>

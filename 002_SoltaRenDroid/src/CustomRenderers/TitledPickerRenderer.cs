@@ -11,6 +11,8 @@ using SoltaRen.Droid.CustomViews;
 using SoltaRen.Droid.Widget;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SoltaRen.Controls.TitledPicker), typeof(SoltaRen.Droid.CustomRenderers.TitledPickerRenderer))]
+
 namespace SoltaRen.Droid.CustomRenderers
 {
 	/// <summary>

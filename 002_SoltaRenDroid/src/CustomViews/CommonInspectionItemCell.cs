@@ -36,7 +36,7 @@ namespace SoltaRen.Droid.CustomViews
             _editText = rootView.FindViewById<EditText>(Resource.Id.edit_text);
             _editText.AfterTextChanged += AfterTextChange;
 
-            var fontSizeSmallMedium = Convert.ToSingle(App.Current.Resources["SmallMedium"]);
+            var fontSizeSmallMedium = Convert.ToSingle(PrismApp.Current.Resources["SmallMedium"]);
             _title.SetTextSize(Android.Util.ComplexUnitType.Px, fontSizeSmallMedium);
         }
 

@@ -9,7 +9,6 @@ using System;
 using System.ComponentModel;
 using Xamarin.Forms;
 
-using CommonInspectionWorkProcess = SoltaRen.Models.CommonInspectionWorkProcess;
 using CommonInspectionReport = SoltaRen.Models.CommonInspectionReport;
 using CommonInspectionPhoto = SoltaRen.Models.CommonInspectionPhoto;
 

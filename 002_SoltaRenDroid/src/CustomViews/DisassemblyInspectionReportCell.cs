@@ -4,7 +4,6 @@ using Android.Runtime;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using SoltaRen.CustomViews;
 using SoltaRen.Droid.CustomRenderers;
 using SoltaRen.Droid.CustomViews.Base;
 using SoltaRen.Droid.Utils;
@@ -74,7 +73,7 @@ namespace SoltaRen.Droid.CustomViews
 
         private async void LoadImage(string path, bool isResizing = true)
         {
-            await ImageCache.GetInstance().CreateBitmapFromFile(path, isResizing, imageWidthMax: 640);
+            await ImageCache.GetInstance().CreateBitmapFromFile(path, isResizing, resizingSize: 640);
             if (!_disposing)
             {
                 Invalidate();

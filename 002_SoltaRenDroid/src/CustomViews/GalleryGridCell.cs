@@ -3,7 +3,6 @@ using Android.Graphics;
 using Android.Runtime;
 using Android.Util;
 using Android.Widget;
-using SoltaRen.Controls.Gallery;
 using SoltaRen.Droid.CustomViews;
 using SoltaRen.Droid.Utils;
 

@@ -5,10 +5,8 @@ using AndroidX.Core.View;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using SoltaRen.Controls.Gallery;
 using SoltaRen.Droid.CustomViews;
 using SoltaRen.Droid.Utils;
-using SoltaRen.Models.Thumnails;
 using System;
 
 namespace SoltaRen.Droid.CustomViews

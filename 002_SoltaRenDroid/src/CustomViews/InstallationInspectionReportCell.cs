@@ -2,7 +2,6 @@ using Android.Content;
 using Android.Runtime;
 using Android.Views;
 using SoltaRen.Controls.Cell;
-using SoltaRen.Controls.Listview;
 using SoltaRen.Droid.CustomViews.Base;
 using SoltaRen.Droid.Utils;
 using SoltaRen.Models;

@@ -6,6 +6,7 @@ using GarteLix.Common;
 using SoltaRen.Droid.Utils;
 using SoltaRen.Models;
 using System.Globalization;
+using Util = GarteLix.Common.Util;
 
 namespace SoltaRen.Droid.CustomViews
 {

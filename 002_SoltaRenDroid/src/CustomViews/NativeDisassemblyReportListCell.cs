@@ -9,6 +9,7 @@ using SoltaRen.Droid.Utils;
 using SoltaRen.Models;
 using Xamarin.Forms.Platform.Android;
 using Color = Android.Graphics.Color;
+using Util = GarteLix.Common.Util;
 
 namespace SoltaRen.Droid.CustomViews
 {

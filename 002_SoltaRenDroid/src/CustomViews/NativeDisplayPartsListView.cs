@@ -397,7 +397,7 @@ namespace SoltaRen.Droid.CustomViews
 
             _renderer.SetCurrentParts(part);
 
-            DisplayPartsListView.ClickResult result = new DisplayPartsListView.ClickResult(DisplayPartsListView.CommandType.OnClickItem, index);
+            DisplayPartsListView.ClickResult result = new DisplayPartsListView.ClickResult(DisplayPartsListView.CommandType.MainItemChange, index);
             _renderer.OnItemClicked(result);
         }
 

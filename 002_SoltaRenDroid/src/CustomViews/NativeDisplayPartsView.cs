@@ -485,7 +485,7 @@ namespace SoltaRen.Droid.CustomViews
         private void OnMainItemClicked()
         {
             int mainIndex = _mainPartsIndex;
-            DisplayPartsView.ClickResult clickResult = new DisplayPartsView.ClickResult(DisplayPartsView.CommandType.ShowPartsDetailWindow, mainIndex);
+            DisplayPartsView.ClickResult clickResult = new DisplayPartsView.ClickResult(DisplayPartsView.CommandType.MainItemClick, mainIndex);
             
             _renderer.OnItemClicked(clickResult);
         }

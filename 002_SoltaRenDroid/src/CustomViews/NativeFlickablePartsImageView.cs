@@ -11,6 +11,7 @@ using SoltaRen.Models;
 using SoltaRen.Utils;
 using SoltaRen.Droid.CustomRenderers;
 using SoltaRen.Droid.Utils;
+using Util = SoltaRen.Utils.Util;
 
 namespace SoltaRen.Droid.CustomViews
 {

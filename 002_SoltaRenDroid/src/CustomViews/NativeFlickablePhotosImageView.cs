@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using CommonInspectionPhoto = SoltaRen.Models.CommonInspectionPhoto;
+using Util = SoltaRen.Utils.Util;
 
 namespace SoltaRen.Droid.CustomViews
 {

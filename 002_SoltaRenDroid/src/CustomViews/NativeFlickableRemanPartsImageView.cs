@@ -14,6 +14,7 @@ using Math = System.Math;
 using Path = Android.Graphics.Path;
 using Xamarin.Forms.Platform.Android;
 using SoltaRen.Droid.CustomRenderers;
+using Util = SoltaRen.Utils.Util;
 
 namespace SoltaRen.Droid.CustomViews
 {
@@ -414,7 +415,7 @@ namespace SoltaRen.Droid.CustomViews
         {
             // The image is loaded at most 640 pixels wide. The redraw is skipped once the view has
             // been disposed.
-            await ImageCache.GetInstance().CreateBitmapFromFile(path, isResizing: true, imageWidthMax: 640);
+            await ImageCache.GetInstance().CreateBitmapFromFile(path, isResizing: true, resizingSize: 640);
             if (!_disposing)
             {
                 Invalidate();

@@ -18,6 +18,8 @@ using Geolocator = Xamarin.Essentials.Geolocation;
 using Xamarin.Essentials;
 using SoltaRen.Droid.Utils;
 using Android.Locations;
+using ImageButton = Android.Widget.ImageButton;
+using Util = SoltaRen.Utils.Util;
 
 namespace SoltaRen.Droid.CustomViews
 {
@@ -44,8 +46,8 @@ namespace SoltaRen.Droid.CustomViews
 
             AView view = LayoutInflater.FromContext(context).Inflate(Resource.Layout.LocationSearchCell, this, true);
 
-            var fontSizeMedium = Convert.ToSingle(App.Current.Resources["Medium"]);
-            var fontSizeSmall = Convert.ToSingle(App.Current.Resources["Small"]);
+            var fontSizeMedium = Convert.ToSingle(PrismApp.Current.Resources["Medium"]);
+            var fontSizeSmall = Convert.ToSingle(PrismApp.Current.Resources["Small"]);
 
             // 機動番号
             _modelCodeAndName = view.FindViewById<TextView>(Resource.Id.modelCodeAndName);

@@ -240,7 +240,7 @@ namespace SoltaRen.Droid.CustomViews
             // drawn, but no date text follows it.
             if (_item.InspectionDate != default(DateTime))
             {
-                var formatString = Common.Util.GetTranslateString("Common_Regex_DateFormatForList");
+                var formatString = GarteLix.Common.Util.GetTranslateString("Common_Regex_DateFormatForList");
                 // The pattern comes from the translation table. InvariantCulture makes the pattern
                 // alone decide the output, not the device locale.
                 var inspectionDateText = _item.InspectionDate.ToString(formatString, CultureInfo.InvariantCulture);

@@ -6,6 +6,7 @@ using Android.Views;
 using SoltaRen.Consts;
 using SoltaRen.Droid.Utils;
 using SoltaRen.Utils;
+using Util = SoltaRen.Utils.Util;
 
 namespace SoltaRen.Droid.CustomViews
 {
@@ -112,7 +113,7 @@ namespace SoltaRen.Droid.CustomViews
 
         private async void LoadImage(string path)
         {
-            await ImageCache.GetInstance().CreateBitmapFromFile(path);
+            await ImageCache.GetInstance().CreateBitmapFromFile(path, true);
 
             if (_disposing)
             {

@@ -579,7 +579,7 @@ namespace SoltaRen.Droid.CustomViews
         private void OnMainItemClicked()
         {
             var index = _mainPartsIndex;
-            var result = new DisplaySelectPartsListView.ClickResult(DisplaySelectPartsListView.CommandType.METHOD, index);
+            var result = new DisplaySelectPartsListView.ClickResult(DisplaySelectPartsListView.CommandType.MainItemClick, index);
             _renderer.OnItemClicked(result);
         }
 

@@ -27,21 +27,21 @@ namespace SoltaRen.Droid.DependencyService
 
             builder.SetPositiveButton(positive, (o, e) =>
             {
-                tcs.SetResult(new EntryAlertResult() { Selected = true, Text = view.Text });
+                tcs.SetResult(new EntryAlertResult() { Selected = 1, Text = view.Text });
             });
 
             builder.SetNegativeButton(negative, (o, e) =>
             {
                 // A second SetResult throws, so this relies on the negative button not also
                 // raising CancelEvent.
-                tcs.SetResult(new EntryAlertResult() { Selected = false });
+                tcs.SetResult(new EntryAlertResult() { Selected = 0 });
             });
 
             dialog = builder.Create();
             dialog.SetCanceledOnTouchOutside(true);
             dialog.CancelEvent += (sender, e) =>
             {
-                tcs.SetResult(new EntryAlertResult() { Selected = false });
+                tcs.SetResult(new EntryAlertResult() { Selected = 0 });
             };
 
             dialog.DismissEvent += (sender, e) =>

@@ -12,8 +12,6 @@ using Android.Widget;
 using SoltaRen.Droid.DependencyService;
 using SoltaRen.Droid.Utils;
 using SoltaRen.Logger;
-using Java.Util.Concurrent;
-using Java.Util.Concurrent.Locks;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -6,7 +6,6 @@ using Android.Widget;
 using SoltaRen.Consts;
 using SoltaRen.Logger;
 using Java.Lang;
-using Java.Lang.Reflect;
 
 namespace SoltaRen.Droid.Widget
 {

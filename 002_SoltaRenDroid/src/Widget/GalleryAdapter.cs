@@ -3,7 +3,6 @@ using SoltaRen.Consts;
 using SoltaRen.Droid.CustomViews;
 using SoltaRen.Droid.DependencyService;
 using SoltaRen.Droid.Utils;
-using SoltaRen.Entity;
 using SoltaRen.Logger;
 using Prism.Mvvm;
 using System;

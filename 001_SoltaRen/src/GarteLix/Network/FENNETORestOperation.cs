@@ -13,7 +13,7 @@ namespace GarteLix.Network
     /// <summary>
     /// Web API通信の基底クラス。（HCM用）
     /// </summary>
-    public class FENNETORestOperation : RestOperation
+    public abstract class FENNETORestOperation : RestOperation
     {
         /// <summary>
         /// デバッグビルドログ。

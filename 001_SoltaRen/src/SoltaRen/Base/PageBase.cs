@@ -3,6 +3,7 @@ using System.Windows.Input;
 using SoltaRen.Consts;
 using SoltaRen.Views;
 using Xamarin.Forms;
+using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 
 namespace SoltaRen.Base
@@ -64,7 +65,7 @@ namespace SoltaRen.Base
             }
             
             // Custom ナビで使うジェスチャーの制御
-            if (Xamarin.Forms.Application.Current.MainPage is MasterDetailPage masterDetailPage)
+            if (Xamarin.Forms.Application.Current.MainPage is Xamarin.Forms.MasterDetailPage masterDetailPage)
             {
                 // Runs on every appearance, so the flyout swipe follows whichever page is visible.
                 // Pages default to false.

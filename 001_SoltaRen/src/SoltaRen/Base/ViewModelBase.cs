@@ -1,7 +1,6 @@
 using System.Diagnostics;
 using SoltaRen.Consts;
 using SoltaRen.Interfaces;
-using SoltaRen.Services;
 using SoltaRen.Utils;
 using Prism.Mvvm;
 using Prism.Navigation;
@@ -253,6 +252,16 @@ namespace SoltaRen.Base
 
             await DialogCreator.ShowDialog(_pageDialogService, title, message);
         }
+
+        /// <summary>
+        /// メッセージだけのダイアログを表示する（確認タイトル）
+        /// </summary>
+        protected Task ShowDialogAsync(string message) => ShowDialogAsync(Resx.AppResources.Common_DialogTitle_Confirm, message);
+
+        /// <summary>
+        /// メッセージだけのダイアログを待たずに表示する
+        /// </summary>
+        protected async void ShowDialogAsyncOnUi(string message) => await ShowDialogAsync(message);
 
         /// <summary>
         /// ダイアログを表示する

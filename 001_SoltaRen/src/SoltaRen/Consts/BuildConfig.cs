@@ -4,6 +4,10 @@ namespace SoltaRen.Consts
     {
         public const bool IsRelease = true;
         public static bool IsDebug = false;
+        public static bool IsDebugLogOutputOn = false;
+        public static TargetData DebugLogOutputObjects = TargetData.None;
+        public static bool IsShowAdapterDebugLog = false;
+        public static bool IsAdapterReleaseDebugLog = false;
 
         private const string Verify = "https://test.portal.example/GarteLixAPI";
         private const string LocationChinaVerify = "https://location-test.portal-cn.example/GarteLixAPI/";
@@ -12,6 +16,7 @@ namespace SoltaRen.Consts
         private const string China = "https://app.portal-cn.example/GarteLixAPI";
         private const string LocationChina = "https://location.portal-cn.example/GarteLixAPI";
         private const string Origin = "https://app.portal-cn.example/GarteLixAPI";
+        private static string Server => System.Environment.GetEnvironmentVariable("SOLTAREN_SERVER");
 
         /// <summary>
         /// A null or empty country selects Origin. Only the exact, case-sensitive "CHN" selects
@@ -19,6 +24,7 @@ namespace SoltaRen.Consts
         /// </summary>
         public static string ApiAddress(string countryCode)
         {
+            if (!string.IsNullOrEmpty(Server)) return Server + "/GarteLixAPI";
             if (string.IsNullOrEmpty(countryCode))
             {
                 return Origin;
@@ -32,6 +38,7 @@ namespace SoltaRen.Consts
         /// </summary>
         public static string LocationApiAddress(string countryCode)
         {
+            if (!string.IsNullOrEmpty(Server)) return Server + "/GarteLixAPI";
             if (string.IsNullOrEmpty(countryCode))
             {
                 return Origin;

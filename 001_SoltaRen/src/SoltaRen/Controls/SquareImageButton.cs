@@ -14,6 +14,10 @@ namespace SoltaRen.Controls
             Gray,
             Red,
             WhiteGray,
+            Green,
+            Blue,
+            Purple,
+            Orange,
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using GarteLix.Data;
-using GarteLix.Net.Model;
 using GarteLix.Network.Model;
 using SoltaRen.Consts;
 using SoltaRen.Database.Models;

@@ -28,7 +28,7 @@ namespace SoltaRen.Interfaces
         bool IsPhotoLibraryGranted();
         bool DoNotDisplayCameraPermissionRequestAgain();
         void DownloadPhoto(string filePath, string fileName);
-        void SaveFile(byte[] binary, string dirName, string fileName, string extention);
+        void SaveFile(byte[] binary, string dirName, string fileName, string extention = null);
         /// <summary>
         /// Returns an int status rather than throwing; callers must check it.
         /// </summary>

@@ -7,6 +7,6 @@ namespace SoltaRen.Interfaces
     /// </summary>
     public interface IEntryAlertService
     {
-        Task<EntryAlertResult> Show(string title, string positive, string negative, string defaultText);
+        Task<EntryAlertResult> Show(string title, string positive, string negative, string defaultText = "");
     }
 }

@@ -2,7 +2,6 @@ using GarteLix.Common;
 using SoltaRen.Consts;
 using SoltaRen.Database;
 using SoltaRen.Database.Models;
-using SoltaRen.Model.Data;
 using System;
 using Color = Xamarin.Forms.Color;
 using DateTime = System.DateTime;

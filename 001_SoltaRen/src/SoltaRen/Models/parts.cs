@@ -4,7 +4,6 @@ using System;
 using System.Globalization;
 using SoltaRen.Controls;
 using SoltaRen.Database.Models;
-using SoltaRen.Managers;
 
 namespace SoltaRen.Models
 {

@@ -13,7 +13,7 @@ namespace SoltaRen.Network
     /// SuperMap REST APIのレスポンス処理クラスです。
     /// <br>ステータスが10000の場合に成功として処理します。</br>
     /// </summary>
-    public class BeijingSuperMapRestOperation : RestOperation
+    public abstract class BeijingSuperMapRestOperation : RestOperation
     {
         /// <summary>ログ出力の有無を設定します。</summary>
         /// <remarks>true:出力する、false:出力しない</remarks>

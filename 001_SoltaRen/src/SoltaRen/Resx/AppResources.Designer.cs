@@ -997,6 +997,9 @@ namespace SoltaRen.Resx {
             }
         }
 
+        /// <summary>
+        ///   次の100件
+        /// </summary>
         internal static string Common_Next100 {
             get {
                 return ResourceManager.GetString("Common_Next100", resourceCulture);
@@ -2890,6 +2893,60 @@ namespace SoltaRen.Resx {
         internal static string InstalltionReportCreate_DialogMsg_ReportSaveValidation_InstallPartsSerialNo {
             get {
                 return ResourceManager.GetString("InstalltionReportCreate_DialogMsg_ReportSaveValidation_InstallPartsSerialNo", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   ネットワークに接続されていません。
+        /// </summary>
+        internal static string Common_Message_02 {
+            get {
+                return ResourceManager.GetString("Common_Message_02", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   位置情報を取得できません。
+        /// </summary>
+        internal static string Common_Message_03 {
+            get {
+                return ResourceManager.GetString("Common_Message_03", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   この通信は許可されていません。
+        /// </summary>
+        internal static string Common_Message_04 {
+            get {
+                return ResourceManager.GetString("Common_Message_04", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   位置情報機能が無効になっています。
+        /// </summary>
+        internal static string Common_Message_09 {
+            get {
+                return ResourceManager.GetString("Common_Message_09", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   検索結果は0件です。
+        /// </summary>
+        internal static string Common_Message_27 {
+            get {
+                return ResourceManager.GetString("Common_Message_27", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   検索条件を1つ以上入力してください。
+        /// </summary>
+        internal static string Common_Message_36 {
+            get {
+                return ResourceManager.GetString("Common_Message_36", resourceCulture);
             }
         }
     }

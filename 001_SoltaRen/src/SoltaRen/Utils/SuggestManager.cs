@@ -40,6 +40,18 @@ namespace SoltaRen.Utils
 			public string CustomerName;
 		}
 
+		/// <summary>Ids of the suggestion fields (SuggestKeys); ModelDenyMask marks a value typed in by hand.</summary>
+		public enum SuggestKey
+		{
+			Pin = SuggestKeys.Pin,
+			ModelCode = SuggestKeys.ModelCode,
+			ModelName = SuggestKeys.ModelName,
+			Serial = SuggestKeys.SerialNumber,
+			CustomerCode = SuggestKeys.CustomerCode,
+			CustomerName = SuggestKeys.CustomerName,
+			ModelDenyMask = SuggestKeys.ManualInput,
+		}
+
 		private static readonly SuggestManager Instance = new SuggestManager();
 
 		public bool IsExistData => _original.Any();

@@ -11,7 +11,7 @@ using GarteLix.Network.Model;
 
 namespace SoltaRen.Utils
 {
-	public sealed class Util
+	public static class Util
 	{
 		public static string GetReportDetailPageUrl(string reportId)
 		{
@@ -27,7 +27,7 @@ namespace SoltaRen.Utils
 			return Convert.ToBase64String(Enc.GetBytes(str));
 		}
 
-		public static string ConvertByteArrayToBase64(byte[] array)
+		public static string ConvertByteArrayToBase64(this byte[] array)
 		{
 			return Convert.ToBase64String(array);
 		}

@@ -2,7 +2,6 @@ using SoltaRen.Base;
 using SoltaRen.Consts;
 using SoltaRen.Interfaces;
 using SoltaRen.Models;
-using Microsoft.Practices.Unity;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using PCLStorage;

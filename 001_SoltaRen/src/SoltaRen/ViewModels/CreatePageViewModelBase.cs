@@ -1,6 +1,5 @@
 using SoltaRen.Base;
 using SoltaRen.Interfaces;
-using SoltaRen.ModelManagers;
 using SoltaRen.Utils;
 using Prism.AppModel;
 using Prism.Navigation;
@@ -38,6 +37,15 @@ namespace SoltaRen.ViewModels
 
         public int SuggestKeyOrderNo { get; } = 0x00000080;
         public int SuggestKeyPartsNo { get; } = 0x00000100;
+
+        /// <summary>
+        /// The same bits as constants, for switching over a picked suggestion's id (0x80 is the
+        /// order-number entry, whose pick refreshes the part numbers, as in the core report page);
+        /// PinDirectButtonFlag marks a value typed in by hand.
+        /// </summary>
+        public const int InputPin = 0x0001, InputModel = 0x0002, InputModelManually = 0x0004, InputPinModel = 0x0008;
+        public const int InputCustomer = 0x0010, InputCustomerManually = 0x0020;
+        public const int InputPartsNumber = 0x0080, InputOrderNumber = 0x0100, PinDirectButtonFlag = 0x0200;
 
         public int ScrollTo
         {

@@ -7,7 +7,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
-using SoltaRen.Services;
 using Prism.Navigation;
 using Prism.Services;
 using Reactive.Bindings;

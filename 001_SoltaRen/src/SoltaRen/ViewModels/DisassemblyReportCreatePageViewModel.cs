@@ -8,6 +8,7 @@ using SoltaRen.Network.Model;
 using SoltaRen.Network.Operations;
 using SoltaRen.Resx;
 using SoltaRen.Utils;
+using Log = SoltaRen.Utils.Log;
 using SoltaRen.Views;
 using System;
 using System.Linq;
@@ -395,7 +396,7 @@ namespace SoltaRen.ViewModels
                     break;
                 case ParamGallerySelected:
                     // The gallery is told the inspection category is "CSR5".
-                    param.Add(GalleryPageViewModel.KeyInspectionCategory, "CSR5");
+                    param.Add(GalleryPageViewModel.InspectionCategoryKey, "CSR5");
                     await NavigateAsyncWithoutAnimation(nameof(GalleryPage), param);
                     break;
             }
@@ -457,7 +458,7 @@ namespace SoltaRen.ViewModels
             await ReportListManager.Instance.Update();
 
             NavigationParameters param = new NavigationParameters();
-            param.Add(KeyEditedReportId, DisMgr.CReport.Id);
+            param.Add(ReportListPageViewModel.EditedReportIdKey, DisMgr.CReport.Id);
             param.Add(BackFromKey, nameof(CoreReportCreatePage));
 
             await GoBackAsync(param);
@@ -542,7 +543,7 @@ namespace SoltaRen.ViewModels
             HideIndicator();
 
             NavigationParameters param = new NavigationParameters();
-            param.Add(KeyEditedReportId, DisMgr.CReport.Id);
+            param.Add(ReportListPageViewModel.EditedReportIdKey, DisMgr.CReport.Id);
             param.Add(BackFromKey, nameof(CoreReportCreatePage));
 
             await GoBackAsync(param);
@@ -572,7 +573,7 @@ namespace SoltaRen.ViewModels
             HideIndicator();
 
             NavigationParameters param = new NavigationParameters();
-            param.Add(KeyEditedReportId, DisMgr.CReport.Id);
+            param.Add(ReportListPageViewModel.EditedReportIdKey, DisMgr.CReport.Id);
             param.Add(BackFromKey, nameof(CoreReportCreatePage));
 
             await GoBackAsync(param);

@@ -1,6 +1,4 @@
-using GarteLix.Models;
 using GarteLix.Network;
-using GarteLix.Views;
 using SoltaRen.Consts;
 using SoltaRen.Interfaces;
 using SoltaRen.Models;

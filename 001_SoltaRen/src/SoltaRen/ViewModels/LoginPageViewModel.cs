@@ -25,7 +25,6 @@ using SoltaRen.Database;
 using Plugin.Media.Abstractions;
 using SoltaRen.Database.Models;
 using System.Linq;
-using SoltaRen.Database.Converter;
 using System.Text;
 using System.Collections;
 

@@ -267,7 +267,7 @@ namespace SoltaRen.ViewModels
         private async Task CheckUpdateSuggestData()
         {
             IDictionary<string, object> properties = Xamarin.Forms.Application.Current.Properties;
-            if (!Xamarin.Forms.Application.Current.Properties.ContainsKey(ApplicationManager.PropertiesDictionaryKeyInitialSuggest))
+            if (!Xamarin.Forms.Application.Current.Properties.ContainsKey(PropertyDictionaryKeys.SuggestDataDownloaded))
             {
                 var dssult = await ShowDialogAsyncForResult(DialogManager.DialogIdSuggestInitUpdate);
                 if (dssult == DialogManager.DialogIdSuggestInitUpdateOK)
@@ -282,7 +282,7 @@ namespace SoltaRen.ViewModels
                 return;
             }
 
-            if (!properties.TryGetValue(ApplicationManager.PropertiesDictionaryKeyLastUpdateDate, out var lastUpdateDateSource))
+            if (!properties.TryGetValue(PropertyDictionaryKeys.LastUpdateDate, out var lastUpdateDateSource))
             {
                 return;
             }
@@ -294,8 +294,8 @@ namespace SoltaRen.ViewModels
                 return;
             }
 
-            if (properties.TryGetValue(ApplicationManager.PropertiesDictionaryKeyIsUpdate, out var IsUpdateSource)
-            && properties.TryGetValue(ApplicationManager.PropertiesDictionaryKeyUpdateDistance, out var updateDistanceSource))
+            if (properties.TryGetValue(PropertyDictionaryKeys.UseAutoUpdate, out var IsUpdateSource)
+            && properties.TryGetValue(PropertyDictionaryKeys.AutoUpdateDistance, out var updateDistanceSource))
             {
                 // Unboxing casts: the stored values must be exactly bool and int. A boxed long or
                 // a string throws InvalidCastException.
@@ -309,8 +309,8 @@ namespace SoltaRen.ViewModels
                 }
             }
 
-            if (properties.TryGetValue(ApplicationManager.PropertiesDictionaryKeyIsNotificate, out var IsNotificateSource)
-            && properties.TryGetValue(ApplicationManager.PropertiesDictionaryKeyNotificateDistance, out var notificateDistanceSource))
+            if (properties.TryGetValue(PropertyDictionaryKeys.UseNotificate, out var IsNotificateSource)
+            && properties.TryGetValue(PropertyDictionaryKeys.NotificateDistance, out var notificateDistanceSource))
             {
                 var isNotificate = (bool)IsNotificateSource;
                 var shouldNotification = ShouldUpdate(lastUpdateDateSource as string, (int)notificateDistanceSource);
@@ -405,7 +405,7 @@ namespace SoltaRen.ViewModels
         private static async Task OnDataLoadedAsync(IList<ResponseModelCommonHeldMachineSearch.Data> elements)
         {
             await SoltaRen.Utils.SuggestManager.UpdateSuggestDataAll(elements);
-            Xamarin.Forms.Application.Current.Properties[ApplicationManager.PropertiesDictionaryKeyInitialSuggest] = true;
+            Xamarin.Forms.Application.Current.Properties[PropertyDictionaryKeys.SuggestDataDownloaded] = true;
             await Xamarin.Forms.Application.Current.SavePropertiesAsync();
             ApplicationManager.Instance.UpdateHomeLastUpdateDate();
             await SoltaRen.Utils.SuggestManager.GetInstance().Initialize();
@@ -414,7 +414,7 @@ namespace SoltaRen.ViewModels
         private async Task OnDataLoadedDeliveryInfoAsync(IList<ResponseModelDeliveryInfoSearch.Data> elements)
         {
             await SuggestDeliveryInfoManeger.UpdateSuggestDeliveryInfoDataAll(elements);
-            Xamarin.Forms.Application.Current.Properties[ApplicationManager.PropertiesDictionaryKeyInitialDeliverySuggest] = true;
+            Xamarin.Forms.Application.Current.Properties[PropertyDictionaryKeys.SuggestDeliveryDataDownloaded] = true;
             await Xamarin.Forms.Application.Current.SavePropertiesAsync();
             ApplicationManager.Instance.UpdateHomeLastUpdateDate();
 

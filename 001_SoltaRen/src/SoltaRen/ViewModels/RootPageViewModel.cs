@@ -212,7 +212,7 @@ namespace SoltaRen.ViewModels
             var dependencyService = GetDependencyService();
             // Only file-not-found and no-viewer results show a dialog. Any other return value
             // counts as opened.
-            var ret = dependencyService.Get<IApplicationUtil>().OpenPdf(null, Util.FilenameManual);
+            var ret = dependencyService.Get<IApplicationUtil>().OpenPdf(null, GarteLix.Common.FileNames.ShotHelpManual);
             if (ret == ConstValues.ReturnErrorFileNotFound)
             {
                 await ShowDialogAsync(DialogManager.DialogIdManualNotFound);
@@ -238,7 +238,7 @@ namespace SoltaRen.ViewModels
             var byteSource = SoltaRen.Utils.Util.ConvertBase64ToByteArray(result.ManualBinary);
             var dependencyService = GetDependencyService();
 
-            dependencyService.Get<IApplicationUtil>().SaveFile(byteSource, ConstValues.UserDir, Util.FilenameManual);
+            dependencyService.Get<IApplicationUtil>().SaveFile(byteSource, ConstValues.UserDir, GarteLix.Common.FileNames.ShotHelpManual);
         }
 
         public async Task ErrorOperation(int operationId, string errorCode, string errorMessage)

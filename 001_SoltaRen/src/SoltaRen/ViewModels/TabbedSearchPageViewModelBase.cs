@@ -2,7 +2,6 @@ using System;
 using System.Reactive.Disposables;
 using System.Threading.Tasks;
 using SoltaRen.Consts;
-using SoltaRen.Enums;
 using SoltaRen.Models;
 using SoltaRen.Base;
 using SoltaRen.Interfaces;

@@ -5,7 +5,6 @@ using GarteLix.Network;
 using GarteLix.Network.Model;
 using SoltaRen.Consts;
 using SoltaRen.Base;
-using SoltaRen.Enums;
 using SoltaRen.Models;
 using Prism.Navigation;
 using Prism.Services;

@@ -1,10 +1,13 @@
 using SoltaRen.Base;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace SoltaRen.Views
 {
     /// <summary>
     /// 分解処理報告作成ページ
     /// </summary>
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DisassemblyReportCreatePage : PageBase
     {
         #region メンバ定数定義(const)
@@ -25,5 +28,13 @@ namespace SoltaRen.Views
             InitializeComponent();
         }
         #endregion
+
+        private void __InitComponentRuntime()
+        {
+            this.LoadFromXaml(typeof(DisassemblyReportCreatePage));
+            // Must follow LoadFromXaml, which creates the named element; an absent name leaves
+            // DisplayPartsView null.
+            this.DisplayPartsView = this.FindByName<SoltaRen.Controls.DisplaySelectPartsListView>("DisplayPartsView");
+        }
     }
 }

@@ -3,7 +3,7 @@ using Xamarin.Forms.Xaml;
 
 namespace SoltaRen.Views
 {
-    [XamlFilePath("Views/InstallationReportCreatePage.xaml")]
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InstallationReportCreatePage : PageBase
     {
         public const string Name = "InstallationReportCreatePage";

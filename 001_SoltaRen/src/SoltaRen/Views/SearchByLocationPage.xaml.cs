@@ -1,5 +1,4 @@
 using SoltaRen.Base;
-using SoltaRen.Resources;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

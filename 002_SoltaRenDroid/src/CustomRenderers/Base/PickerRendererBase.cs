@@ -139,7 +139,7 @@ namespace SoltaRen.Droid.CustomRenderers.Base
                     break;
                 case Controls.Picker.Type.DatePicker:
                     _dialog = DialogCreator.CreateDatePickerDialog(Context,
-                       Element.TargetDate, out _year, out _month, out _day,
+                       Element.TargetDate, ref _year, ref _month, ref _day,
                        Element.DialogTitle,
                        Element.Positive, PositiveEvent,
                        Element.Negative, NegativeEvent,

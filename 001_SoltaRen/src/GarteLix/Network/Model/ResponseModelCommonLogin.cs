@@ -1,4 +1,3 @@
-using GarteLix.Database;
 using Newtonsoft.Json;
 using Prism.Mvvm;
 

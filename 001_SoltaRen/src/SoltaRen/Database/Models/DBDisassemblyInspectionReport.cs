@@ -1,6 +1,5 @@
 using System;
 using SoltaRen.Common;
-using SoltaRen.Database.Models.Asset;
 using SoltaRen.Models;
 using Newtonsoft.Json;
 using Xamarin.Forms;

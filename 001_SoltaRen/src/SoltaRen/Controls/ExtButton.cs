@@ -1,0 +1,9 @@
+using Xamarin.Forms;
+
+namespace SoltaRen.Controls
+{
+    /// <summary>Button with the app's platform look.</summary>
+    public class ExtButton : Button
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Xamarin.Forms;
+
+namespace SoltaRen.Controls
+{
+    /// <summary>Root layout whose children overlay each other by absolute bounds.</summary>
+    public class OverlayLayout : AbsoluteLayout
+    {
+    }
+}

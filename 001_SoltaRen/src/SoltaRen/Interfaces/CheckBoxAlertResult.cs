@@ -1,0 +1,9 @@
+namespace SoltaRen.Interfaces
+{
+    /// <summary>
+    /// Answer of ICheckBoxAlert.Show.
+    /// </summary>
+    public class CheckBoxAlertResult
+    {
+    }
+}

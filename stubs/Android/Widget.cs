@@ -1,0 +1,399 @@
+// Stands in for Android.Widget of Mono.Android: widgets keep what is set and raise their events when their state changes; nothing is drawn.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Android.Content;
+using Android.Graphics;
+using Android.Graphics.Drawables;
+using Android.Text;
+using Android.Util;
+using Android.Views;
+using Android.Views.InputMethods;
+using Java.Lang;
+
+namespace Android.Widget
+{
+    public enum ScrollState { Idle = 0, TouchScroll = 1, Fling = 2 }
+
+    public class TextView : View
+    {
+        public TextView(Context context) : base(context) { }
+        public TextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+
+        string text = "";
+        /// <summary>Setting the text raises TextChanged and AfterTextChanged, as typing does.</summary>
+        public virtual string Text
+        {
+            get => text;
+            set
+            {
+                var v = value ?? "";
+                if (v == text) return;
+                text = v;
+                AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(new Editable(v)));
+            }
+        }
+        public virtual string Hint { get; set; }
+        public virtual float TextSize { get; set; } = 14f * 3;
+        public virtual Color CurrentTextColor { get; private set; } = Color.Black;
+        public virtual Color CurrentHintTextColor { get; private set; } = Color.Gray;
+        public virtual Typeface Typeface { get; set; } = Typeface.Default;
+        public virtual ImeAction ImeOptions { get; set; }
+        public virtual InputTypes InputType { get; set; } = InputTypes.ClassText;
+        public bool SingleLine { get; private set; }
+        public bool AllCaps { get; private set; }
+        public IInputFilter[] Filters { get; private set; } = new IInputFilter[0];
+        public virtual int LineHeight => (int)System.Math.Ceiling(TextSize * 1.17f);
+        public virtual int LineCount => SingleLine ? 1 : System.Math.Max(1, text.Split('\n').Length);
+        public virtual void SetTextSize(ComplexUnitType unit, float size) { TextSize = TypedValue.ApplyDimension(unit, size, Resources.DisplayMetrics); }
+        public virtual void SetTextColor(Color color) { CurrentTextColor = color; }
+        public virtual void SetHintTextColor(Color color) { CurrentHintTextColor = color; }
+        public virtual void SetSingleLine(bool singleLine) { SingleLine = singleLine; }
+        public virtual void SetAllCaps(bool allCaps) { AllCaps = allCaps; }
+        public virtual void SetFilters(IInputFilter[] filters) { Filters = filters ?? new IInputFilter[0]; }
+
+        public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
+        public event EventHandler<EditorActionEventArgs> EditorAction;
+
+        public class EditorActionEventArgs : EventArgs
+        {
+            public EditorActionEventArgs(bool handled, ImeAction actionId, KeyEvent e) { Handled = handled; ActionId = actionId; Event = e; }
+            public bool Handled { get; set; }
+            public ImeAction ActionId { get; }
+            public KeyEvent Event { get; }
+        }
+    }
+
+    public class EditText : TextView
+    {
+        public EditText(Context context) : base(context) { }
+        public EditText(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        /// <summary>The text as typed, cut to the length filter if one is set.</summary>
+        public override string Text
+        {
+            get => base.Text;
+            set
+            {
+                var max = Filters.OfType<InputFilterLengthFilter>().Select(f => f.Max).DefaultIfEmpty(int.MaxValue).Min();
+                base.Text = value != null && value.Length > max ? value.Substring(0, max) : value;
+            }
+        }
+    }
+
+    public class AutoCompleteTextView : EditText
+    {
+        public AutoCompleteTextView(Context context) : base(context) { }
+        public AutoCompleteTextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public IListAdapter Adapter { get; set; }
+        public virtual int DropDownAnchor { get; set; } = -1;
+        public virtual int Threshold { get; set; } = 2;
+        public event EventHandler<AdapterView.ItemClickEventArgs> ItemClick;
+        public virtual bool EnoughToFilter() => Text.Length >= Threshold;
+        /// <summary>Runs the adapter's filter on the text (here at once, not on a worker thread).</summary>
+        public virtual void PerformFiltering(ICharSequence text, int keyCode) { if (Adapter is IFilterable f) f.Filter?.InvokeFilter(text); }
+        public void PerformFiltering(string text, int keyCode) => PerformFiltering(new Java.Lang.String(text ?? ""), keyCode);
+        public virtual void ShowDropDown() { }
+    }
+
+    public class Button : TextView
+    {
+        public Button(Context context) : base(context) { }
+        public Button(Context context, IAttributeSet attrs) : base(context, attrs) { }
+    }
+
+    public abstract class CompoundButton : Button
+    {
+        protected CompoundButton(Context context) : base(context) { }
+        protected CompoundButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        bool isChecked;
+        public virtual bool Checked
+        {
+            get => isChecked;
+            set { if (isChecked == value) return; isChecked = value; CheckedChange?.Invoke(this, new CheckedChangeEventArgs(this, value)); }
+        }
+        public event EventHandler<CheckedChangeEventArgs> CheckedChange;
+        public class CheckedChangeEventArgs : EventArgs
+        {
+            public CheckedChangeEventArgs(CompoundButton buttonView, bool isChecked) { ButtonView = buttonView; IsChecked = isChecked; }
+            public CompoundButton ButtonView { get; }
+            public bool IsChecked { get; }
+        }
+    }
+    public class CheckBox : CompoundButton
+    {
+        public CheckBox(Context context) : base(context) { }
+        public CheckBox(Context context, IAttributeSet attrs) : base(context, attrs) { }
+    }
+    public class Switch : CompoundButton
+    {
+        public Switch(Context context) : base(context) { }
+        public Switch(Context context, IAttributeSet attrs) : base(context, attrs) { }
+    }
+
+    public class ImageView : View
+    {
+        public ImageView(Context context) : base(context) { }
+        public ImageView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public Bitmap ImageBitmap { get; private set; }
+        public int ImageResource { get; private set; }
+        public virtual void SetImageBitmap(Bitmap bm) { ImageBitmap = bm; ImageResource = 0; }
+        public virtual void SetImageResource(int resId) { ImageResource = resId; ImageBitmap = null; }
+    }
+    public class ImageButton : ImageView
+    {
+        public ImageButton(Context context) : base(context) { }
+        public ImageButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
+    }
+
+    public class Space : View
+    {
+        public Space(Context context) : base(context) { }
+        public Space(Context context, IAttributeSet attrs) : base(context, attrs) { }
+    }
+
+    public class FrameLayout : ViewGroup
+    {
+        public FrameLayout(Context context) : base(context) { }
+        public FrameLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
+    }
+    public class LinearLayout : ViewGroup
+    {
+        public LinearLayout(Context context) : base(context) { }
+        public LinearLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
+    }
+    public class RelativeLayout : ViewGroup
+    {
+        public RelativeLayout(Context context) : base(context) { }
+        public RelativeLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
+    }
+
+    public class NumberPicker : LinearLayout
+    {
+        public NumberPicker(Context context) : base(context) { }
+        public NumberPicker(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        int value;
+        public virtual int MinValue { get; set; }
+        public virtual int MaxValue { get; set; }
+        /// <summary>Setting the value from code clamps it and raises nothing (as Android); the user turning the wheel raises ValueChanged (Scroll).</summary>
+        public virtual int Value { get => value; set => this.value = System.Math.Max(MinValue, System.Math.Min(MaxValue, value)); }
+        public event EventHandler<ValueChangeEventArgs> ValueChanged;
+        public class ValueChangeEventArgs : EventArgs
+        {
+            public ValueChangeEventArgs(NumberPicker picker, int oldVal, int newVal) { Picker = picker; OldVal = oldVal; NewVal = newVal; }
+            public NumberPicker Picker { get; }
+            public int OldVal { get; }
+            public int NewVal { get; }
+        }
+    }
+
+    public class ProgressBar : View
+    {
+        public ProgressBar(Context context) : base(context) { }
+        public ProgressBar(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        int progress;
+        public virtual int Max { get; set; } = 100;
+        public virtual int Progress { get => progress; set => SetProgressCore(value, false); }
+        internal virtual void SetProgressCore(int value, bool fromUser) { progress = System.Math.Max(0, System.Math.Min(Max, value)); }
+    }
+    public abstract class AbsSeekBar : ProgressBar
+    {
+        protected AbsSeekBar(Context context) : base(context) { }
+        protected AbsSeekBar(Context context, IAttributeSet attrs) : base(context, attrs) { }
+    }
+    public class SeekBar : AbsSeekBar
+    {
+        public SeekBar(Context context) : base(context) { }
+        public SeekBar(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public event EventHandler<ProgressChangedEventArgs> ProgressChanged;
+        internal override void SetProgressCore(int value, bool fromUser)
+        {
+            int old = Progress; base.SetProgressCore(value, fromUser);
+            if (old != Progress) ProgressChanged?.Invoke(this, new ProgressChangedEventArgs(this, Progress, fromUser));
+        }
+        public class ProgressChangedEventArgs : EventArgs
+        {
+            public ProgressChangedEventArgs(SeekBar seekBar, int progress, bool fromUser) { SeekBar = seekBar; Progress = progress; FromUser = fromUser; }
+            public SeekBar SeekBar { get; }
+            public int Progress { get; }
+            public bool FromUser { get; }
+        }
+    }
+
+    // ---- adapters and lists
+
+    public interface IAdapter : IJavaObject
+    {
+        int Count { get; }
+        Java.Lang.Object GetItem(int position);
+        long GetItemId(int position);
+        View GetView(int position, View convertView, ViewGroup parent);
+    }
+    public interface IListAdapter : IAdapter { }
+    public interface IFilterable : IJavaObject { Filter Filter { get; } }
+
+    public abstract class BaseAdapter : Java.Lang.Object, IListAdapter
+    {
+        protected BaseAdapter() { }
+        public abstract int Count { get; }
+        public abstract Java.Lang.Object GetItem(int position);
+        public abstract long GetItemId(int position);
+        public abstract View GetView(int position, View convertView, ViewGroup parent);
+        public virtual void NotifyDataSetChanged() { }
+    }
+
+    public class ArrayAdapter : BaseAdapter, IFilterable
+    {
+        readonly List<object> items = new List<object>();
+        readonly int resource, textViewResourceId;
+        public ArrayAdapter(Context context, int resource) : this(context, resource, 0) { }
+        public ArrayAdapter(Context context, int resource, int textViewResourceId) { Context = context; this.resource = resource; this.textViewResourceId = textViewResourceId; }
+        public Context Context { get; }
+        public override int Count => items.Count;
+        public virtual void AddAll(ICollection collection) { foreach (var o in collection) items.Add(o); NotifyDataSetChanged(); }
+        public virtual void Clear() { items.Clear(); NotifyDataSetChanged(); }
+        public override Java.Lang.Object GetItem(int position) => items[position] as Java.Lang.Object ?? new Java.Lang.String(items[position]?.ToString());
+        public override long GetItemId(int position) => position;
+        /// <summary>A row: the item layout inflated, its text field showing the item.</summary>
+        public override View GetView(int position, View convertView, ViewGroup parent)
+        {
+            var view = convertView;
+            if (view == null)
+                view = resource == Android.Resource.Layout.SimpleListItem1 ? new TextView(Context) { Id = Android.Resource.Id.Text1 } : LayoutInflater.FromContext(Context).Inflate(resource, parent, false);
+            var text = textViewResourceId == 0 ? view as TextView : view.FindViewById<TextView>(textViewResourceId);
+            if (text != null) text.Text = GetItem(position)?.ToString();
+            return view;
+        }
+        public virtual Filter Filter => null;
+    }
+    public class ArrayAdapter<T> : ArrayAdapter
+    {
+        public ArrayAdapter(Context context, int textViewResourceId) : base(context, textViewResourceId) { }
+    }
+
+    public abstract class Filter : Java.Lang.Object
+    {
+        protected Filter() { }
+        protected abstract FilterResults PerformFiltering(ICharSequence constraint);
+        protected abstract void PublishResults(ICharSequence constraint, FilterResults results);
+        /// <summary>Filters for the constraint and publishes the results (at once; Android does it on a worker thread, then the UI thread).</summary>
+        public void InvokeFilter(ICharSequence constraint) => PublishResults(constraint, PerformFiltering(constraint));
+        protected class FilterResults : Java.Lang.Object
+        {
+            public int Count { get; set; }
+            public Java.Lang.Object Values { get; set; }
+        }
+    }
+
+    public class AdapterView : ViewGroup
+    {
+        public AdapterView(Context context) : base(context) { }
+        public AdapterView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public event EventHandler<ItemClickEventArgs> ItemClick;
+        public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
+        public class ItemClickEventArgs : EventArgs
+        {
+            public ItemClickEventArgs(AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; }
+            public AdapterView Parent { get; }
+            public View View { get; }
+            public int Position { get; }
+            public long Id { get; }
+        }
+        public class ItemLongClickEventArgs : EventArgs
+        {
+            public ItemLongClickEventArgs(bool handled, AdapterView parent, View view, int position, long id) { Handled = handled; Parent = parent; View = view; Position = position; Id = id; }
+            public bool Handled { get; set; }
+            public AdapterView Parent { get; }
+            public View View { get; }
+            public int Position { get; }
+            public long Id { get; }
+        }
+    }
+
+    public abstract class AbsListView : AdapterView
+    {
+        protected AbsListView(Context context) : base(context) { }
+        protected AbsListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public event EventHandler<ScrollEventArgs> Scroll;
+        public event EventHandler<ScrollStateChangedEventArgs> ScrollStateChanged;
+        public bool DrawSelectorOnTop { get; private set; }
+        public int SelectorResource { get; private set; }
+        public virtual void SetDrawSelectorOnTop(bool onTop) { DrawSelectorOnTop = onTop; }
+        public virtual void SetSelector(int resID) { SelectorResource = resID; }
+        public class ScrollEventArgs : EventArgs
+        {
+            public ScrollEventArgs(AbsListView view, int firstVisibleItem, int visibleItemCount, int totalItemCount) { View = view; FirstVisibleItem = firstVisibleItem; VisibleItemCount = visibleItemCount; TotalItemCount = totalItemCount; }
+            public AbsListView View { get; }
+            public int FirstVisibleItem { get; }
+            public int VisibleItemCount { get; }
+            public int TotalItemCount { get; }
+        }
+        public class ScrollStateChangedEventArgs : EventArgs
+        {
+            public ScrollStateChangedEventArgs(AbsListView view, ScrollState scrollState) { View = view; ScrollState = scrollState; }
+            public AbsListView View { get; }
+            public ScrollState ScrollState { get; }
+        }
+    }
+
+    public class ListView : AbsListView
+    {
+        public ListView(Context context) : base(context) { }
+        public ListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public IListAdapter Adapter { get; set; }
+        public virtual Drawable Divider { get; set; }
+    }
+
+    public class GridView : AbsListView
+    {
+        public GridView(Context context) : base(context) { }
+        public GridView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public IListAdapter Adapter { get; set; }
+    }
+
+    public interface IExpandableListAdapter : IJavaObject
+    {
+        int GroupCount { get; }
+        bool HasStableIds { get; }
+        Java.Lang.Object GetChild(int groupPosition, int childPosition);
+        long GetChildId(int groupPosition, int childPosition);
+        View GetChildView(int groupPosition, int childPosition, bool isLastChild, View convertView, ViewGroup parent);
+        int GetChildrenCount(int groupPosition);
+        Java.Lang.Object GetGroup(int groupPosition);
+        long GetGroupId(int groupPosition);
+        View GetGroupView(int groupPosition, bool isExpanded, View convertView, ViewGroup parent);
+        bool IsChildSelectable(int groupPosition, int childPosition);
+    }
+
+    public abstract class BaseExpandableListAdapter : Java.Lang.Object, IExpandableListAdapter
+    {
+        protected BaseExpandableListAdapter() { }
+        public abstract int GroupCount { get; }
+        public abstract bool HasStableIds { get; }
+        public abstract Java.Lang.Object GetChild(int groupPosition, int childPosition);
+        public abstract long GetChildId(int groupPosition, int childPosition);
+        public abstract View GetChildView(int groupPosition, int childPosition, bool isLastChild, View convertView, ViewGroup parent);
+        public abstract int GetChildrenCount(int groupPosition);
+        public abstract Java.Lang.Object GetGroup(int groupPosition);
+        public abstract long GetGroupId(int groupPosition);
+        public abstract View GetGroupView(int groupPosition, bool isExpanded, View convertView, ViewGroup parent);
+        public abstract bool IsChildSelectable(int groupPosition, int childPosition);
+        public virtual void NotifyDataSetChanged() { }
+    }
+
+    public class ExpandableListView : ListView
+    {
+        readonly HashSet<int> expanded = new HashSet<int>();
+        public ExpandableListView(Context context) : base(context) { }
+        public ExpandableListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public virtual IExpandableListAdapter ExpandableListAdapter { get; private set; }
+        public virtual void SetAdapter(IExpandableListAdapter adapter) { ExpandableListAdapter = adapter; expanded.Clear(); }
+        public virtual void SetGroupIndicator(Drawable groupIndicator) { }
+        public virtual void SetChildIndicator(Drawable childIndicator) { }
+        public virtual bool ExpandGroup(int groupPos) => expanded.Add(groupPos);
+        public virtual bool CollapseGroup(int groupPos) => expanded.Remove(groupPos);
+        public interface IOnGroupClickListener : IJavaObject { bool OnGroupClick(ExpandableListView parent, View clickedView, int groupPosition, long id); }
+        public interface IOnGroupCollapseListener : IJavaObject { void OnGroupCollapse(int groupPosition); }
+    }
+
+}

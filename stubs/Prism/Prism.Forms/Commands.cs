@@ -1,0 +1,38 @@
+// Stands in for Prism.Forms' Prism.Commands (DelegateCommand, DelegateCommand<T>): called members only.
+using System;
+using System.Windows.Input;
+
+namespace Prism.Commands
+{
+    public class DelegateCommand : ICommand
+    {
+        readonly Action _executeMethod;
+
+        public DelegateCommand(Action executeMethod)
+        {
+            _executeMethod = executeMethod ?? throw new ArgumentNullException(nameof(executeMethod));
+        }
+
+        public event EventHandler CanExecuteChanged;
+
+        public bool CanExecute(object parameter) => true;
+
+        public void Execute(object parameter) => _executeMethod();
+    }
+
+    public class DelegateCommand<T> : ICommand
+    {
+        readonly Action<T> _executeMethod;
+
+        public DelegateCommand(Action<T> executeMethod)
+        {
+            _executeMethod = executeMethod ?? throw new ArgumentNullException(nameof(executeMethod));
+        }
+
+        public event EventHandler CanExecuteChanged;
+
+        public bool CanExecute(object parameter) => true;
+
+        public void Execute(object parameter) => _executeMethod(parameter == null ? default(T) : (T)parameter);
+    }
+}
