@@ -46,7 +46,9 @@ namespace Xamarin.Forms.Platform.Android
 
         public override void OnBackPressed()
         {
-            if (application?.MainPage != null && application.MainPage.SendBackButtonPressed()) return;
+            // As Forms' Android platform: the back key goes to the top modal page (whose default pops it), else MainPage.
+            var top = application?.NavigationProxy.ModalStack.LastOrDefault() ?? application?.MainPage;
+            if (top != null && top.SendBackButtonPressed()) return;
             base.OnBackPressed();
         }
     }
