@@ -58,9 +58,11 @@ namespace Android.Views
         public virtual int PaddingBottom { get; private set; }
         public virtual void SetPadding(int left, int top, int right, int bottom) { PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom; }
 
-        // Nothing is laid out on screen here: a view has the size it measured itself to (0 until then).
-        public int Width => 0;
-        public int Height => 0;
+        // Nothing is laid out on screen here unless a driver plays the screen (Layout, Draw, touches through OnTouchEvent).
+        public int Width { get; private set; }
+        public int Height { get; private set; }
+        public void Layout(int l, int t, int r, int b) { Width = r - l; Height = b - t; }
+        public void Draw(Canvas canvas) => OnDraw(canvas);
         public int MeasuredWidth { get; private set; }
         public int MeasuredHeight { get; private set; }
         public virtual float GetY() => TranslationY;
@@ -155,11 +157,14 @@ namespace Android.Views
 
     public class MotionEvent : Java.Lang.Object
     {
-        // nothing touches the screen here, so no event is ever made
+        // made only by a driver that touches the screen
+        float x, y;
         MotionEvent() { }
-        public MotionEventActions Action { get; }
-        public float GetX() => 0;
-        public float GetY() => 0;
+        public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, int metaState)
+            => new MotionEvent { Action = action, x = x, y = y };
+        public MotionEventActions Action { get; private set; }
+        public float GetX() => x;
+        public float GetY() => y;
     }
 
     public class KeyEvent : Java.Lang.Object
@@ -168,12 +173,22 @@ namespace Android.Views
         public KeyEventActions Action { get; }
     }
 
-    /// <summary>Gestures come from touches; nothing touches the screen here, so it recognises none.</summary>
+    /// <summary>Gestures from the touches it is given: a down, scrolls while moving (distance from the last point), a tap when lifted without moving.</summary>
     public class GestureDetector : Java.Lang.Object
     {
-        public GestureDetector(Context context, IOnGestureListener listener) { }
+        readonly IOnGestureListener listener;
+        MotionEvent down, last;
+        public GestureDetector(Context context, IOnGestureListener listener) { this.listener = listener; }
         public virtual bool IsLongpressEnabled { get; set; } = true;
-        public virtual bool OnTouchEvent(MotionEvent ev) => false;
+        public virtual bool OnTouchEvent(MotionEvent ev)
+        {
+            var (first, previous) = (down, last);
+            if (ev.Action == MotionEventActions.Down) { down = last = ev; return listener.OnDown(ev); }
+            if (first == null) return false;
+            if (ev.Action == MotionEventActions.Move) { last = ev; return listener.OnScroll(first, ev, previous.GetX() - ev.GetX(), previous.GetY() - ev.GetY()); }
+            down = last = null;
+            return ev.Action == MotionEventActions.Up && previous == first && listener.OnSingleTapUp(ev);
+        }
 
         public interface IOnGestureListener : Java.Lang.IJavaObject
         {

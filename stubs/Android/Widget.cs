@@ -291,6 +291,8 @@ namespace Android.Widget
         public AdapterView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public event EventHandler<ItemClickEventArgs> ItemClick;
         public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
+        /// <summary>A tap on the item at this position: the ItemClick listeners run; false when there is none.</summary>
+        public bool PerformItemClick(View view, int position, long id) { ItemClick?.Invoke(this, new ItemClickEventArgs(this, view, position, id)); return ItemClick != null; }
         public class ItemClickEventArgs : EventArgs
         {
             public ItemClickEventArgs(AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; }

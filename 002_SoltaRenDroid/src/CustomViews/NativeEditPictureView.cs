@@ -513,7 +513,7 @@ namespace SoltaRen.Droid.CustomViews
         private void OnUp(MotionEvent e)
         {
             var degug_log = IsDebugLog;
-            if (bReadyToDeleteMarer && DeleteMarker(TmpMarker)) TmpMarker = null;
+            if (bReadyToDeleteMarer) { DeleteMarker(TmpMarker); TmpMarker = null; }
             // Only a palette drag adds to the list; an existing marker moved in Scroll state is
             // already in it.
             if (CurrentState == State.Palette && TmpMarker != null)

@@ -25,6 +25,7 @@ namespace SoltaRen.Droid.DependencyService
                 Debug.WriteLine("Exit()");
             }
             Process.GetCurrentProcess().CloseMainWindow();
+            MainApplication._Activity?.Finish();
         }
 
         /// <summary>

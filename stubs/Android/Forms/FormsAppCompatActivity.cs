@@ -72,8 +72,8 @@ namespace Android.Host
         {
             app = application;
             application.DescendantAdded += (s, e) => Track(e.Element);
-            application.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(Application.MainPage)) PostRefresh(); };
-            application.ModalPushed += (s, e) => PostRefresh();
+            application.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(Application.MainPage)) { PostRefresh(); foreach (var d in application.MainPage?.Descendants().Prepend(application.MainPage) ?? Enumerable.Empty<Element>()) Track(d); } }; // a new MainPage raises no DescendantAdded
+            application.ModalPushed += (s, e) => { e.Modal.DescendantAdded += (o, d) => Track(d.Element); foreach (var d in e.Modal.Descendants().Prepend(e.Modal)) Track(d); }; // modal pages are no descendants of the app
             application.ModalPopped += (s, e) => PostRefresh();
             if (application.MainPage != null) Track(application.MainPage);
             foreach (var e in application.MainPage?.Descendants() ?? Enumerable.Empty<Element>()) Track(e);

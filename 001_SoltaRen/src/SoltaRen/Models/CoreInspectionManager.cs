@@ -45,10 +45,16 @@ namespace SoltaRen.Models
 
         private string _snapshot;
 
+        /// <summary>The report's core (CoreProductCd), kept in its child table.</summary>
+        private CoreInspectionCoreType _coreType;
+
         private CoreInspectionManager()
         {
             _snapshot = TakeSnapshot();
         }
+
+        /// <summary>The core names the core picker offers (the names GetCoreCode resolves).</summary>
+        public IList<string> CoreNames => SQLiteManager.GetInstance().LoadObjects<DBMasterReInspectionItem, SoltaRen.Data.MasterReInspectionItem>().Select(x => x.CoreName).Distinct().ToList();
 
         public static async Task<string> GetCoreCode(string coreName)
         {
@@ -91,6 +97,8 @@ namespace SoltaRen.Models
                 return;
             }
             CReport = report;
+            _coreType = (await mgr.LoadCoreInspectionCoreCode(reportId)).FirstOrDefault();
+            CReport.CoreProductCd = _coreType?.CoreCode;
             foreach (var parts in (await mgr.LoadParts(reportId, reportCategoryCode)).OrderBy(x => x.OrderNumber))
             {
                 ListOf(parts.CaptureCd)?.Add(parts);
@@ -126,6 +134,7 @@ namespace SoltaRen.Models
             CPartsList2.Clear();
             CPartsList3.Clear();
             _deletedParts.Clear();
+            _coreType = null;
             Status.IsChangeParts = false;
             UpdateStatus();
             _snapshot = TakeSnapshot();
@@ -404,6 +413,16 @@ namespace SoltaRen.Models
                 return false;
             }
             CReport.Id = id;
+            var coreType = _coreType ?? new CoreInspectionCoreType { CreateDate = DateTime.Now };
+            coreType.ParentPrimaryKey = id;
+            coreType.CoreCode = CReport.CoreProductCd;
+            coreType.Deleted = CReport.IsDeleted;
+            coreType.PrimaryKey = await mgr.UpdateObjectAsync<DBCoreInspectionCoreType, CoreInspectionCoreType>(coreType);
+            if (coreType.PrimaryKey < 0)
+            {
+                return false;
+            }
+            _coreType = coreType;
             foreach (var parts in AllParts())
             {
                 if (parts.Id == 0 && parts.IsDeleted)

@@ -46,6 +46,9 @@ namespace SoltaRen.Models
             Reset();
         }
 
+        /// <summary>The core names the core picker offers (the names GetCoreCode resolves).</summary>
+        public IList<string> CoreNames => SQLiteManager.GetInstance().GetRemanClassMasterAll().Select(x => x.CoreProductNm).Distinct().ToList();
+
         public static async Task<string> GetCoreCode(string coreName)
         {
             return await SQLiteManager.GetInstance().GetRemanCoreProductCd(coreName);

@@ -60,6 +60,9 @@ namespace SoltaRen.Models
             Reset();
         }
 
+        /// <summary>The core names the core picker offers (the names GetCoreCode resolves).</summary>
+        public IList<string> CoreNames => SQLiteManager.GetInstance().LoadObjects<DBMasterReInspectionItem, MasterReInspectionItem>().Select(x => x.CoreName).Distinct().ToList();
+
         public static async Task<string> GetCoreCode(string coreName)
         {
             return await SQLiteManager.GetInstance().GetCoreProductCd(coreName);

@@ -79,9 +79,9 @@ namespace SoltaRen.Models
         public async Task SetReportTypeList()
         {
             var all = AppConstants.ReportTypeList;
-            _reportType = ApplicationManager.Instance.ApplicationSettings.IsVisiableReportType
-                ? all.ToList()
-                : all.Take(2).ToList();
+            // The list the "+" button is bound to is refilled, not replaced (the binding does not see a new list).
+            _reportType.Clear();
+            _reportType.AddRange(ApplicationManager.Instance.ApplicationSettings.IsVisiableReportType ? all : all.Take(2));
             await Task.CompletedTask;
         }
 
@@ -99,7 +99,7 @@ namespace SoltaRen.Models
         private IEnumerable<ReportBase> Order(List<ReportBase> reports)
         {
             Func<ReportBase, DateTime> date = x => (x as IReportHeader)?.InspectionDate ?? default(DateTime);
-            Func<ReportBase, int> hours = x => (x as IMachineryStatus)?.OperatingTime ?? -1;
+            Func<ReportBase, int> hours = x => (x as IMachineryStatus)?.OperatingTime ?? (x as Report)?.OperatingTime ?? -1;
             switch (_sortCondition)
             {
                 case DataSortCondition.Indexes.CreateDateInc:

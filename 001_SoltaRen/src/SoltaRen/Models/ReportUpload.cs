@@ -16,13 +16,19 @@ namespace SoltaRen.Models
     {
         /// <summary>
         /// The report type sent with a report follows its inspection category: "CSR1" gives
-        /// "RS1", "CSR3" gives "RS3", "CS07" gives "RS7".
+        /// "RS1", "CSR3" gives "RS3", "CS07" gives "RS7". A manual variant shares the type of the
+        /// report it stands for ("CSR4" gives "RS3", "CS06" gives "RS5"): the searches look up
+        /// acceptance reports by "RS3" alone.
         /// </summary>
         internal static string ReportTypeOf(string inspectionCategory)
         {
-            return string.IsNullOrEmpty(inspectionCategory)
-                ? string.Empty
-                : "RS" + inspectionCategory.Substring(inspectionCategory.Length - 1);
+            switch (inspectionCategory)
+            {
+                case null: case "": return string.Empty;
+                case "CSR4": return "RS3";
+                case "CS06": return "RS5";
+                default: return "RS" + inspectionCategory.Substring(inspectionCategory.Length - 1);
+            }
         }
 
         internal static int ToInt(string value)

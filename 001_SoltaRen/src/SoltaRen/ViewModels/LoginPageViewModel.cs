@@ -156,6 +156,8 @@ namespace SoltaRen.ViewModels
 		public override async void OnNavigatedTo (NavigationParameters parameters)
 		{
 			base.OnNavigatedTo (parameters);
+			// Registered only while this page is shown; OnNavigatedFrom removes it again.
+			InspectionManager.Instance.SetDataUpdateAction(UrlSchemeDataUpdate);
 
 			var countryCode = ApplicationManager.Instance.ApplicationUserSettings.CountryCode;
 			// Requests from this page use the address for the saved country until a login response
@@ -176,8 +178,6 @@ namespace SoltaRen.ViewModels
 			var appUtil = GetDependencyService().Get<IApplicationUtil>();
 			var versionName = appUtil.GetVersionName();
 			VersionName = versionName;
-			// Registered only while this page is shown; OnNavigatedFrom removes it again.
-			InspectionManager.Instance.SetDataUpdateAction(UrlSchemeDataUpdate);
 
 		}
 

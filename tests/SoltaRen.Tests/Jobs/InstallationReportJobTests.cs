@@ -1,0 +1,93 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Input;
+using Newtonsoft.Json.Linq;
+using SoltaRen.Controls.Cell;
+using SoltaRen.Database.Models;
+using SoltaRen.Models;
+using SoltaRen.ViewModels;
+using SoltaRen.Views;
+using Xamarin.Forms;
+using Xunit;
+
+namespace SoltaRen.Tests.Jobs
+{
+    /// <summary>J-18 installation report (CS07): machine search, unit search, part numbers from QR, dates, send.</summary>
+    [Collection("Jobs")]
+    public class InstallationReportJobTests
+    {
+        [Fact]
+        public void InstallationReport() => Job.Run(InstallationReportJob);
+
+        /// <summary>Taps a menu (flyout) button: the one whose CommandParameter binds this id.</summary>
+        static void Menu(App app, string id)
+        {
+            Android.Host.MainThread.Invoke(() =>
+            {
+                var vm = ((FlyoutPage)Application.Current.MainPage).Flyout.BindingContext;
+                ((ICommand)vm.GetType().GetProperty("OnClickedCommandAsync").GetValue(vm)).Execute(vm.GetType().GetProperty(id).GetValue(vm));
+            });
+            app.Settle();
+        }
+
+        static void InstallationReportJob()
+        {
+            var app = SessionJobTests.LoginAndAgree();
+            Menu(app, "IdSetting");
+            app.WaitForPage<SettingPage>();
+            app.Set("AppManager.ApplicationSettings.IsVisiableReportType", true);
+            Menu(app, "IdDataList");
+            app.WaitForPage<ReportListPage>();
+
+            // new installation report -> machine search (by machine data: the seed machine DFCA3 502013) -> unit search
+            var choices = app.Vm<ReportListPageViewModel>().RLMgr._reportType;
+            app.Tap("OnReportTypeSelecedCommand", choices.IndexOf(App.Text("Choices_Installation_Report")));
+            app.WaitForPage<SearchByMachineryInformationPage>();
+            app.Set("ModelCode", "DFCA3").Set("Serial", "502013").Tap("OnClickedCommandAsync", MachineSearchFooter.ClickValue.Search);
+            app.Tap("OnItemSelectedCommandAsync", app.Vm<SearchByMachineryInformationPageViewModel>().MachineList.Single());
+            app.WaitForPage<InstallationReportCreatePage>();
+            Assert.Contains(app.Requests("Reman_Unit_Search"), l => l.Contains("?Model=DFCA3&") && l.Contains("-> 200"));
+            var ins = app.Vm<InstallationReportCreatePageViewModel>().InsMgr;
+            var seedUnits = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "server", "seed.json")))["units"]["DFCA3"];
+            Assert.Equal(seedUnits.Select(u => (string)u["unitCd"]), ins.Units.Select(u => u.UnitCode));
+            Assert.Equal(seedUnits.Select(u => (string)u["unitNm"]["en"]), ins.UnitNames);
+            Assert.Equal("DFCA3", ins.CReport.ModelCode);
+
+            // removal part from a 16-character QR, installed part from a "part/serial" QR
+            app.Tap("InputQRRemovalCmd");
+            app.WaitForPage<SearchReportQRCodePage>();
+            app.QrFrame("0000123456ABC123").WaitForPage<InstallationReportCreatePage>();
+            app.Tap("InputQRInstallCmd");
+            app.WaitForPage<SearchReportQRCodePage>();
+            app.QrFrame("9876543/77").WaitForPage<InstallationReportCreatePage>();
+            Assert.Equal(("123456", "ABC123"), (ins.CReport.RemovePartsNo, ins.CReport.RemovePartsSerialNumber));
+            Assert.Equal(("9876543", "77"), (ins.CReport.InstallPartsNo, ins.CReport.InstallPartsSerialNumber));
+            app.Set("InsMgr.CReport.RemoveDate", new DateTime(2024, 5, 1)).Set("InsMgr.CReport.InstallDate", new DateTime(2024, 5, 3));
+
+            // harmless mistake: no unit chosen -> dialog 16660, nothing sent
+            app.Tap(App.Text("Common_Save"));
+            Assert.Contains(App.Text("InstalltionReportCreate_DialogMsg_ReportSaveValidation_UnitCode"), app.Dialogs.Last());
+            Assert.Empty(app.Requests("Reman_Install_Parts_Report_Registration"));
+
+            // choose the second unit, send
+            app.Set("InsMgr.CReport.UnitType", 1);
+            Assert.Equal("02", ins.CReport.UnitCd);
+            app.Tap(App.Text("Common_Save"));
+            app.WaitForPage<ReportListPage>();
+            var line = Assert.Single(app.Requests("Reman_Install_Parts_Report_Registration"));
+            Assert.Contains("POST", line);
+            Assert.Contains("-> 200", line);
+            Assert.Contains("UnitCd=02", line);
+            var reportNo = line.Substring(line.IndexOf("ReportNo=") + 9).Split(' ')[0];
+            using (var db = app.Db())
+            {
+                var row = db.Table<DBInstallationInspectionReport>().Single();
+                Assert.Equal(reportNo, row.ReportId);
+                Assert.False(row.Temporary);
+                Assert.Equal(new DateTime(2024, 5, 1), row.RemoveDate);
+            }
+            Assert.Contains(app.Vm<ReportListPageViewModel>().RLMgr.DisplayReportList, r => r is InstallationInspectionReport && r.ReportId == reportNo);
+        }
+    }
+}

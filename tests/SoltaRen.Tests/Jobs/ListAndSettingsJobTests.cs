@@ -1,0 +1,184 @@
+using System;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using SoltaRen.Database.Models;
+using SoltaRen.Models;
+using SoltaRen.Models.Core;
+using SoltaRen.ViewModels;
+using SoltaRen.Views;
+using Xunit;
+
+namespace SoltaRen.Tests.Jobs
+{
+    [Collection("Jobs")]
+    public class ListAndSettingsJobTests
+    {
+        static JObject Seed => JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "server", "seed.json")));
+
+        /// <summary>J-8 on two phones: "no" to the held-machine question (harmless), then "yes" on another phone.</summary>
+        [Fact]
+        public void HeldMachineData() { Job.Run(DeclineHeldMachineJob); Job.Run(HeldMachineJob); }
+
+        static void DeclineHeldMachineJob()
+        {
+            var app = App.Launch();
+            app.Answer(App.Text("Common_No"));
+            SessionJobTests.LoginAndAgree(app);
+            Assert.Contains(app.Dialogs, d => d.Contains(App.Text("SoltaRenDialogMsg_AskDownloadHeldMachineAllInfo")));
+            Assert.Equal(true, app.Properties["PropertiesDictionaryKeyInitialSuggest"]);
+            Assert.Empty(app.Requests("Common_HeldMachine_All_Search"));
+            Assert.Equal(0, app.Count("DBHeldMachineSearchData"));
+        }
+
+        static void HeldMachineJob()
+        {
+            var app = App.Launch();
+            app.Answer(App.Text("Common_Yes"));
+            SessionJobTests.LoginAndAgree(app);
+            app.WaitFor(() => app.Dialogs.Any(d => d.Contains(App.Text("SoltaRenDialogMsg_LoadSuggestDataResult"))), "the download-complete dialog");
+            var line = Assert.Single(app.Requests("Common_HeldMachine_All_Search"));
+            Assert.Contains("?Lmt=10000&Start=1 -> 200", line);
+            var machines = Seed["machines"];
+            using (var db = app.Db())
+            {
+                var rows = db.Table<DBHeldMachineSearchData>().ToList();
+                Assert.Equal(machines.Count(), rows.Count);
+                Assert.Equal(machines.Select(m => (string)m["SerialNo"]).OrderBy(s => s), rows.Select(r => r.SerialNumber).OrderBy(s => s));
+            }
+            Assert.Equal(true, app.Properties["PropertiesDictionaryKeyInitialSuggest"]);
+        }
+
+        /// <summary>"+" → core return report for this machine, the items a draft needs, "temporary save" → back on the list.</summary>
+        static void CoreDraft(App app, string serial, string hours)
+        {
+            app.Tap("OnReportTypeSelecedCommand", app.Vm<ReportListPageViewModel>().RLMgr._reportType.IndexOf(App.Text("Choices_Core_Return")));
+            app.WaitForPage<SearchByMachineryInformationPage>();
+            app.Set("ModelCode", "DFCA3").Set("Serial", serial).Tap("OnClickedCommandAsync", SoltaRen.Controls.Cell.MachineSearchFooter.ClickValue.Search);
+            app.Tap("OnItemSelectedCommandAsync", ((System.Collections.IList)app.Get("MachineList"))[0]);
+            app.WaitForPage<CoreReportCreatePage>();
+            foreach (var capture in new[] { "OnCaptureClickedCommndAsync", "OnCaptureClickedCommndAsync2", "OnCaptureClickedCommndAsync3" })
+            {
+                app.Camera(App.MakeJpeg(capture + ".jpg")).Tap(capture).WaitForPage<CoreCapturePage>();
+                app.Back().WaitForPage<CoreReportCreatePage>();
+            }
+            Android.Host.MainThread.Invoke(() =>
+            {
+                var picker = Descendants(app.Page).OfType<SoltaRen.Controls.Picker>().Single(p => p.PickerType == SoltaRen.Controls.Picker.Type.CoreInspectionItem);
+                picker.SelectedIndex = picker.ItemsSource.IndexOf("Cylinder");
+            });
+            app.Set("CoreMgr.CReport.PartsNo", "9251874PU").Set("CoreMgr.CReport.OrderNo", "1N48367001329").Set("CoreMgr.CReport.OperatingTime", hours);
+            app.Answer(App.Text("Common_Ok")).Tap("OnClickedCommandAsync", CoreReportCreatePageViewModel.ButtonId.TemporarySave);
+            app.WaitForPage<ReportListPage>();
+        }
+
+        static System.Collections.Generic.IEnumerable<Xamarin.Forms.Element> Descendants(Xamarin.Forms.Element e) =>
+            new[] { e }.Concat(((Xamarin.Forms.IElementController)e).LogicalChildren.SelectMany(Descendants));
+
+        /// <summary>J-7 / J-19: two drafts listed as not uploaded; sorted by operating hours (saved); one opened into its page.</summary>
+        [Fact]
+        public void ReportList() => Job.Run(ReportListJob);
+
+        static void ReportListJob()
+        {
+            var app = SessionJobTests.LoginAndAgree();
+            var list = app.Vm<ReportListPageViewModel>().RLMgr;
+            Assert.Empty(list.DisplayReportList);
+            Assert.False(list.Properties.Sortable);
+            CoreDraft(app, "502013", "1018");
+            CoreDraft(app, "502114", "3250");
+            Report[] Listed() => Android.Host.MainThread.Invoke(() => list.DisplayReportList.Cast<Report>().ToArray());
+            Assert.Equal(new[] { "502114", "502013" }, Listed().Select(r => r.SerialNumber));   // newest first
+            Assert.All(Listed(), r => Assert.True(r.IsTemporary && r.ReportId == ""));
+            Assert.True(list.Properties.Sortable);
+
+            // harmless mistake: choosing the order already shown saves nothing
+            app.Tap("SortCommand", 0);
+            Assert.False(app.Properties.ContainsKey("PropertiesDictionaryKeySortCondition"));
+
+            app.Tap("SortCommand", 3);   // operating hours ascending
+            Assert.Equal(new[] { 1018, 3250 }, Listed().Select(r => r.OperatingTime));
+            Assert.Equal(3, app.Properties["PropertiesDictionaryKeySortCondition"]);
+            Assert.Equal(App.Text("Common_SortCondition_OperatingTime_Inc"), ((ApplicationManager)app.Get("AppMgr")).ApplicationSettings.ReportSortingConditionsAsString);
+
+            app.Tap("OnItemSelectedCommandAsync", Listed()[1]);
+            app.WaitForPage<CoreReportCreatePage>();
+            Assert.Equal(("502114", 3250), (app.Vm<CoreReportCreatePageViewModel>().CoreMgr.CReport.SerialNumber, app.Vm<CoreReportCreatePageViewModel>().CoreMgr.CReport.OperatingTime));
+        }
+
+        /// <summary>The user opens the side menu (the hamburger) and taps the entry with this text.</summary>
+        static App Menu(App app, string text)
+        {
+            Android.Host.MainThread.Invoke(() => ((Xamarin.Forms.FlyoutPage)Xamarin.Forms.Application.Current.MainPage).IsPresented = true);
+            return app.Settle().Tap(App.Text(text));
+        }
+
+        /// <summary>J-24: "update home position" for all held machines, then nearby (wide radius); the settings after a restart.</summary>
+        [Fact]
+        public void Settings() => Job.Run(UpdateHomePositionJob, SettingsAfterRestartJob);
+
+        static void UpdateHomePositionJob()
+        {
+            var app = App.Launch();
+            app.Answer(App.Text("Common_No"));
+            SessionJobTests.LoginAndAgree(app);
+            Menu(app, "Setting_Title").WaitForPage<SettingPage>();
+
+            app.Set("AppManager.ApplicationSettings.IsSearchAll", true).Tap("OnUpdateHomeClickedCommandAsync");
+            Assert.Contains(App.Text("SoltaRenDialogMsg_AskDownloadHeldMachineAllInfo"), app.Dialogs[app.Dialogs.Count - 2]);
+            Assert.Contains(App.Text("SoltaRenDialogMsg_LoadSuggestDataResult"), app.Dialogs.Last());
+            Assert.Single(app.Requests("Common_HeldMachine_All_Search"));
+            Assert.Equal(Seed["machines"].Count(), app.Count("DBHeldMachineSearchData"));
+
+            // harmless mistake: "nearby" before the phone has a position -> dialog 3, nothing sent
+            app.Set("AppManager.ApplicationSettings.IsSearchAll", false).Set("AppManager.ApplicationSettings.IsWideArea", true)
+               .Set("AppManager.ApplicationSettings.IsVisiableReportType", true).Tap("OnUpdateHomeClickedCommandAsync");
+            Assert.Contains(App.Text("Common_DialogMsg_LocationNotAvailable"), app.Dialogs.Last());
+            Assert.Empty(app.Requests("Common_HeldMachine_Search"));
+
+            app.Location(35.6812, 139.7671).Tap("OnUpdateHomeClickedCommandAsync");   // Tokyo, radius 0.5 x 900 + 100 = 550 km
+            Assert.Contains(App.Text("SoltaRenDialogMsg_AskSetHomePosition"), app.Dialogs[app.Dialogs.Count - 2]);
+            Assert.Contains("?Lat=35.6812&Lon=139.7671&Rds=550&Lmt=10000&Start=1 -> 200", Assert.Single(app.Requests("Common_HeldMachine_Search")));
+            using (var db = app.Db())   // the seed machines within 550 km of Tokyo (Tokyo x3, Osaka)
+                Assert.Equal(new[] { "001234", "300555", "502013", "502114" }, db.Table<DBHeldMachineSearchData>().ToList().Select(r => r.SerialNumber).OrderBy(x => x));
+            Assert.Equal(DateTime.Now.ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture), app.Properties["PropertiesDictionaryKeyLastUpdateDate"]);
+            Assert.Equal((35.6812, 139.7671), ((double)app.Properties["PropertiesDictionaryKeyHomeLatitude"], (double)app.Properties["PropertiesDictionaryKeyHomeLongitude"]));
+        }
+
+        static void SettingsAfterRestartJob()
+        {
+            var app = SessionJobTests.LoginAndAgree();
+            Assert.Equal(7, app.Vm<ReportListPageViewModel>().RLMgr._reportType.Count);   // report types shown
+            Menu(app, "Setting_Title").WaitForPage<SettingPage>();
+            var settings = ((ApplicationManager)app.Get("AppManager")).ApplicationSettings;
+            Assert.Equal((false, true, true, 0.5f), (settings.IsSearchAll, settings.IsWideArea, settings.IsVisiableReportType, settings.SliderValue));
+            Assert.Equal((35.6812, 139.7671), (settings.HomeLatitude, settings.HomeLongitude));
+            Assert.Equal(DateTime.Now.ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture), settings.HomeLastUpdateDate);
+        }
+
+        /// <summary>J-25: the help manual from the menu: "no" with none stored (harmless), then downloaded, stored and opened.</summary>
+        [Fact]
+        public void HelpManual() => Job.Run(HelpManualJob);
+
+        static void HelpManualJob()
+        {
+            var app = SessionJobTests.LoginAndAgree();
+
+            // harmless mistake: "no" to the download with no manual on the phone -> "not found", nothing opened
+            app.Answer(App.Text("Common_No"));
+            Menu(app, "Menu_Label_manual");
+            Assert.Contains(App.Text("Common_DialogMsg_AskManualDownload_NoExists"), app.Dialogs.Last());
+            Assert.Empty(app.Requests("Common_HelpManual_Download"));
+            Assert.Empty(Android.Host.DeviceState.StartedIntents);
+
+            app.Answer(App.Text("Common_Yes"), App.Text("Common_Ok"));
+            Menu(app, "Menu_Label_manual");
+            Assert.Contains(App.Text("Common_DialogMsg_ResultManualDownload"), app.Dialogs.Last());
+            Assert.Contains("?AppCode=4&LangId=", Assert.Single(app.Requests("Common_HelpManual_Download")));
+            var file = Directory.GetFiles(App.DataFolder, "SoltaRen_HelpManual.pdf", SearchOption.AllDirectories).Single();
+            Assert.Equal((string)Seed["manuals"]["en"], System.Text.Encoding.Latin1.GetString(File.ReadAllBytes(file)));
+            var intent = Assert.Single(Android.Host.DeviceState.StartedIntents);
+            Assert.Equal(("android.intent.action.VIEW", "application/pdf"), (intent.Action, intent.Type));
+        }
+    }
+}

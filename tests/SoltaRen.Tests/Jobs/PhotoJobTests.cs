@@ -1,0 +1,214 @@
+using System;
+using System.IO;
+using System.Linq;
+using Android.Graphics;
+using Android.Host;
+using Android.Views;
+using SoltaRen.Controls;
+using SoltaRen.Controls.Cell;
+using SoltaRen.Database.Models;
+using SoltaRen.Droid.CustomRenderers;
+using SoltaRen.Droid.CustomViews;
+using SoltaRen.Models;
+using SoltaRen.Views;
+using Xunit;
+
+namespace SoltaRen.Tests.Jobs
+{
+    /// <summary>J-20, J-21, J-23: a core report's photo rotated, annotated, deleted and saved to the album.</summary>
+    [Collection("Jobs")]
+    public class PhotoJobTests
+    {
+        [Fact]
+        public void SaveToAlbum() => Job.Run(SaveToAlbumJob);
+
+        [Fact]
+        public void RotateSentPhoto() => Job.Run(RotateSentPhotoJob);
+
+        [Fact]
+        public void AnnotatePhoto() => Job.Run(AnnotatePhotoJob);
+
+        [Fact]
+        public void DeletePhoto() => Job.Run(DeletePhotoJob);
+
+        /// <summary>Logs in, starts a core report for a machine found by model and takes "entire" photos with the camera.</summary>
+        static App NewReport(int photos)
+        {
+            var app = SessionJobTests.LoginAndAgree();
+            app.Tap("OnReportTypeSelecedCommand", ((ReportListManager)app.Get("RLMgr"))._reportType.IndexOf(App.Text("Choices_Core_Return")));
+            app.WaitForPage<SearchByMachineryInformationPage>();
+            app.Set("ModelCode", "DFCA3").Tap("OnClickedCommandAsync", MachineSearchFooter.ClickValue.Search);
+            app.Tap("OnItemSelectedCommandAsync", ((System.Collections.IList)app.Get("MachineList"))[0]);
+            app.WaitForPage<CoreReportCreatePage>();
+            for (var i = 1; i <= photos; i++)
+            {
+                app.Camera(App.MakeJpeg($"entire{i}.jpg", 64, 48)).Tap("OnCaptureClickedCommndAsync");
+                app.WaitForPage<CoreCapturePage>();
+                app.Back().WaitForPage<CoreReportCreatePage>();
+            }
+            return app;
+        }
+
+        /// <summary>Taps the report's "entire" photo: CorePartsEditPage.</summary>
+        static App OpenPhoto(App app)
+        {
+            app.Tap("OnMainPartsCommand", new DisplayPartsView.ClickResult(DisplayPartsView.CommandType.MainItemClick, 0));
+            app.WaitForPage<CorePartsEditPage>();
+            return app;
+        }
+
+        /// <summary>Send (confirmed) with what the server needs besides the machine and the photos.</summary>
+        static App Send(App app)
+        {
+            var page = app.Page;
+            MainThread.Invoke(() =>
+            {
+                var picker = Descendants(page).OfType<SoltaRen.Controls.Picker>().Single(p => p.PickerType == SoltaRen.Controls.Picker.Type.CoreInspectionItem);
+                picker.SelectedIndex = 0;
+            });
+            app.Set("CoreMgr.CReport.PartsNo", "9251874PU").Set("CoreMgr.CReport.OrderNo", "1N48367001329")
+               .Set("CoreMgr.CReport.ReturnType", 0).Set("CoreMgr.CReport.RemanCenter", 0);
+            app.Answer(App.Text("Common_Ok")).Tap("OnClickedCommandAsync", ViewModels.CoreReportCreatePageViewModel.ButtonId.Save);
+            app.WaitForPage<ReportListPage>();
+            return app;
+        }
+
+        /// <summary>The edit button: PictureEditPage. The screen (750x1334) shows its editor: as Android's platform does when the page
+        /// is pushed, the editor's renderer is made then (the headless platform makes none), and it is laid out and drawn once.</summary>
+        static NativeEditPictureView Edit(App app)
+        {
+            NativeEditPictureViewRenderer renderer = null;
+            EventHandler<Xamarin.Forms.ElementEventArgs> attach = (s, e) =>
+            {
+                if (e.Element is EditPictureView v) renderer = (NativeEditPictureViewRenderer)Xamarin.Forms.Platform.Android.Platform.CreateRendererWithContext(v, app.Launcher.Activity);
+            };
+            MainThread.Invoke(() => Xamarin.Forms.Application.Current.DescendantAdded += attach);
+            app.Tap("OnEditPictureClickedCommandAsync").WaitForPage<PictureEditPage>();
+            MainThread.Invoke(() =>
+            {
+                Xamarin.Forms.Application.Current.DescendantAdded -= attach;
+                renderer.Control.Layout(0, 0, 750, 1334);
+                renderer.Control.Draw(new Canvas(Bitmap.CreateBitmap(750, 1334, Bitmap.Config.Argb8888)));
+            });
+            return renderer.Control;
+        }
+
+        /// <summary>A finger put down, moved and lifted on the editor.</summary>
+        static void Drag(App app, NativeEditPictureView view, float fromX, float fromY, float toX, float toY)
+        {
+            MainThread.Invoke(() =>
+            {
+                view.OnTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, fromX, fromY, 0));
+                view.OnTouchEvent(MotionEvent.Obtain(0, 10, MotionEventActions.Move, toX, toY, 0));
+                view.OnTouchEvent(MotionEvent.Obtain(0, 20, MotionEventActions.Up, toX, toY, 0));
+            });
+            app.Settle();
+        }
+
+        static System.Collections.Generic.IEnumerable<Xamarin.Forms.Element> Descendants(Xamarin.Forms.Element e) =>
+            new[] { e }.Concat(((Xamarin.Forms.IElementController)e).LogicalChildren.SelectMany(Descendants));
+
+        static void SaveToAlbumJob()
+        {
+            var app = OpenPhoto(NewReport(1));
+            var name = app.Vm<ViewModels.CorePartsEditPageViewModel>().CurrentParts.ImgNameMain;
+            var album = System.IO.Path.Combine(App.DataFolder, "sdcard", "Pictures", "GarteLix", name + ".jpg");
+
+            // harmless mistake: "copy photo", then No -> nothing saved
+            app.Answer(App.Text("Common_No")).Tap(App.Text("Common_CopyPhoto"));
+            Assert.Contains(App.Text("SoltaRen_DialogMsg_AskSavePhoto"), app.Dialogs.Last());
+            Assert.False(File.Exists(album));
+
+            app.Answer(App.Text("Common_Yes")).Tap(App.Text("Common_CopyPhoto"));
+            Assert.Contains(App.Text("Common_SavePhotoResult"), app.Dialogs.Last());
+            Assert.True(File.Exists(album), album);
+            Assert.Equal(File.ReadAllBytes(app.Vm<ViewModels.CorePartsEditPageViewModel>().CurrentParts.ImgPathMain), File.ReadAllBytes(album));
+            var images = MainThread.Invoke(() => app.Launcher.Activity.ContentResolver.Query(
+                Android.Provider.MediaStore.Images.Media.ExternalContentUri, new[] { "_data" }, null, null, null));
+            Assert.True(images.MoveToFirst());
+            Assert.Equal(album, images.GetString(0));
+        }
+
+        static void DeletePhotoJob()
+        {
+            var app = OpenPhoto(NewReport(2));
+            var mgr = app.Vm<ViewModels.CorePartsEditPageViewModel>().CoreMgr;
+            var shown = app.Vm<ViewModels.CorePartsEditPageViewModel>().CurrentParts;
+
+            // the job: delete the photo shown, confirm (20481) -> done (20482); one "entire" photo is left
+            app.Answer(App.Text("Common_Ok")).Tap(App.Text("Common_Delete"));
+            Assert.Contains(App.Text("SoltaRenDialogMsg_DeletePartsInformation"), app.Dialogs[app.Dialogs.Count - 2]);
+            Assert.Contains(App.Text("SoltaRenDialogMsg_DeletePartsInformation_Result"), app.Dialogs.Last());
+            var left = Assert.Single(mgr.CPartsList);
+            Assert.NotEqual(shown.ImgPathMain, left.ImgPathMain);
+
+            // harmless mistake: deleting the last one is refused (20483), no confirmation asked
+            var dialogs = app.Dialogs.Count;
+            app.Tap(App.Text("Common_Delete"));
+            Assert.Equal(dialogs + 1, app.Dialogs.Count);
+            Assert.Contains(App.Text("SoltaRenDialogMsg_RequiredLeastThanOnePartsDataAtPartsDelete"), app.Dialogs.Last());
+            Assert.Same(left, Assert.Single(mgr.CPartsList));
+
+            // back on the report, its "entire" row shows the one photo left
+            app.Back().WaitForPage<CoreReportCreatePage>();
+            Assert.Equal(left.ImgPathMain, Assert.Single(app.Vm<ViewModels.CoreReportCreatePageViewModel>().CoreMgr.CPartsList).ImgPathMain);
+        }
+
+        static void RotateSentPhotoJob()
+        {
+            var app = Send(NewReport(1));
+            Assert.Single(app.Requests("Common_File_Registration"));
+            string sent;
+            using (var db = app.Db()) sent = db.Table<DBParts>().Single().FileId;
+            Assert.False(string.IsNullOrEmpty(sent));
+
+            // the sent report again, its photo turned left
+            app.Tap("OnItemSelectedCommandAsync", ((ReportListManager)app.Get("RLMgr")).DisplayReportList.Single());
+            app.WaitForPage<CoreReportCreatePage>();
+            OpenPhoto(app).Tap("OnRotatePictureClickedCommand");
+            // harmless mistake: four more turns (a full circle too many) leave it turned left once
+            for (var i = 0; i < 4; i++) app.Tap("OnRotatePictureClickedCommand");
+            Assert.Equal(270, app.Vm<ViewModels.CorePartsEditPageViewModel>().CurrentParts.RotateDegrees);
+            app.Back().WaitForPage<CoreReportCreatePage>();
+
+            // sent again: the turned photo is registered anew (cleared FileId), the report carries the new id
+            Send(app);
+            Assert.Equal(2, app.Requests("Common_File_Registration").Count(l => l.Contains("-> 200")));
+            Assert.Equal(2, app.Requests("Reman_Report_Registration").Count(l => l.Contains("-> 200")));
+            using (var db = app.Db())
+            {
+                var parts = db.Table<DBParts>().Single();
+                Assert.Equal(8, parts.Orientation);
+                Assert.NotEqual(sent, parts.FileId);
+                Assert.False(string.IsNullOrEmpty(parts.FileId));
+            }
+        }
+
+        static void AnnotatePhotoJob()
+        {
+            var app = OpenPhoto(NewReport(1));
+            var path = app.Vm<ViewModels.CorePartsEditPageViewModel>().CurrentParts.ImgPathMain;
+            var taken = File.GetLastWriteTimeUtc(path);
+
+            // harmless mistake: a marker from the palette (first slot at 110,1224) dropped on the trash (646,1230) is not kept,
+            // so Back leaves at once and the photo stays as it was
+            var editor = Edit(app);
+            Assert.Equal(path, app.Get("Path"));
+            Drag(app, editor, 110, 1224, 646, 1230);
+            Assert.Equal(0, app.Get("MarkerCount"));
+            var dialogs = app.Dialogs.Count;
+            app.Back().WaitForPage<CorePartsEditPage>();
+            Assert.Equal(dialogs, app.Dialogs.Count);
+            Assert.Equal(taken, File.GetLastWriteTimeUtc(path));
+
+            // the job: a marker dragged onto the photo, Back -> "save the edited picture?" OK -> written over the photo file
+            editor = Edit(app);
+            Drag(app, editor, 110, 1224, 375, 600);
+            Assert.Equal(1, app.Get("MarkerCount"));
+            app.Answer(App.Text("Common_Ok")).Back();
+            Assert.Contains(App.Text("SoltaRenDialogMsg_AskSaveEditedPicture"), app.Dialogs.Last());
+            app.WaitForPage<CorePartsEditPage>();
+            Assert.NotEqual(taken, File.GetLastWriteTimeUtc(path));
+        }
+    }
+}

@@ -1,0 +1,163 @@
+using System.Linq;
+using SoltaRen.Controls;
+using SoltaRen.Database.Models;
+using SoltaRen.Models;
+using SoltaRen.ViewModels;
+using SoltaRen.Views;
+using Xamarin.Forms;
+using Xunit;
+
+namespace SoltaRen.Tests.Jobs
+{
+    /// <summary>J-16 acceptance (receive) inspection report: the core report looked up, check items and photos, send.</summary>
+    [Collection("Jobs")]
+    public class ReceiveReportJobTests
+    {
+        [Fact]
+        public void AcceptanceByTypedNumber() => Job.Run(AcceptanceByTypedNumberJob);
+
+        [Fact]
+        public void AcceptanceByQr() => Job.Run(AcceptanceByQrJob);
+
+        [Fact]
+        public void AcceptanceManualInput() => Job.Run(AcceptanceManualInputJob);
+
+        /// <summary>Log in, switch on "show report types" in Settings, back to the list, choose the report type.</summary>
+        static App NewReceiveReport(string choice)
+        {
+            var app = SessionJobTests.LoginAndAgree();
+            Menu(app, "Setting_Title");
+            app.WaitForPage<SettingPage>();
+            app.Set("AppManager.ApplicationSettings.IsVisiableReportType", true);
+            Menu(app, "Menu_Label_report");
+            app.WaitForPage<ReportListPage>();
+            var choices = app.Vm<ReportListPageViewModel>().RLMgr._reportType;
+            app.Tap("OnReportTypeSelecedCommand", choices.IndexOf(App.Text(choice)));
+            app.WaitForPage<ReceiveReportCreatePage>();
+            return app;
+        }
+
+        /// <summary>The user opens the side menu (the hamburger) and taps the entry with this text.</summary>
+        static App Menu(App app, string text)
+        {
+            Android.Host.MainThread.Invoke(() => ((FlyoutPage)Application.Current.MainPage).IsPresented = true);
+            return app.Settle().Tap(App.Text(text));
+        }
+
+        static ReceiveInspectionManager Rcv(App app) => app.Vm<ReceiveReportCreatePageViewModel>().RcvMgr;
+
+        static void TypeReportNo(App app, string reportNo)
+        {
+            Android.Host.Dialogs.EnqueueText(reportNo);
+            app.Tap(App.Text("ManualReportCreate_Button_ID"));
+        }
+
+        static void AcceptanceByTypedNumberJob()
+        {
+            var app = NewReceiveReport("Choices_Acceptance_Inspection");
+            Assert.True((bool)app.Get("IsShowReceive"));
+
+            // the core report by its typed number fills the report
+            TypeReportNo(app, "1381");
+            Assert.Single(app.Requests("Reman_ReportHeader_Search"), l => l.Contains("?ReportNo=1381 -> 200"));
+            var r = Rcv(app).Report;
+            Assert.Equal(("DFCA3", "502013", "HCMDFCA3L00502013", 1018), (r.ModelCode, r.SerialNumber, r.Pin, r.OperatingTime));
+            Assert.Equal(("1N48367001329", "01", "9251874PU", "1", "1381"), (r.OrderNo, r.CoreCode, r.PartsNo, r.Number, r.OriginalReportNo));
+            Assert.NotEmpty(Rcv(app).Headers);
+
+            // an "entire" photo, a photo of the exterior check group, the check items, "abnormal"
+            app.Camera(App.MakeJpeg("entire.jpg")).Tap("OnCaptureClickedCommndAsync");
+            app.WaitForPage<ReceiveCapturePage>();
+            app.Back().WaitForPage<ReceiveReportCreatePage>();
+            var exterior = Rcv(app).Headers.First(h => h.CheckGroupCode == "09");
+            app.Camera(App.MakeJpeg("exterior.jpg")).Tap("ClickCommandAsync", new ExpandableListView.Result(ExpandableListView.Mode.Photo, exterior));
+            Assert.Equal(1, exterior.ThumbnailCount);
+            var items = Rcv(app).Items.Count;
+            Android.Host.MainThread.Invoke(() => { foreach (var item in Rcv(app).Items) item.State = 1; });
+            app.Tap(App.Text("ManualReportCreate_Button_Yes"));
+            Assert.True(Rcv(app).Report.ExteriorAbnormality);
+
+            // harmless mistake: the core needs a factory management number -> 16659, nothing sent
+            app.Tap("SaveCommandAsync");
+            Assert.Contains(App.Text("SoltaRen_DialogMsg_ReportSaveValidation_FactoryManageNo"), app.Dialogs.Last());
+            Assert.Empty(app.Requests("Reman_Report_Registration"));
+
+            // the factory management number from its QR, then send
+            app.Tap("OnQRCaptureClickedCommndAsync").WaitForPage<SearchReportQRCodePage>();
+            app.QrFrame("F-900").WaitForPage<ReceiveReportCreatePage>();
+            Assert.Equal("F-900", Rcv(app).Report.FactoryManageNo);
+            app.Answer(App.Text("Common_Ok")).Tap("SaveCommandAsync");
+            app.WaitForPage<ReportListPage>();
+            Assert.Equal(2, app.Requests("Common_File_Registration").Count(l => l.Contains("-> 200")));
+            var sent = Assert.Single(app.Requests("Reman_Report_Registration"));
+            Assert.Contains($"-> 200 result=0 ReportNo=1384 ReportType=RS3 photos=2 results={items}", sent);   // abnormal: every check item
+            using (var db = app.Db())
+                Assert.Equal("1384", db.Table<DBCommonInspectionReport>().Single().ReportId);
+
+            // the server stored it: the same core report is now refused as already accepted (E26)
+            app.Tap("OnReportTypeSelecedCommand", app.Vm<ReportListPageViewModel>().RLMgr._reportType.IndexOf(App.Text("Choices_Acceptance_Inspection")));
+            app.WaitForPage<ReceiveReportCreatePage>();
+            TypeReportNo(app, "1381");
+            Assert.Contains(App.Text("Common_DialogMsg_Error_AcceptedReceive"), app.Dialogs.Last());
+        }
+
+        static void AcceptanceByQrJob()
+        {
+            var app = NewReceiveReport("Choices_Acceptance_Inspection");
+
+            // harmless mistake: a core report that was already accepted (seed 1382 -> E26) is refused with its message
+            TypeReportNo(app, "1382");
+            Assert.Contains(App.Text("Common_DialogMsg_Error_AcceptedReceive"), app.Dialogs.Last());
+            Assert.False(Rcv(app).Report.ShowReportInfo);
+
+            // the core report by QR (searched as a core return report, RS1)
+            app.Tap(App.Text("ManualReportCreate_Button_QR")).WaitForPage<SearchReportQRCodePage>();
+            app.QrFrame("1381").WaitForPage<ReceiveReportCreatePage>();
+            Assert.Single(app.Requests("Reman_ReportHeader_Search"), l => l.Contains("?ReportNo=1381&ReportType=RS1 -> 200"));
+            var r = Rcv(app).Report;
+            Assert.Equal(("DFCA3", "502013", "01", "1381"), (r.ModelCode, r.SerialNumber, r.CoreCode, r.OriginalReportNo));
+            Assert.True((bool)app.Get("IsShowReportInfo"));
+        }
+    
+        static void AcceptanceManualInputJob()
+        {
+            var app = NewReceiveReport("Choices_Acceptance_Inspection_Manual_Input");
+            Assert.True((bool)app.Get("IsShowManualReceive"));
+            Assert.False((bool)app.Get("IsShowReceive"));
+
+            // typed by hand: machine, order, parts and factory numbers; an "entire" photo; "no abnormality"
+            app.Set("RcvMgr.Report.ModelCode", "ZX200").Set("RcvMgr.Report.SerialNumber", "001234").Set("RcvMgr.Report.OperatingTime", "8120")
+               .Set("RcvMgr.Report.OrderNo", "1N48367001400").Set("RcvMgr.Report.PartsNo", "9251874PU").Set("RcvMgr.Report.FactoryManageNo", "F-777");
+            app.Camera(App.MakeJpeg("entire.jpg")).Tap("OnCaptureClickedCommndAsync");
+            app.WaitForPage<ReceiveCapturePage>();
+            app.Back().WaitForPage<ReceiveReportCreatePage>();
+            app.Tap(App.Text("ManualReportCreate_Button_No"));
+
+            // harmless mistake: no core chosen yet -> 16646, nothing sent
+            app.Tap("SaveCommandAsync");
+            Assert.Contains(App.Text("SoltaRen_DialogMsg_ReportSaveValidation_CoreProductCdData"), app.Dialogs.Last());
+            Assert.Empty(app.Requests("Reman_Report_Registration"));
+
+            // the core from the picker brings its check groups; then send
+            string cylinder;
+            using (var db = app.Db()) cylinder = db.Table<DBMasterReInspectionItem>().First(x => x.CoreCode == "01").CoreName;
+            var page = app.Page;
+            Android.Host.MainThread.Invoke(() =>
+            {
+                var picker = page.Descendants().OfType<TitledPicker>().Single(x => x.PickerType == SoltaRen.Controls.Picker.Type.InspectionItem);
+                picker.SelectedIndex = picker.ItemsSource.IndexOf(cylinder);
+            });
+            app.Settle();
+            Assert.Equal("01", Rcv(app).Report.CoreCode);
+            var exterior = Rcv(app).Items.Count(x => x.CheckGroupCode == "09");
+            Assert.True(exterior < Rcv(app).Items.Count);
+            app.Answer(App.Text("Common_Ok")).Tap("SaveCommandAsync");
+            app.WaitForPage<ReportListPage>();
+            var sent = Assert.Single(app.Requests("Reman_Report_Registration"));
+            Assert.Contains("-> 200 result=0 ReportNo=1384 ReportType=RS", sent);
+            Assert.EndsWith($" photos=1 results={exterior}", sent.TrimEnd());   // no abnormality: only the exterior group
+            using (var db = app.Db())
+                Assert.Equal(("1384", "CSR4", "F-777"), db.Table<DBCommonInspectionReport>().Select(x => (x.ReportId, x.InspectionCategory, x.FactoryManageNo)).Single());
+        }
+    }
+}

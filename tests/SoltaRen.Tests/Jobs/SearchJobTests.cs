@@ -1,0 +1,199 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.Host;
+using GarteLix.Network.Model;
+using SoltaRen.Controls.Cell;
+using SoltaRen.Effect;
+using SoltaRen.Models;
+using SoltaRen.ViewModels;
+using SoltaRen.Views;
+using Xamarin.Forms;
+using Xunit;
+
+namespace SoltaRen.Tests.Jobs
+{
+    /// <summary>New report -> machine search (J-9 .. J-14): each search way ends with the chosen machine in the new report.</summary>
+    [Collection("Jobs")]
+    public class SearchJobTests
+    {
+        [Fact]
+        public void ChooseReportTypeAndOtherManufacturer() => Job.Run(ChooseReportTypeJob);
+
+        [Fact]
+        public void SearchNearby() => Job.Run(NearbyJob);
+
+        [Fact]
+        public void SearchByMachineData() => Job.Run(MachineDataJob);
+
+        [Fact]
+        public void SearchByQr() => Job.Run(QrStickerJob, QrPinJob);
+
+        [Fact]
+        public void SearchOffline() => Job.Run(OfflineJob);
+
+        /// <summary>J-9 and J-14: the "+" list offers the two core reports (the "show report types" setting is off);
+        /// Back from the search makes no report; "other manufacturer" opens a total-loss report with no machine.</summary>
+        static void ChooseReportTypeJob()
+        {
+            var app = SessionJobTests.LoginAndAgree(App.Launch().Answer(App.Text("Common_No")));
+            Assert.Equal(new[] { App.Text("Choices_Core_Return"), App.Text("Choices_Core_Total_Loss") }, Offered(app));
+
+            // harmless mistake: into the search and straight back -> no report
+            app.Tap("OnReportTypeSelecedCommand", 1);
+            Assert.IsType<TabbedSearchPage>(MainThread.Invoke(() => app.Page.Parent));
+            app.Back();
+            app.WaitForPage<ReportListPage>();
+            Assert.Equal(0, app.Count("DBReport"));
+
+            app.Tap("OnReportTypeSelecedCommand", 1);
+            app.Tap("OnClickedCommandAsync", MachineSearchFooter.ClickValue.OtherManufacturer);
+            var report = NewReport(app);
+            Assert.Equal("CSR2", report.InspectionCategory);
+            Assert.True(string.IsNullOrEmpty(report.ModelCode) && string.IsNullOrEmpty(report.SerialNumber) && string.IsNullOrEmpty(report.Pin));
+        }
+
+        /// <summary>J-10: the machines near the position the GPS gave, nearest first; a row fills the new report.</summary>
+        static void NearbyJob()
+        {
+            var app = SessionJobTests.LoginAndAgree(App.Launch().Answer(App.Text("Common_No")));
+            app.Tap("OnReportTypeSelecedCommand", 0);
+            Tab<SearchByLocationPage>(app);
+
+            // harmless mistake: re-search before the GPS has a position -> Common_Message_03, nothing sent
+            app.Tap("OnReSearchClickedCommandAsync", LocationSearchFooter.ButtonType.ReSearch);
+            Assert.Contains(App.Text("Common_Message_03"), app.Dialogs.Last());
+            Assert.Empty(app.Requests("Common_Machine_List_Search"));
+
+            app.Location(35.697, 139.701);
+            app.Tap("OnReSearchClickedCommandAsync", LocationSearchFooter.ButtonType.ReSearch);
+            Assert.Contains("?Lat=35.697&Lon=139.701&Rds=3&MaxNum=50&Start=1&SortKey=distance,asc ->", Assert.Single(app.Requests("Common_Machine_List_Search")));
+            var rows = Rows(app);
+            Assert.Equal(new[] { "502114", "502013" }, rows.Select(r => r.SerialNumber));
+            Assert.Equal(2, app.Get("MachineCount"));
+
+            app.Tap("OnItemSelectedCommandAsync", rows[0]);
+            Assert.Contains("?Model=DFCA3&SerialNo=502114 ->", Assert.Single(app.Requests("Common_Machine_Search")));
+            var report = NewReport(app);
+            Assert.Equal(("DFCA3", "502114", "HCMDFCA3C00502114"), (report.ModelCode, report.SerialNumber, report.Pin));
+        }
+
+        /// <summary>J-11: model and PIN typed in lower case are sent in upper case; Next asks for the following page.</summary>
+        static void MachineDataJob()
+        {
+            var app = SessionJobTests.LoginAndAgree(App.Launch().Answer(App.Text("Common_No")));
+            app.Tap("OnReportTypeSelecedCommand", 0);
+            Assert.IsType<SearchByMachineryInformationPage>(app.Page);
+
+            // harmless mistakes: no criteria -> Common_Message_36 (nothing sent); no hit -> Common_Message_27
+            app.Tap("OnClickedCommandAsync", MachineSearchFooter.ClickValue.Search);
+            Assert.Contains(App.Text("Common_Message_36"), app.Dialogs.Last());
+            Assert.Empty(app.Requests("Common_Machine_List_Search"));
+            app.Set("Serial", "999999").Tap("OnClickedCommandAsync", MachineSearchFooter.ClickValue.Search);
+            Assert.Contains(App.Text("Common_Message_27"), app.Dialogs.Last());
+            Assert.False((bool)app.Get("IsNextSearchable"));
+
+            // 101 ZX120s: a page of 100, then Next asks from the 101st; the model typed in lower case goes out in upper case
+            app.Set("Serial", "").Set("ModelCode", "zx120").Tap("OnClickedCommandAsync", MachineSearchFooter.ClickValue.Search);
+            Assert.Contains("?Model=ZX120&MaxNum=100&Start=1&SortKey=distance,asc -> 200 result=0 HitCount=101", app.Requests("Common_Machine_List_Search").Last());
+            Assert.Equal(100, Rows(app).Count);
+            Assert.True((bool)app.Get("IsNextSearchable"));
+            app.Tap("OnClickedCommandAsync", MachineSearchFooter.ClickValue.NextSearch);
+            Assert.Contains("?Model=ZX120&MaxNum=100&Start=101&", app.Requests("Common_Machine_List_Search").Last());
+            Assert.Equal(101, Rows(app).Count);
+            Assert.False((bool)app.Get("IsNextSearchable"));
+
+            // Close, then a PIN typed in lower case
+            app.Tap("OnClickedCommandAsync", MachineSearchFooter.ClickValue.Close);
+            app.Set("ModelCode", "").Set("Pin", "hcmdfca3l00502013").Tap("OnClickedCommandAsync", MachineSearchFooter.ClickValue.Search);
+            Assert.Contains("?PinVin=HCMDFCA3L00502013&MaxNum=100&Start=1&", app.Requests("Common_Machine_List_Search").Last());
+            var row = Assert.Single(Rows(app));
+
+            app.Tap("OnItemSelectedCommandAsync", row);
+            var report = NewReport(app);
+            Assert.Equal(("DFCA3", "502013", "HCMDFCA3L00502013"), (report.ModelCode, report.SerialNumber, report.Pin));
+        }
+
+        /// <summary>J-12: a sticker URL is looked up by its ID; a URL without ID is refused and the scan goes on.</summary>
+        static void QrStickerJob()
+        {
+            var app = SessionJobTests.LoginAndAgree(App.Launch().Answer(App.Text("Common_No")));
+            app.Tap("OnReportTypeSelecedCommand", 0);
+            Tab<SearchByQrCodePage>(app);
+
+            // harmless mistake: a URL with no ID -> "no machine" dialog, nothing sent
+            app.QrFrame("https://hcm.example/sticker?id=STK0002");
+            app.WaitFor(() => app.Dialogs.Count > 0, "the not-acceptable dialog");
+            Assert.Contains(App.Text("Common_DialogMsg_NoMachineResult"), app.Dialogs.Last());
+            Assert.Empty(app.Requests("Common_Machine_Search"));
+
+            app.QrFrame("https://hcm.example/sticker?ID=STK0002");
+            var report = NewReport(app);
+            Assert.Contains("?Sticker=STK0002 ->", Assert.Single(app.Requests("Common_Machine_Search")));
+            Assert.Equal(("DFCA3", "502114", "HCMDFCA3C00502114"), (report.ModelCode, report.SerialNumber, report.Pin));
+        }
+
+        /// <summary>J-12, the app started again: any other text is looked up as a PIN.</summary>
+        static void QrPinJob()
+        {
+            var app = SessionJobTests.LoginAndAgree();
+            app.Tap("OnReportTypeSelecedCommand", 0);
+            Tab<SearchByQrCodePage>(app);
+            app.QrFrame("HCMZX135E00300555");
+            var report = NewReport(app);
+            Assert.Contains("?Pinvin=HCMZX135E00300555 ->", app.Requests("Common_Machine_Search").Last());
+            Assert.Equal(("ZX135", "300555", "HCMZX135E00300555"), (report.ModelCode, report.SerialNumber, report.Pin));
+        }
+
+        /// <summary>J-13: with the held machines downloaded and no network, the two-tab offline search finds them locally.</summary>
+        static void OfflineJob()
+        {
+            var app = SessionJobTests.LoginAndAgree(App.Launch().Answer(App.Text("Common_Yes")));
+            app.WaitFor(() => app.Count("DBHeldMachineSearchData") > 0, "the held machines stored");
+            app.Online = false;
+            var before = app.ServerLog.Length;
+            app.Tap("OnReportTypeSelecedCommand", 0);
+            Assert.IsType<TabbedOfflineSearchPage>(MainThread.Invoke(() => app.Page.Parent));
+
+            // harmless mistake: a serial no machine has -> Common_Message_27
+            app.Set("Serial", "777").Tap("OnClickedCommandAsync", MachineSearchFooter.ClickValue.Search);
+            app.WaitFor(() => app.Dialogs.Any(d => d.Contains(App.Text("Common_Message_27"))), "the no-hit dialog");
+
+            app.Set("Serial", "1234").Tap("OnClickedCommandAsync", MachineSearchFooter.ClickValue.Search);
+            var row = Assert.Single(Rows(app));
+            app.Tap("OnItemSelectedCommandAsync", row);
+            var report = NewReport(app);
+            Assert.Equal(("ZX200", "001234", "HCMZX200K00001234"), (report.ModelCode, report.SerialNumber, report.Pin));
+            Assert.Equal(before, app.ServerLog.Length);
+        }
+
+        // ---- steps ----
+
+        /// <summary>The texts the red "+" button's list offers.</summary>
+        static string[] Offered(App app) => MainThread.Invoke(() =>
+        {
+            var add = app.Vm<ReportListPageViewModel>().OnReportTypeSelecedCommand;
+            var button = app.Page.LogicalChildren.SelectMany(Descendants).First(e => AddPicker.GetCommand(e) == add);
+            return AddPicker.GetItemsSource(button).Cast<string>().ToArray();
+        });
+
+        static IEnumerable<Element> Descendants(Element e) => new[] { e }.Concat(((IElementController)e).LogicalChildren.SelectMany(Descendants));
+
+        /// <summary>The user taps the tab that shows this page.</summary>
+        static void Tab<TPage>(App app) where TPage : Page
+        {
+            MainThread.Invoke(() => { var tabs = (TabbedPage)app.Page.Parent; tabs.CurrentPage = tabs.Children.OfType<TPage>().First(); });
+            app.WaitForPage<TPage>();
+        }
+
+        static List<ResponseModelCommonMachineListSearch.Data> Rows(App app) => MainThread.Invoke(() =>
+            ((IEnumerable<ResponseModelCommonMachineListSearch.Data>)app.Get("MachineList")).ToList());
+
+        /// <summary>The new report the create page shows.</summary>
+        static Report NewReport(App app)
+        {
+            app.WaitForPage<CoreReportCreatePage>();
+            return MainThread.Invoke(() => app.Vm<CoreReportCreatePageViewModel>().CoreMgr.CReport);
+        }
+    }
+}

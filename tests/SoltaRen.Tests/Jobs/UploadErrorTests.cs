@@ -1,0 +1,101 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Input;
+using SoltaRen.Controls.Cell;
+using SoltaRen.Database.Models;
+using SoltaRen.Models;
+using SoltaRen.ViewModels;
+using SoltaRen.Views;
+using Xamarin.Forms;
+using Xunit;
+
+namespace SoltaRen.Tests.Jobs
+{
+    /// <summary>
+    /// The upload's error path: the server refuses an installation report registration. The report stays a draft in
+    /// SQLite (temporary, no ReportId), the page's error handler shows the message FENNETORestOperation builds for the
+    /// E-code, and the draft, mended and sent again, becomes that same row with the server's ReportNo.
+    /// </summary>
+    [Collection("Jobs")]
+    public class UploadErrorTests
+    {
+        const string CaseKey = "SoltaRen.Tests.Jobs.UploadErrorTests.Case";
+
+        [Theory]
+        [InlineData("InstalledBeforeRemoved", "Common_DialogMsg_Operation_81_Error_E4", "E4 item='InstallPartsDt'")]
+        [InlineData("SamePartInstalled", "Common_DialogMsg_Operation_81_Error_E31_InstallPartsNoInstallPartsSerialNo", "E31 item='InstallPartsNo,InstallPartsSerialNo'")]
+        public void RefusedReportStaysDraft(string mistake, string messageKey, string serverError)
+        {
+            AppContext.SetData(CaseKey, new[] { mistake, messageKey, serverError });
+            Job.Run(RefusedReportJob);
+        }
+
+        /// <summary>The message of SoltaRen.Network.Resx.AppResources (FENNETORestOperation's error texts).</summary>
+        static string NetworkText(string key) => (string)typeof(LoginPage).Assembly.GetType("SoltaRen.Network.Resx.AppResources")
+            .GetProperty(key, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).GetValue(null);
+
+        static void Menu(App app, string id)
+        {
+            Android.Host.MainThread.Invoke(() =>
+            {
+                var vm = ((FlyoutPage)Application.Current.MainPage).Flyout.BindingContext;
+                ((ICommand)vm.GetType().GetProperty("OnClickedCommandAsync").GetValue(vm)).Execute(vm.GetType().GetProperty(id).GetValue(vm));
+            });
+            app.Settle();
+        }
+
+        static void RefusedReportJob()
+        {
+            var c = (string[])AppContext.GetData(CaseKey);
+            var app = SessionJobTests.LoginAndAgree();
+            Menu(app, "IdSetting");
+            app.WaitForPage<SettingPage>();
+            app.Set("AppManager.ApplicationSettings.IsVisiableReportType", true);
+            Menu(app, "IdDataList");
+            app.WaitForPage<ReportListPage>();
+            app.Tap("OnReportTypeSelecedCommand", app.Vm<ReportListPageViewModel>().RLMgr._reportType.IndexOf(App.Text("Choices_Installation_Report")));
+            app.WaitForPage<SearchByMachineryInformationPage>();
+            app.Set("ModelCode", "DFCA3").Set("Serial", "502013").Tap("OnClickedCommandAsync", MachineSearchFooter.ClickValue.Search);
+            app.Tap("OnItemSelectedCommandAsync", app.Vm<SearchByMachineryInformationPageViewModel>().MachineList.Single());
+            app.WaitForPage<InstallationReportCreatePage>();
+
+            // the mistake the page lets through and the server refuses
+            var samePart = c[0] == "SamePartInstalled";
+            app.Set("InsMgr.CReport.UnitType", 0)
+               .Set("InsMgr.CReport.RemovePartsNo", "123456").Set("InsMgr.CReport.RemovePartsSerialNumber", "ABC123")
+               .Set("InsMgr.CReport.InstallPartsNo", samePart ? "123456" : "9876543").Set("InsMgr.CReport.InstallPartsSerialNumber", samePart ? "ABC123" : "77")
+               .Set("InsMgr.CReport.RemoveDate", new DateTime(2024, 5, 3)).Set("InsMgr.CReport.InstallDate", new DateTime(2024, samePart ? 6 : 4, 1));
+            app.Answer(App.Text("Common_Ok")).Tap(App.Text("Common_Save"));
+            app.WaitForPage<ReportListPage>();
+            var refused = Assert.Single(app.Requests("Reman_Install_Parts_Report_Registration"));
+            Assert.Contains("-> 400 result=1 " + c[2], refused);
+            Assert.StartsWith(App.Text("Common_DialogTitle_Error") + " | " + NetworkText(c[1]) + " |", Assert.Single(app.Dialogs, d => d.StartsWith(App.Text("Common_DialogTitle_Error"))));
+            long id;
+            using (var db = app.Db())
+            {
+                var row = db.Table<DBInstallationInspectionReport>().Single();
+                Assert.True(row.Temporary);
+                Assert.True(string.IsNullOrEmpty(row.ReportId));
+                id = row.Id;
+            }
+            var draft = (InstallationInspectionReport)Assert.Single(app.Vm<ReportListPageViewModel>().RLMgr.DisplayReportList);
+            Assert.True(draft.IsTemporary && string.IsNullOrEmpty(draft.ReportId));
+
+            // the draft, opened from the list and mended, is sent again: the same row gets the server's number
+            app.Tap("OnItemSelectedCommandAsync", draft);
+            app.WaitForPage<InstallationReportCreatePage>();
+            app.Set("InsMgr.CReport.InstallPartsNo", "9876543").Set("InsMgr.CReport.InstallDate", new DateTime(2024, 6, 1));
+            app.Answer(App.Text("Common_Ok")).Tap(App.Text("Common_Save"));
+            app.WaitForPage<ReportListPage>();
+            var sent = app.Requests("Reman_Install_Parts_Report_Registration").Last();
+            Assert.Contains("-> 200", sent);
+            using (var db = app.Db())
+            {
+                var row = db.Table<DBInstallationInspectionReport>().Single();
+                Assert.Equal((id, false), (row.Id, row.Temporary));
+                Assert.Equal(sent.Substring(sent.IndexOf("ReportNo=") + 9).Split(' ')[0], row.ReportId);
+            }
+        }
+    }
+}
