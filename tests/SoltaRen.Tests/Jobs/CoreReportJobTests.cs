@@ -30,50 +30,18 @@ namespace SoltaRen.Tests.Jobs
         /// <summary>Log in, "+" → core return report, search the machine DFCA3 502013 by machine data and pick it.</summary>
         static App NewCoreReport()
         {
-            var app = SessionJobTests.LoginAndAgree();
-            var types = (IList<string>)((ReportListManager)app.Get("RLMgr"))._reportType;
-            app.Tap("OnReportTypeSelecedCommand", types.IndexOf(App.Text("Choices_Core_Return")));
-            app.WaitForPage<SearchByMachineryInformationPage>();
-            app.Set("ModelCode", "DFCA3").Set("Serial", "502013").Tap("OnClickedCommandAsync", SoltaRen.Controls.Cell.MachineSearchFooter.ClickValue.Search);
-            app.Tap("OnItemSelectedCommandAsync", ((System.Collections.IList)app.Get("MachineList"))[0]);
-            app.WaitForPage<CoreReportCreatePage>();
+            var app = Steps.NewReportForMachine<CoreReportCreatePage>(Steps.LoginAndAgree(), "Choices_Core_Return");
             Assert.Equal("HCMDFCA3L00502013", app.Get("CoreMgr") is CoreInspectionManager m ? m.CReport.Pin : null);
             return app;
         }
 
-        /// <summary>A capture button: the camera hands over a new JPEG on the capture page, then Back to the report.</summary>
-        static App Photo(App app, string captureCommand, string name)
-        {
-            app.Camera(App.MakeJpeg(name, 64, 48)).Tap(captureCommand);
-            app.WaitForPage<CoreCapturePage>();
-            app.WaitFor(() => !string.IsNullOrEmpty((string)app.Get("CurrentPath")) && (bool)app.Get("IsAnyControlEnabled"), "the photo taken");
-            app.Back();
-            app.WaitForPage<CoreReportCreatePage>();
-            return app;
-        }
-
-        /// <summary>Picks the core by name in the page's core picker (the list of CoreMgr.CoreNames).</summary>
-        static App PickCore(App app, string name)
-        {
-            var page = app.Page;
-            Android.Host.MainThread.Invoke(() =>
-            {
-                var picker = Descendants(page).OfType<SoltaRen.Controls.Picker>().Single(p => p.PickerType == SoltaRen.Controls.Picker.Type.CoreInspectionItem);
-                picker.SelectedIndex = picker.ItemsSource.IndexOf(name);
-            });
-            return app.Settle();
-        }
-
-        static IEnumerable<Xamarin.Forms.Element> Descendants(Xamarin.Forms.Element e) =>
-            new[] { e }.Concat(((Xamarin.Forms.IElementController)e).LogicalChildren.SelectMany(Descendants));
-
         /// <summary>Everything a send needs: three photo kinds, core, parts and order numbers, return type and reman center.</summary>
         static App FillAll(App app)
         {
-            Photo(app, "OnCaptureClickedCommndAsync", "entire.jpg");
-            Photo(app, "OnCaptureClickedCommndAsync2", "parts.jpg");
-            Photo(app, "OnCaptureClickedCommndAsync3", "other.jpg");
-            PickCore(app, "Cylinder");
+            Steps.CameraPhoto<CoreCapturePage>(app, "OnCaptureClickedCommndAsync", "entire.jpg");
+            Steps.CameraPhoto<CoreCapturePage>(app, "OnCaptureClickedCommndAsync2", "parts.jpg");
+            Steps.CameraPhoto<CoreCapturePage>(app, "OnCaptureClickedCommndAsync3", "other.jpg");
+            Steps.PickCore(app, "Cylinder");
             return app.Set("CoreMgr.CReport.PartsNo", "9251874PU").Set("CoreMgr.CReport.OrderNo", "1N48367001329")
                       .Set("CoreMgr.CReport.ReturnType", 1).Set("CoreMgr.CReport.RemanCenter", 2)
                       .Set("CoreMgr.CReport.ExchangeReason", "oil leak").Set("CoreMgr.CReport.Comment", "returned in crate");
@@ -91,9 +59,9 @@ namespace SoltaRen.Tests.Jobs
             Expect("SoltaRen_DialogMsg_ReportSaveValidation_Require");
             app.Set("CoreMgr.CReport.Pin", "HCMDFCA3L00502013");
             Expect("SoltaRen_DialogMsg_ReportSaveValidation_PartsData");
-            Photo(app, "OnCaptureClickedCommndAsync", "entire.jpg");
+            Steps.CameraPhoto<CoreCapturePage>(app, "OnCaptureClickedCommndAsync", "entire.jpg");
             Expect("SoltaRen_DialogMsg_ReportSaveValidation_CoreProductCdData");
-            PickCore(app, "Cylinder");
+            Steps.PickCore(app, "Cylinder");
             Expect("SoltaRen_DialogMsg_ReportSaveValidation_PartsNo");
             app.Set("CoreMgr.CReport.PartsNo", "9251874PU");
             Expect("SoltaRen_DialogMsg_ReportSaveValidation_DeliveryData");
@@ -104,8 +72,8 @@ namespace SoltaRen.Tests.Jobs
             app.Set("CoreMgr.CReport.OperatingTime", "1018");
 
             // the job: the other two photo kinds, then the draft (confirm 16388) → back on the list, not uploaded
-            Photo(app, "OnCaptureClickedCommndAsync2", "parts.jpg");
-            Photo(app, "OnCaptureClickedCommndAsync3", "other.jpg");
+            Steps.CameraPhoto<CoreCapturePage>(app, "OnCaptureClickedCommndAsync2", "parts.jpg");
+            Steps.CameraPhoto<CoreCapturePage>(app, "OnCaptureClickedCommndAsync3", "other.jpg");
             app.Answer(App.Text("Common_Ok")).Tap("OnClickedCommandAsync", ButtonId.TemporarySave);
             Assert.Contains(App.Text("SoltaRenDialogMsg_TemporarySaveReport"), app.Dialogs.Last());
             app.WaitForPage<ReportListPage>();
@@ -195,7 +163,7 @@ namespace SoltaRen.Tests.Jobs
         static void EleventhOtherPhotoJob()
         {
             var app = NewCoreReport();
-            for (var i = 1; i <= 10; i++) Photo(app, "OnCaptureClickedCommndAsync3", $"other{i}.jpg");
+            for (var i = 1; i <= 10; i++) Steps.CameraPhoto<CoreCapturePage>(app, "OnCaptureClickedCommndAsync3", $"other{i}.jpg");
             Assert.Equal(10, ((CoreInspectionManager)app.Get("CoreMgr")).CPartsList3.Count);
 
             // harmless mistake: an 11th "other" photo is refused (16391) before the camera starts

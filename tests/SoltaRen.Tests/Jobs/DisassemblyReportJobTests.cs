@@ -22,16 +22,8 @@ namespace SoltaRen.Tests.Jobs
         public void ManualInput() => Job.Run(ManualInputJob);
 
         /// <summary>Logged in (no held-machine download), "show report types" switched on in Settings, then "+" → this report type.</summary>
-        static App NewReport(string choice)
-        {
-            var app = SessionJobTests.LoginAndAgree(App.Launch().Answer(App.Text("Common_No")));
-            OpenMenu(app).Tap(App.Text("Setting_Title"));
-            app.WaitForPage<SettingPage>();
-            app.Set("AppManager.ApplicationSettings.IsVisiableReportType", true);
-            OpenMenu(app).Tap(App.Text("Menu_Label_report"));
-            app.WaitForPage<ReportListPage>();
-            return app.Tap("OnReportTypeSelecedCommand", Array.IndexOf(AllReportTypes, choice));
-        }
+        static App NewReport(string choice) =>
+            Steps.ChooseReportType(Steps.ShowReportTypes(Steps.LoginAndAgree(App.Launch().Answer(App.Text("Common_No")))), choice);
 
         /// <summary>A new disassembly report in read mode (CSR5).</summary>
         static App NewDisassemblyReport()
@@ -40,16 +32,6 @@ namespace SoltaRen.Tests.Jobs
             app.WaitForPage<DisassemblyReportCreatePage>();
             Assert.True((bool)app.Get("IsShowRead"));
             return app;
-        }
-
-        static readonly string[] AllReportTypes = { "Choices_Core_Return", "Choices_Core_Total_Loss", "Choices_Acceptance_Inspection",
-            "Choices_Acceptance_Inspection_Manual_Input", "Choices_Disassembly_Report", "Choices_Disassembly_Report_Manual_Input", "Choices_Installation_Report" };
-
-        /// <summary>The menu button of the action bar: the side menu slides in.</summary>
-        static App OpenMenu(App app)
-        {
-            Android.Host.MainThread.Invoke(() => ((FlyoutPage)Application.Current.MainPage).IsPresented = true);
-            return app.Settle();
         }
 
         static DisassemblyInspectionReport Report(App app) => app.Vm<DisassemblyReportCreatePageViewModel>().DisMgr.CReport;
@@ -110,20 +92,10 @@ namespace SoltaRen.Tests.Jobs
             Xamarin.Forms.Platform.Android.IVisualElementRenderer renderer = null;
             Android.Host.MainThread.Invoke(() => renderer = Xamarin.Forms.Platform.Android.Platform.CreateRendererWithContext(
                 app.Page.Descendants().OfType<SoltaRen.Controls.GalleryView>().Single(), Xamarin.Forms.Forms.Context));
-            app.Settle();
+            app.WaitFor(() => ((Android.Views.ViewGroup)renderer.View).ChildCount > 0, "the gallery grid drawn");   // it reads the album off the main thread
+            var selected = ((System.Collections.IList)app.Get("SelectedPathList")).Count;
             Android.Host.MainThread.Invoke(() => ((Android.Widget.AdapterView)((Android.Views.ViewGroup)renderer.View).GetChildAt(0)).PerformItemClick(null, position, position));
-            return app.Settle();
-        }
-
-        /// <summary>Picks the core by name in the page's core picker (the list of DisMgr.CoreNames).</summary>
-        static App PickCore(App app, string name)
-        {
-            Android.Host.MainThread.Invoke(() =>
-            {
-                var picker = app.Page.Descendants().OfType<SoltaRen.Controls.Picker>().Single(p => p.PickerType == SoltaRen.Controls.Picker.Type.DisassemblyInspectionItem);
-                picker.SelectedIndex = picker.ItemsSource.IndexOf(name);
-            });
-            return app.Settle();
+            return app.WaitFor(() => ((System.Collections.IList)app.Get("SelectedPathList")).Count == selected + 1, "the photo selected");
         }
 
         static void PhotosAndSendJob()
@@ -131,7 +103,7 @@ namespace SoltaRen.Tests.Jobs
             var app = NewDisassemblyReport();
             Android.Host.Dialogs.EnqueueText("1383");
             app.Tap("InputReceiveReportIdCmd");
-            PickCore(app, "Travel motor");
+            Steps.PickCore(app, "Travel motor");
             Assert.Equal("16", Report(app).CoreProductCd);
 
             // a photo from the gallery
@@ -142,8 +114,7 @@ namespace SoltaRen.Tests.Jobs
             app.WaitForPage<DisassemblyReportCreatePage>();
 
             // a camera photo, class "Other"
-            app.Camera(App.MakeJpeg("camera.jpg")).Answer(App.Text("Choices_Camera")).Tap("OnCaptureClickedCommndAsync");
-            app.WaitForPage<DisassemblyCapturePage>();
+            Steps.TakePhoto<DisassemblyCapturePage>(app.Answer(App.Text("Choices_Camera")), "OnCaptureClickedCommndAsync", "camera.jpg");
             app.Set("CurrentParts.Value.ClassCode", "16001002").Back();
             app.WaitForPage<DisassemblyReportCreatePage>();
             Assert.Equal(2, app.Vm<DisassemblyReportCreatePageViewModel>().DisMgr.CPartsList.Count);
@@ -173,8 +144,7 @@ namespace SoltaRen.Tests.Jobs
             }
 
             // the receive report now has its disassembly report: a second one is refused with the "already finalised" message
-            app.Tap("OnReportTypeSelecedCommand", Array.IndexOf(AllReportTypes, "Choices_Disassembly_Report"));
-            app.WaitForPage<DisassemblyReportCreatePage>();
+            Steps.ChooseReportType(app, "Choices_Disassembly_Report").WaitForPage<DisassemblyReportCreatePage>();
             Android.Host.Dialogs.EnqueueText("1383");
             app.Tap("InputReceiveReportIdCmd");
             Assert.Contains(App.Text("Common_DialogMsg_Error_AcceptedDisassembly"), app.Dialogs.Last());
@@ -188,9 +158,8 @@ namespace SoltaRen.Tests.Jobs
             app.WaitForPage<DisassemblyReportCreatePage>();
             Assert.True((bool)app.Get("IsShowInput"));
             Assert.Equal(App.Text("Choices_Disassembly_Report_Manual_Input"), app.Get("PageTitle"));
-            PickCore(app, "Travel motor");
-            app.Camera(App.MakeJpeg()).Answer(App.Text("Choices_Camera")).Tap("OnCaptureClickedCommndAsync");
-            app.WaitForPage<DisassemblyCapturePage>();
+            Steps.PickCore(app, "Travel motor");
+            Steps.TakePhoto<DisassemblyCapturePage>(app.Answer(App.Text("Choices_Camera")), "OnCaptureClickedCommndAsync");
             app.Set("CurrentParts.Value.ClassCode", "16001001").Back();
             app.WaitForPage<DisassemblyReportCreatePage>();
             app.Set("DisMgr.CReport.OperatingTime", "4100").Set("DisMgr.CReport.PartsNo", "9251874PU").Set("DisMgr.CReport.OrderNo", "1N48367001500");

@@ -20,33 +20,12 @@ namespace SoltaRen.Tests.Jobs
         [Fact]
         public void InstallationReport() => Job.Run(InstallationReportJob);
 
-        /// <summary>Taps a menu (flyout) button: the one whose CommandParameter binds this id.</summary>
-        static void Menu(App app, string id)
-        {
-            Android.Host.MainThread.Invoke(() =>
-            {
-                var vm = ((FlyoutPage)Application.Current.MainPage).Flyout.BindingContext;
-                ((ICommand)vm.GetType().GetProperty("OnClickedCommandAsync").GetValue(vm)).Execute(vm.GetType().GetProperty(id).GetValue(vm));
-            });
-            app.Settle();
-        }
-
         static void InstallationReportJob()
         {
-            var app = SessionJobTests.LoginAndAgree();
-            Menu(app, "IdSetting");
-            app.WaitForPage<SettingPage>();
-            app.Set("AppManager.ApplicationSettings.IsVisiableReportType", true);
-            Menu(app, "IdDataList");
-            app.WaitForPage<ReportListPage>();
+            var app = Steps.ShowReportTypes(Steps.LoginAndAgree());
 
             // new installation report -> machine search (by machine data: the seed machine DFCA3 502013) -> unit search
-            var choices = app.Vm<ReportListPageViewModel>().RLMgr._reportType;
-            app.Tap("OnReportTypeSelecedCommand", choices.IndexOf(App.Text("Choices_Installation_Report")));
-            app.WaitForPage<SearchByMachineryInformationPage>();
-            app.Set("ModelCode", "DFCA3").Set("Serial", "502013").Tap("OnClickedCommandAsync", MachineSearchFooter.ClickValue.Search);
-            app.Tap("OnItemSelectedCommandAsync", app.Vm<SearchByMachineryInformationPageViewModel>().MachineList.Single());
-            app.WaitForPage<InstallationReportCreatePage>();
+            Steps.NewReportForMachine<InstallationReportCreatePage>(app, "Choices_Installation_Report");
             Assert.Contains(app.Requests("Reman_Unit_Search"), l => l.Contains("?Model=DFCA3&") && l.Contains("-> 200"));
             var ins = app.Vm<InstallationReportCreatePageViewModel>().InsMgr;
             var seedUnits = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "server", "seed.json")))["units"]["DFCA3"];

@@ -24,7 +24,7 @@ namespace SoltaRen.Tests.Jobs
         {
             var app = App.Launch();
             app.Answer(App.Text("Common_No"));
-            SessionJobTests.LoginAndAgree(app);
+            Steps.LoginAndAgree(app);
             Assert.Contains(app.Dialogs, d => d.Contains(App.Text("SoltaRenDialogMsg_AskDownloadHeldMachineAllInfo")));
             Assert.Equal(true, app.Properties["PropertiesDictionaryKeyInitialSuggest"]);
             Assert.Empty(app.Requests("Common_HeldMachine_All_Search"));
@@ -35,7 +35,7 @@ namespace SoltaRen.Tests.Jobs
         {
             var app = App.Launch();
             app.Answer(App.Text("Common_Yes"));
-            SessionJobTests.LoginAndAgree(app);
+            Steps.LoginAndAgree(app);
             app.WaitFor(() => app.Dialogs.Any(d => d.Contains(App.Text("SoltaRenDialogMsg_LoadSuggestDataResult"))), "the download-complete dialog");
             var line = Assert.Single(app.Requests("Common_HeldMachine_All_Search"));
             Assert.Contains("?Lmt=10000&Start=1 -> 200", line);
@@ -52,28 +52,14 @@ namespace SoltaRen.Tests.Jobs
         /// <summary>"+" → core return report for this machine, the items a draft needs, "temporary save" → back on the list.</summary>
         static void CoreDraft(App app, string serial, string hours)
         {
-            app.Tap("OnReportTypeSelecedCommand", app.Vm<ReportListPageViewModel>().RLMgr._reportType.IndexOf(App.Text("Choices_Core_Return")));
-            app.WaitForPage<SearchByMachineryInformationPage>();
-            app.Set("ModelCode", "DFCA3").Set("Serial", serial).Tap("OnClickedCommandAsync", SoltaRen.Controls.Cell.MachineSearchFooter.ClickValue.Search);
-            app.Tap("OnItemSelectedCommandAsync", ((System.Collections.IList)app.Get("MachineList"))[0]);
-            app.WaitForPage<CoreReportCreatePage>();
+            Steps.NewReportForMachine<CoreReportCreatePage>(app, "Choices_Core_Return", serial);
             foreach (var capture in new[] { "OnCaptureClickedCommndAsync", "OnCaptureClickedCommndAsync2", "OnCaptureClickedCommndAsync3" })
-            {
-                app.Camera(App.MakeJpeg(capture + ".jpg")).Tap(capture).WaitForPage<CoreCapturePage>();
-                app.Back().WaitForPage<CoreReportCreatePage>();
-            }
-            Android.Host.MainThread.Invoke(() =>
-            {
-                var picker = Descendants(app.Page).OfType<SoltaRen.Controls.Picker>().Single(p => p.PickerType == SoltaRen.Controls.Picker.Type.CoreInspectionItem);
-                picker.SelectedIndex = picker.ItemsSource.IndexOf("Cylinder");
-            });
+                Steps.CameraPhoto<CoreCapturePage>(app, capture, capture + ".jpg");
+            Steps.PickCore(app, "Cylinder");
             app.Set("CoreMgr.CReport.PartsNo", "9251874PU").Set("CoreMgr.CReport.OrderNo", "1N48367001329").Set("CoreMgr.CReport.OperatingTime", hours);
             app.Answer(App.Text("Common_Ok")).Tap("OnClickedCommandAsync", CoreReportCreatePageViewModel.ButtonId.TemporarySave);
             app.WaitForPage<ReportListPage>();
         }
-
-        static System.Collections.Generic.IEnumerable<Xamarin.Forms.Element> Descendants(Xamarin.Forms.Element e) =>
-            new[] { e }.Concat(((Xamarin.Forms.IElementController)e).LogicalChildren.SelectMany(Descendants));
 
         /// <summary>J-7 / J-19: two drafts listed as not uploaded; sorted by operating hours (saved); one opened into its page.</summary>
         [Fact]
@@ -81,7 +67,7 @@ namespace SoltaRen.Tests.Jobs
 
         static void ReportListJob()
         {
-            var app = SessionJobTests.LoginAndAgree();
+            var app = Steps.LoginAndAgree();
             var list = app.Vm<ReportListPageViewModel>().RLMgr;
             Assert.Empty(list.DisplayReportList);
             Assert.False(list.Properties.Sortable);
@@ -106,13 +92,6 @@ namespace SoltaRen.Tests.Jobs
             Assert.Equal(("502114", 3250), (app.Vm<CoreReportCreatePageViewModel>().CoreMgr.CReport.SerialNumber, app.Vm<CoreReportCreatePageViewModel>().CoreMgr.CReport.OperatingTime));
         }
 
-        /// <summary>The user opens the side menu (the hamburger) and taps the entry with this text.</summary>
-        static App Menu(App app, string text)
-        {
-            Android.Host.MainThread.Invoke(() => ((Xamarin.Forms.FlyoutPage)Xamarin.Forms.Application.Current.MainPage).IsPresented = true);
-            return app.Settle().Tap(App.Text(text));
-        }
-
         /// <summary>J-24: "update home position" for all held machines, then nearby (wide radius); the settings after a restart.</summary>
         [Fact]
         public void Settings() => Job.Run(UpdateHomePositionJob, SettingsAfterRestartJob);
@@ -121,10 +100,11 @@ namespace SoltaRen.Tests.Jobs
         {
             var app = App.Launch();
             app.Answer(App.Text("Common_No"));
-            SessionJobTests.LoginAndAgree(app);
-            Menu(app, "Setting_Title").WaitForPage<SettingPage>();
+            Steps.LoginAndAgree(app);
+            Steps.Menu(app, "Setting_Title").WaitForPage<SettingPage>();
 
             app.Set("AppManager.ApplicationSettings.IsSearchAll", true).Tap("OnUpdateHomeClickedCommandAsync");
+            app.WaitFor(() => app.Dialogs.LastOrDefault()?.Contains(App.Text("SoltaRenDialogMsg_LoadSuggestDataResult")) == true, "the download result");   // stored off the main thread
             Assert.Contains(App.Text("SoltaRenDialogMsg_AskDownloadHeldMachineAllInfo"), app.Dialogs[app.Dialogs.Count - 2]);
             Assert.Contains(App.Text("SoltaRenDialogMsg_LoadSuggestDataResult"), app.Dialogs.Last());
             Assert.Single(app.Requests("Common_HeldMachine_All_Search"));
@@ -136,7 +116,9 @@ namespace SoltaRen.Tests.Jobs
             Assert.Contains(App.Text("Common_DialogMsg_LocationNotAvailable"), app.Dialogs.Last());
             Assert.Empty(app.Requests("Common_HeldMachine_Search"));
 
+            var dialogs = app.Dialogs.Count;
             app.Location(35.6812, 139.7671).Tap("OnUpdateHomeClickedCommandAsync");   // Tokyo, radius 0.5 x 900 + 100 = 550 km
+            app.WaitFor(() => app.Dialogs.Count >= dialogs + 2, "the home position result");   // stored off the main thread
             Assert.Contains(App.Text("SoltaRenDialogMsg_AskSetHomePosition"), app.Dialogs[app.Dialogs.Count - 2]);
             Assert.Contains("?Lat=35.6812&Lon=139.7671&Rds=550&Lmt=10000&Start=1 -> 200", Assert.Single(app.Requests("Common_HeldMachine_Search")));
             using (var db = app.Db())   // the seed machines within 550 km of Tokyo (Tokyo x3, Osaka)
@@ -147,9 +129,9 @@ namespace SoltaRen.Tests.Jobs
 
         static void SettingsAfterRestartJob()
         {
-            var app = SessionJobTests.LoginAndAgree();
+            var app = Steps.LoginAndAgree();
             Assert.Equal(7, app.Vm<ReportListPageViewModel>().RLMgr._reportType.Count);   // report types shown
-            Menu(app, "Setting_Title").WaitForPage<SettingPage>();
+            Steps.Menu(app, "Setting_Title").WaitForPage<SettingPage>();
             var settings = ((ApplicationManager)app.Get("AppManager")).ApplicationSettings;
             Assert.Equal((false, true, true, 0.5f), (settings.IsSearchAll, settings.IsWideArea, settings.IsVisiableReportType, settings.SliderValue));
             Assert.Equal((35.6812, 139.7671), (settings.HomeLatitude, settings.HomeLongitude));
@@ -162,17 +144,17 @@ namespace SoltaRen.Tests.Jobs
 
         static void HelpManualJob()
         {
-            var app = SessionJobTests.LoginAndAgree();
+            var app = Steps.LoginAndAgree();
 
             // harmless mistake: "no" to the download with no manual on the phone -> "not found", nothing opened
             app.Answer(App.Text("Common_No"));
-            Menu(app, "Menu_Label_manual");
+            Steps.Menu(app, "Menu_Label_manual");
             Assert.Contains(App.Text("Common_DialogMsg_AskManualDownload_NoExists"), app.Dialogs.Last());
             Assert.Empty(app.Requests("Common_HelpManual_Download"));
             Assert.Empty(Android.Host.DeviceState.StartedIntents);
 
             app.Answer(App.Text("Common_Yes"), App.Text("Common_Ok"));
-            Menu(app, "Menu_Label_manual");
+            Steps.Menu(app, "Menu_Label_manual");
             Assert.Contains(App.Text("Common_DialogMsg_ResultManualDownload"), app.Dialogs.Last());
             Assert.Contains("?AppCode=4&LangId=", Assert.Single(app.Requests("Common_HelpManual_Download")));
             var file = Directory.GetFiles(App.DataFolder, "SoltaRen_HelpManual.pdf", SearchOption.AllDirectories).Single();

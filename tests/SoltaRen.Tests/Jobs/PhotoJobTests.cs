@@ -31,21 +31,11 @@ namespace SoltaRen.Tests.Jobs
         [Fact]
         public void DeletePhoto() => Job.Run(DeletePhotoJob);
 
-        /// <summary>Logs in, starts a core report for a machine found by model and takes "entire" photos with the camera.</summary>
+        /// <summary>Logs in, starts a core report for the machine DFCA3 502013 and takes "entire" photos with the camera.</summary>
         static App NewReport(int photos)
         {
-            var app = SessionJobTests.LoginAndAgree();
-            app.Tap("OnReportTypeSelecedCommand", ((ReportListManager)app.Get("RLMgr"))._reportType.IndexOf(App.Text("Choices_Core_Return")));
-            app.WaitForPage<SearchByMachineryInformationPage>();
-            app.Set("ModelCode", "DFCA3").Tap("OnClickedCommandAsync", MachineSearchFooter.ClickValue.Search);
-            app.Tap("OnItemSelectedCommandAsync", ((System.Collections.IList)app.Get("MachineList"))[0]);
-            app.WaitForPage<CoreReportCreatePage>();
-            for (var i = 1; i <= photos; i++)
-            {
-                app.Camera(App.MakeJpeg($"entire{i}.jpg", 64, 48)).Tap("OnCaptureClickedCommndAsync");
-                app.WaitForPage<CoreCapturePage>();
-                app.Back().WaitForPage<CoreReportCreatePage>();
-            }
+            var app = Steps.NewReportForMachine<CoreReportCreatePage>(Steps.LoginAndAgree(), "Choices_Core_Return");
+            for (var i = 1; i <= photos; i++) Steps.CameraPhoto<CoreCapturePage>(app, "OnCaptureClickedCommndAsync", $"entire{i}.jpg");
             return app;
         }
 
@@ -60,12 +50,7 @@ namespace SoltaRen.Tests.Jobs
         /// <summary>Send (confirmed) with what the server needs besides the machine and the photos.</summary>
         static App Send(App app)
         {
-            var page = app.Page;
-            MainThread.Invoke(() =>
-            {
-                var picker = Descendants(page).OfType<SoltaRen.Controls.Picker>().Single(p => p.PickerType == SoltaRen.Controls.Picker.Type.CoreInspectionItem);
-                picker.SelectedIndex = 0;
-            });
+            Steps.PickCore(app, "Cylinder");
             app.Set("CoreMgr.CReport.PartsNo", "9251874PU").Set("CoreMgr.CReport.OrderNo", "1N48367001329")
                .Set("CoreMgr.CReport.ReturnType", 0).Set("CoreMgr.CReport.RemanCenter", 0);
             app.Answer(App.Text("Common_Ok")).Tap("OnClickedCommandAsync", ViewModels.CoreReportCreatePageViewModel.ButtonId.Save);
@@ -104,9 +89,6 @@ namespace SoltaRen.Tests.Jobs
             });
             app.Settle();
         }
-
-        static System.Collections.Generic.IEnumerable<Xamarin.Forms.Element> Descendants(Xamarin.Forms.Element e) =>
-            new[] { e }.Concat(((Xamarin.Forms.IElementController)e).LogicalChildren.SelectMany(Descendants));
 
         static void SaveToAlbumJob()
         {

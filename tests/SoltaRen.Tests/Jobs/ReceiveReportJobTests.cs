@@ -25,23 +25,9 @@ namespace SoltaRen.Tests.Jobs
         /// <summary>Log in, switch on "show report types" in Settings, back to the list, choose the report type.</summary>
         static App NewReceiveReport(string choice)
         {
-            var app = SessionJobTests.LoginAndAgree();
-            Menu(app, "Setting_Title");
-            app.WaitForPage<SettingPage>();
-            app.Set("AppManager.ApplicationSettings.IsVisiableReportType", true);
-            Menu(app, "Menu_Label_report");
-            app.WaitForPage<ReportListPage>();
-            var choices = app.Vm<ReportListPageViewModel>().RLMgr._reportType;
-            app.Tap("OnReportTypeSelecedCommand", choices.IndexOf(App.Text(choice)));
-            app.WaitForPage<ReceiveReportCreatePage>();
+            var app = Steps.ShowReportTypes(Steps.LoginAndAgree());
+            Steps.ChooseReportType(app, choice).WaitForPage<ReceiveReportCreatePage>();
             return app;
-        }
-
-        /// <summary>The user opens the side menu (the hamburger) and taps the entry with this text.</summary>
-        static App Menu(App app, string text)
-        {
-            Android.Host.MainThread.Invoke(() => ((FlyoutPage)Application.Current.MainPage).IsPresented = true);
-            return app.Settle().Tap(App.Text(text));
         }
 
         static ReceiveInspectionManager Rcv(App app) => app.Vm<ReceiveReportCreatePageViewModel>().RcvMgr;
@@ -66,12 +52,10 @@ namespace SoltaRen.Tests.Jobs
             Assert.NotEmpty(Rcv(app).Headers);
 
             // an "entire" photo, a photo of the exterior check group, the check items, "abnormal"
-            app.Camera(App.MakeJpeg("entire.jpg")).Tap("OnCaptureClickedCommndAsync");
-            app.WaitForPage<ReceiveCapturePage>();
-            app.Back().WaitForPage<ReceiveReportCreatePage>();
+            Steps.CameraPhoto<ReceiveCapturePage>(app, "OnCaptureClickedCommndAsync", "entire.jpg");
             var exterior = Rcv(app).Headers.First(h => h.CheckGroupCode == "09");
             app.Camera(App.MakeJpeg("exterior.jpg")).Tap("ClickCommandAsync", new ExpandableListView.Result(ExpandableListView.Mode.Photo, exterior));
-            Assert.Equal(1, exterior.ThumbnailCount);
+            app.WaitFor(() => exterior.ThumbnailCount == 1 && (bool)app.Get("IsAnyControlEnabled"), "the exterior photo saved");
             var items = Rcv(app).Items.Count;
             Android.Host.MainThread.Invoke(() => { foreach (var item in Rcv(app).Items) item.State = 1; });
             app.Tap(App.Text("ManualReportCreate_Button_Yes"));
@@ -95,8 +79,7 @@ namespace SoltaRen.Tests.Jobs
                 Assert.Equal("1384", db.Table<DBCommonInspectionReport>().Single().ReportId);
 
             // the server stored it: the same core report is now refused as already accepted (E26)
-            app.Tap("OnReportTypeSelecedCommand", app.Vm<ReportListPageViewModel>().RLMgr._reportType.IndexOf(App.Text("Choices_Acceptance_Inspection")));
-            app.WaitForPage<ReceiveReportCreatePage>();
+            Steps.ChooseReportType(app, "Choices_Acceptance_Inspection").WaitForPage<ReceiveReportCreatePage>();
             TypeReportNo(app, "1381");
             Assert.Contains(App.Text("Common_DialogMsg_Error_AcceptedReceive"), app.Dialogs.Last());
         }
@@ -128,9 +111,7 @@ namespace SoltaRen.Tests.Jobs
             // typed by hand: machine, order, parts and factory numbers; an "entire" photo; "no abnormality"
             app.Set("RcvMgr.Report.ModelCode", "ZX200").Set("RcvMgr.Report.SerialNumber", "001234").Set("RcvMgr.Report.OperatingTime", "8120")
                .Set("RcvMgr.Report.OrderNo", "1N48367001400").Set("RcvMgr.Report.PartsNo", "9251874PU").Set("RcvMgr.Report.FactoryManageNo", "F-777");
-            app.Camera(App.MakeJpeg("entire.jpg")).Tap("OnCaptureClickedCommndAsync");
-            app.WaitForPage<ReceiveCapturePage>();
-            app.Back().WaitForPage<ReceiveReportCreatePage>();
+            Steps.CameraPhoto<ReceiveCapturePage>(app, "OnCaptureClickedCommndAsync", "entire.jpg");
             app.Tap(App.Text("ManualReportCreate_Button_No"));
 
             // harmless mistake: no core chosen yet -> 16646, nothing sent
@@ -141,13 +122,7 @@ namespace SoltaRen.Tests.Jobs
             // the core from the picker brings its check groups; then send
             string cylinder;
             using (var db = app.Db()) cylinder = db.Table<DBMasterReInspectionItem>().First(x => x.CoreCode == "01").CoreName;
-            var page = app.Page;
-            Android.Host.MainThread.Invoke(() =>
-            {
-                var picker = page.Descendants().OfType<TitledPicker>().Single(x => x.PickerType == SoltaRen.Controls.Picker.Type.InspectionItem);
-                picker.SelectedIndex = picker.ItemsSource.IndexOf(cylinder);
-            });
-            app.Settle();
+            Steps.PickCore(app, cylinder);
             Assert.Equal("01", Rcv(app).Report.CoreCode);
             var exterior = Rcv(app).Items.Count(x => x.CheckGroupCode == "09");
             Assert.True(exterior < Rcv(app).Items.Count);

@@ -36,17 +36,17 @@ namespace SoltaRen.Tests.Jobs
         /// Back from the search makes no report; "other manufacturer" opens a total-loss report with no machine.</summary>
         static void ChooseReportTypeJob()
         {
-            var app = SessionJobTests.LoginAndAgree(App.Launch().Answer(App.Text("Common_No")));
+            var app = Steps.LoginAndAgree(App.Launch().Answer(App.Text("Common_No")));
             Assert.Equal(new[] { App.Text("Choices_Core_Return"), App.Text("Choices_Core_Total_Loss") }, Offered(app));
 
             // harmless mistake: into the search and straight back -> no report
-            app.Tap("OnReportTypeSelecedCommand", 1);
+            Steps.ChooseReportType(app, "Choices_Core_Total_Loss");
             Assert.IsType<TabbedSearchPage>(MainThread.Invoke(() => app.Page.Parent));
             app.Back();
             app.WaitForPage<ReportListPage>();
             Assert.Equal(0, app.Count("DBReport"));
 
-            app.Tap("OnReportTypeSelecedCommand", 1);
+            Steps.ChooseReportType(app, "Choices_Core_Total_Loss");
             app.Tap("OnClickedCommandAsync", MachineSearchFooter.ClickValue.OtherManufacturer);
             var report = NewReport(app);
             Assert.Equal("CSR2", report.InspectionCategory);
@@ -56,8 +56,8 @@ namespace SoltaRen.Tests.Jobs
         /// <summary>J-10: the machines near the position the GPS gave, nearest first; a row fills the new report.</summary>
         static void NearbyJob()
         {
-            var app = SessionJobTests.LoginAndAgree(App.Launch().Answer(App.Text("Common_No")));
-            app.Tap("OnReportTypeSelecedCommand", 0);
+            var app = Steps.LoginAndAgree(App.Launch().Answer(App.Text("Common_No")));
+            Steps.ChooseReportType(app, "Choices_Core_Return");
             Tab<SearchByLocationPage>(app);
 
             // harmless mistake: re-search before the GPS has a position -> Common_Message_03, nothing sent
@@ -81,8 +81,8 @@ namespace SoltaRen.Tests.Jobs
         /// <summary>J-11: model and PIN typed in lower case are sent in upper case; Next asks for the following page.</summary>
         static void MachineDataJob()
         {
-            var app = SessionJobTests.LoginAndAgree(App.Launch().Answer(App.Text("Common_No")));
-            app.Tap("OnReportTypeSelecedCommand", 0);
+            var app = Steps.LoginAndAgree(App.Launch().Answer(App.Text("Common_No")));
+            Steps.ChooseReportType(app, "Choices_Core_Return");
             Assert.IsType<SearchByMachineryInformationPage>(app.Page);
 
             // harmless mistakes: no criteria -> Common_Message_36 (nothing sent); no hit -> Common_Message_27
@@ -117,8 +117,8 @@ namespace SoltaRen.Tests.Jobs
         /// <summary>J-12: a sticker URL is looked up by its ID; a URL without ID is refused and the scan goes on.</summary>
         static void QrStickerJob()
         {
-            var app = SessionJobTests.LoginAndAgree(App.Launch().Answer(App.Text("Common_No")));
-            app.Tap("OnReportTypeSelecedCommand", 0);
+            var app = Steps.LoginAndAgree(App.Launch().Answer(App.Text("Common_No")));
+            Steps.ChooseReportType(app, "Choices_Core_Return");
             Tab<SearchByQrCodePage>(app);
 
             // harmless mistake: a URL with no ID -> "no machine" dialog, nothing sent
@@ -136,8 +136,8 @@ namespace SoltaRen.Tests.Jobs
         /// <summary>J-12, the app started again: any other text is looked up as a PIN.</summary>
         static void QrPinJob()
         {
-            var app = SessionJobTests.LoginAndAgree();
-            app.Tap("OnReportTypeSelecedCommand", 0);
+            var app = Steps.LoginAndAgree();
+            Steps.ChooseReportType(app, "Choices_Core_Return");
             Tab<SearchByQrCodePage>(app);
             app.QrFrame("HCMZX135E00300555");
             var report = NewReport(app);
@@ -148,11 +148,11 @@ namespace SoltaRen.Tests.Jobs
         /// <summary>J-13: with the held machines downloaded and no network, the two-tab offline search finds them locally.</summary>
         static void OfflineJob()
         {
-            var app = SessionJobTests.LoginAndAgree(App.Launch().Answer(App.Text("Common_Yes")));
+            var app = Steps.LoginAndAgree(App.Launch().Answer(App.Text("Common_Yes")));
             app.WaitFor(() => app.Count("DBHeldMachineSearchData") > 0, "the held machines stored");
             app.Online = false;
             var before = app.ServerLog.Length;
-            app.Tap("OnReportTypeSelecedCommand", 0);
+            Steps.ChooseReportType(app, "Choices_Core_Return");
             Assert.IsType<TabbedOfflineSearchPage>(MainThread.Invoke(() => app.Page.Parent));
 
             // harmless mistake: a serial no machine has -> Common_Message_27
@@ -160,6 +160,7 @@ namespace SoltaRen.Tests.Jobs
             app.WaitFor(() => app.Dialogs.Any(d => d.Contains(App.Text("Common_Message_27"))), "the no-hit dialog");
 
             app.Set("Serial", "1234").Tap("OnClickedCommandAsync", MachineSearchFooter.ClickValue.Search);
+            app.WaitFor(() => Rows(app).Count > 0, "the local hit");   // searched off the main thread
             var row = Assert.Single(Rows(app));
             app.Tap("OnItemSelectedCommandAsync", row);
             var report = NewReport(app);
@@ -173,11 +174,9 @@ namespace SoltaRen.Tests.Jobs
         static string[] Offered(App app) => MainThread.Invoke(() =>
         {
             var add = app.Vm<ReportListPageViewModel>().OnReportTypeSelecedCommand;
-            var button = app.Page.LogicalChildren.SelectMany(Descendants).First(e => AddPicker.GetCommand(e) == add);
+            var button = app.Page.Descendants().First(e => AddPicker.GetCommand(e) == add);
             return AddPicker.GetItemsSource(button).Cast<string>().ToArray();
         });
-
-        static IEnumerable<Element> Descendants(Element e) => new[] { e }.Concat(((IElementController)e).LogicalChildren.SelectMany(Descendants));
 
         /// <summary>The user taps the tab that shows this page.</summary>
         static void Tab<TPage>(App app) where TPage : Page

@@ -10,19 +10,6 @@ namespace SoltaRen.Tests.Jobs
     [Collection("Jobs")]
     public class SessionJobTests
     {
-        /// <summary>Shared step for job tests: launches the app (unless given), logs in online as a seed user and, on the
-        /// first login of this phone, ticks and submits the terms; returns the app showing ReportListPage.</summary>
-        public static App LoginAndAgree(App app = null, string gesId = "tanaka", string password = "Tanaka#2024")
-        {
-            app = app ?? App.Launch();
-            app.WaitForPage<LoginPage>();
-            app.Set("GesId", gesId).Set("Password", password).Tap("OnLoginClickedCommand");
-            app.WaitFor(() => app.Page is TermsOfServicePage || app.Page is ReportListPage, "the terms page or the report list");
-            if (app.Page is TermsOfServicePage) app.Set("IsChecked", true).Tap("OnSubmitClickedCommandAsync");
-            app.WaitForPage<ReportListPage>();
-            return app;
-        }
-
         [Fact]
         public void AcceptTerms() => Job.Run(AcceptTermsJob);
 
@@ -48,22 +35,15 @@ namespace SoltaRen.Tests.Jobs
             Assert.False(string.IsNullOrEmpty(app.Properties["PropertiesDictionaryKeyTermsOfServiceAppVersion"] as string));
         }
 
-        /// <summary>The user opens the side menu (the hamburger) and taps the entry with this text.</summary>
-        static App Menu(App app, string text)
-        {
-            Android.Host.MainThread.Invoke(() => ((FlyoutPage)Application.Current.MainPage).IsPresented = true);
-            return app.Settle().Tap(App.Text(text));
-        }
-
         [Fact]
         public void TermsFromMenu() => Job.Run(TermsFromMenuJob);
 
         static void TermsFromMenuJob()
         {
-            var app = LoginAndAgree();
-            Menu(app, "TermsOfServicePage_Title").WaitForPage<TermsOfServicePage>();
+            var app = Steps.LoginAndAgree();
+            Steps.Menu(app, "TermsOfServicePage_Title").WaitForPage<TermsOfServicePage>();
             Assert.False((bool)app.Get("IsShowCheckBox"));
-            Assert.False(string.IsNullOrWhiteSpace(((HtmlWebViewSource)app.Get("Term")).Html));
+            app.WaitFor(() => !string.IsNullOrWhiteSpace((app.Get("Term") as HtmlWebViewSource)?.Html), "the terms text");   // set off the main thread
             Assert.Single(app.Requests("Common_Agreement_Registration"));
 
             // harmless mistake: Back on this top page asks to exit; "Cancel" stays
@@ -86,7 +66,7 @@ namespace SoltaRen.Tests.Jobs
             Assert.IsType<LoginPage>(app.Page);
             Assert.Empty(app.Requests("Reman_Login"));
             app.Online = true;
-            LoginAndAgree(app);
+            Steps.LoginAndAgree(app);
         }
 
         static void OfflineAllowed()
@@ -105,12 +85,12 @@ namespace SoltaRen.Tests.Jobs
 
         static void LogoutAndExitJob()
         {
-            var app = LoginAndAgree();
+            var app = Steps.LoginAndAgree();
             app.Answer(App.Text("Common_Ok"));
-            Menu(app, "Menu_Label_logout").WaitForPage<LoginPage>();
+            Steps.Menu(app, "Menu_Label_logout").WaitForPage<LoginPage>();
             Assert.Contains(App.Text("SoltaRenDialogMsg_Logout"), app.Dialogs.Last());
 
-            LoginAndAgree(app);
+            Steps.LoginAndAgree(app);
             Assert.Single(app.Requests("Common_Agreement_Registration"));
             app.Answer(App.Text("Common_Ok")).Back();
             Assert.Contains(App.Text("SoltaRenDialogMsg_ExitApplication"), app.Dialogs.Last());
@@ -181,27 +161,28 @@ namespace SoltaRen.Tests.Jobs
 
         static void SleepPausesInspectionTimerJob()
         {
-            var app = LoginAndAgree();
+            var app = Steps.LoginAndAgree();
             // harmless mistake: sleep/resume with no inspection open starts no timer
             app.Pause().Resume();
             System.Threading.Thread.Sleep(300);
             Assert.Equal(0, Elapsed(app));
 
             // an acceptance inspection report is opened: its timer runs
-            Menu(app, "Setting_Title").WaitForPage<SettingPage>();
-            app.Set("AppManager.ApplicationSettings.IsVisiableReportType", true);
-            Menu(app, "Menu_Label_report").WaitForPage<ReportListPage>();
-            app.Tap("OnReportTypeSelecedCommand", app.Vm<ReportListPageViewModel>().RLMgr._reportType.IndexOf(App.Text("Choices_Acceptance_Inspection")));
-            app.WaitForPage<ReceiveReportCreatePage>();
+            Steps.ChooseReportType(Steps.ShowReportTypes(app), "Choices_Acceptance_Inspection").WaitForPage<ReceiveReportCreatePage>();
             app.WaitFor(() => SoltaRen.Utils.InspectionManager.Instance.ElapsedMilliseconds > 0, "the inspection timer to run");
 
-            // 1.5 s in the background count nothing; after the resume it runs on
+            // 1.5 s in the background count nothing: what it counts is no more than the time the app was awake meanwhile
+            // (going to sleep and waking, measured here); after the resume it runs on
+            var awake = System.Diagnostics.Stopwatch.StartNew();
             app.Pause();
             var paused = Elapsed(app);
+            awake.Stop();
             System.Threading.Thread.Sleep(1500);
+            awake.Start();
             app.Resume();
             var resumed = Elapsed(app);
-            Assert.InRange(resumed - paused, 0, 700);
+            awake.Stop();
+            Assert.InRange(resumed - paused, 0, awake.ElapsedMilliseconds + 100);
             app.WaitFor(() => SoltaRen.Utils.InspectionManager.Instance.ElapsedMilliseconds > resumed + 300, "the timer to run on");
         }
     }

@@ -35,30 +35,11 @@ namespace SoltaRen.Tests.Jobs
         static string NetworkText(string key) => (string)typeof(LoginPage).Assembly.GetType("SoltaRen.Network.Resx.AppResources")
             .GetProperty(key, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).GetValue(null);
 
-        static void Menu(App app, string id)
-        {
-            Android.Host.MainThread.Invoke(() =>
-            {
-                var vm = ((FlyoutPage)Application.Current.MainPage).Flyout.BindingContext;
-                ((ICommand)vm.GetType().GetProperty("OnClickedCommandAsync").GetValue(vm)).Execute(vm.GetType().GetProperty(id).GetValue(vm));
-            });
-            app.Settle();
-        }
-
         static void RefusedReportJob()
         {
             var c = (string[])AppContext.GetData(CaseKey);
-            var app = SessionJobTests.LoginAndAgree();
-            Menu(app, "IdSetting");
-            app.WaitForPage<SettingPage>();
-            app.Set("AppManager.ApplicationSettings.IsVisiableReportType", true);
-            Menu(app, "IdDataList");
-            app.WaitForPage<ReportListPage>();
-            app.Tap("OnReportTypeSelecedCommand", app.Vm<ReportListPageViewModel>().RLMgr._reportType.IndexOf(App.Text("Choices_Installation_Report")));
-            app.WaitForPage<SearchByMachineryInformationPage>();
-            app.Set("ModelCode", "DFCA3").Set("Serial", "502013").Tap("OnClickedCommandAsync", MachineSearchFooter.ClickValue.Search);
-            app.Tap("OnItemSelectedCommandAsync", app.Vm<SearchByMachineryInformationPageViewModel>().MachineList.Single());
-            app.WaitForPage<InstallationReportCreatePage>();
+            var app = Steps.ShowReportTypes(Steps.LoginAndAgree());
+            Steps.NewReportForMachine<InstallationReportCreatePage>(app, "Choices_Installation_Report");
 
             // the mistake the page lets through and the server refuses
             var samePart = c[0] == "SamePartInstalled";

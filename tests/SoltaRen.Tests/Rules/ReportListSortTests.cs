@@ -25,7 +25,7 @@ namespace SoltaRen.Tests.Rules
             db.UpdateObjectAsync<DBCommonInspectionReport, CommonInspectionReport>(new CommonInspectionReport { InspectionDate = new DateTime(2024, 1, 4, 9, 0, 0), OperatingTime = 100 }).Wait();
             db.UpdateObjectAsync<DBDisassemblyInspectionReport, DisassemblyInspectionReport>(new DisassemblyInspectionReport { InspectionDate = new DateTime(2024, 1, 1, 9, 0, 0), OperatingTime = 300 }).Wait();
             db.UpdateObjectAsync<DBInstallationInspectionReport, InstallationInspectionReport>(new InstallationInspectionReport { InspectionDate = new DateTime(2024, 1, 3, 9, 0, 0), OperatingTime = 200 }).Wait();
-            SessionJobTests.LoginAndAgree(app);
+            Steps.LoginAndAgree(app);
 
             string Listed() => Android.Host.MainThread.Invoke(() => string.Join(" ", app.Vm<ReportListPageViewModel>().RLMgr.DisplayReportList.Select(r => r.GetType().Name.Replace("InspectionReport", "").Replace("Report", "Core"))));
             Assert.Equal("Common Installation Core Disassembly", Listed());   // the default: newest first
