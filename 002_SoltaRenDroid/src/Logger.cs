@@ -10,9 +10,6 @@ namespace SoltaRen.Droid
         public enum Level
         {
             DEBUG,
-            INFO,
-            WARN,
-            ERROR,
         }
 
         public static void Log(Level level, Exception exception, string message)

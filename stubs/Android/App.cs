@@ -79,7 +79,12 @@ namespace Android.App
         protected virtual void OnDestroy() { }
         public virtual void OnWindowFocusChanged(bool hasFocus) { }
         public virtual void OnBackPressed() { Finish(); }
-        public virtual void Finish() { IsFinishing = true; }
+        /// <summary>As Android: after the current message, the finishing Activity is paused, stopped and destroyed.</summary>
+        public virtual void Finish()
+        {
+            if (!IsFinishing) Android.Host.MainThread.Post(PerformFinish);
+            IsFinishing = true;
+        }
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [Android.Runtime.GeneratedEnum] Permission[] grantResults) { }
         /// <summary>Permissions are granted, so the app is never asked to explain one.</summary>
         public virtual bool ShouldShowRequestPermissionRationale(string permission) => false;
@@ -93,6 +98,16 @@ namespace Android.App
         public void PerformStop() => OnStop();
         public void PerformDestroy() { IsDestroyed = true; OnDestroy(); }
         public void PerformWindowFocusChanged(bool hasFocus) => OnWindowFocusChanged(hasFocus);
+        /// <summary>The end, once: focus lost, OnPause, OnStop, OnDestroy.</summary>
+        public void PerformFinish()
+        {
+            if (IsDestroyed) return;
+            PerformWindowFocusChanged(false);
+            PerformPause();
+            PerformStop();
+            PerformDestroy();
+            Console.WriteLine($"[launcher] {GetType().FullName} destroyed");
+        }
     }
 
     public class Dialog : Java.Lang.Object, IDialogInterface

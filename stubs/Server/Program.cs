@@ -241,7 +241,7 @@ app.MapPost("/GarteLixAPI/Reman_Report_Registration", async (HttpContext c) =>
     return Ok(c, new JObject { ["ReportNo"] = Store(c, b, old) }, $"ReportNo={b["ReportNo"]} ReportType={S(b, "ReportType")} photos={(b["PhotoList"] as JArray)?.Count ?? 0} results={(b["AcceptanceResultList"] as JArray)?.Count ?? 0}");
 });
 
-app.MapMethods("/GarteLixAPI/Reman_Install_Parts_Report_Registration", new[] { "POST", "GET" }, async (HttpContext c) =>
+app.MapPost("/GarteLixAPI/Reman_Install_Parts_Report_Registration", async (HttpContext c) =>
 {
     var b = Parse(await Body(c)) ?? new JObject();
     if (S(b, "PinVin") == "" && (S(b, "Model") == "" || S(b, "SerialNo") == "")) return Err(c, "E1", "Model,SerialNo,PinVin", "The machine is not given.");

@@ -112,6 +112,7 @@ namespace SoltaRen.Droid.CustomRenderers
 
         /// <summary>
         /// Which ClickValue is passed to the shared command depends on the id of the clicked view.
+        /// For the search button it also depends on whether results are shown (NextSearch, else Search).
         /// </summary>
         void ButtonClicked(object sender, System.EventArgs e)
         {

@@ -64,17 +64,22 @@ namespace SoltaRen.Droid.CustomRenderers
                     return;
 				}
 
-                // The adapter and ItemClick both use ItemsSource as the selection store, so
-                // without an ObservableCollection<string> no grid is built at all.
+                // ItemClick uses ItemsSource as the selection store (the adapter only keeps the
+                // selected positions, taken from it below), so without an
+                // ObservableCollection<string> no grid is built at all.
                 if (!(base.Element.ItemsSource is ObservableCollection<string>))
                 {
                     return;
                 }
                 _grid = new GalleryGridView(Context);
-                _grid.Adapter = new GalleryAdapter(Context); ((GalleryAdapter)_grid.Adapter).AddItems(listImg);
+                _grid.Adapter = new GalleryAdapter(Context);
+                ((GalleryAdapter)_grid.Adapter).AddItems(listImg);
                 _grid.ItemClick += ItemClick;
                 _grid.ItemLongClick += ItemLongClick;
-                foreach (var selected in Element.ItemsSource.Select(s => listImg.IndexOf(s)).Where(i => i >= 0)) ((GalleryAdapter)_grid.Adapter).UpdateSelectedPosition(selected);
+                foreach (var selected in Element.ItemsSource.Select(s => listImg.IndexOf(s)).Where(i => i >= 0))
+                {
+                    ((GalleryAdapter)_grid.Adapter).UpdateSelectedPosition(selected);
+                }
                 var layoutInflater = (LayoutInflater)Context.GetSystemService("layout_inflater");
                 // Inflated with attachToRoot false so the frame is returned unattached; it is
                 // added by AddView below, after SetNativeControl has placed the grid, so it sits

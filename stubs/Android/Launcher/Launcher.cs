@@ -63,21 +63,11 @@ namespace Android.Host
         public void Back() => MainThread.Invoke(() =>
         {
             Activity.OnBackPressed();
-            if (Activity.IsFinishing) Finish();
+            if (Activity.IsFinishing) Activity.PerformFinish();
         });
 
         /// <summary>Ends the Activity: OnPause, OnStop, OnDestroy.</summary>
-        public void Destroy() => MainThread.Invoke(Finish);
-
-        void Finish()
-        {
-            if (Activity.IsDestroyed) return;
-            Activity.PerformWindowFocusChanged(false);
-            Activity.PerformPause();
-            Activity.PerformStop();
-            Activity.PerformDestroy();
-            Console.WriteLine($"[launcher] {Activity.GetType().FullName} destroyed");
-        }
+        public void Destroy() => MainThread.Invoke(Activity.PerformFinish);
 
         /// <summary>The process starts once: the app's Application subclass (else a plain Application) is created and gets OnCreate.</summary>
         static void CreateApplication(Assembly appAssembly)

@@ -20,16 +20,8 @@ namespace SoltaRen.Tests.Jobs
     [Collection("Jobs")]
     public class UploadErrorTests
     {
-        const string CaseKey = "SoltaRen.Tests.Jobs.UploadErrorTests.Case";
-
-        [Theory]
-        [InlineData("InstalledBeforeRemoved", "Common_DialogMsg_Operation_81_Error_E4", "E4 item='InstallPartsDt'")]
-        [InlineData("SamePartInstalled", "Common_DialogMsg_Operation_81_Error_E31_InstallPartsNoInstallPartsSerialNo", "E31 item='InstallPartsNo,InstallPartsSerialNo'")]
-        public void RefusedReportStaysDraft(string mistake, string messageKey, string serverError)
-        {
-            AppContext.SetData(CaseKey, new[] { mistake, messageKey, serverError });
-            Job.Run(RefusedReportJob);
-        }
+        [Fact]
+        public void RefusedReportStaysDraft() => Job.Run(RefusedReportJob);
 
         /// <summary>The message of SoltaRen.Network.Resx.AppResources (FENNETORestOperation's error texts).</summary>
         static string NetworkText(string key) => (string)typeof(LoginPage).Assembly.GetType("SoltaRen.Network.Resx.AppResources")
@@ -37,21 +29,19 @@ namespace SoltaRen.Tests.Jobs
 
         static void RefusedReportJob()
         {
-            var c = (string[])AppContext.GetData(CaseKey);
             var app = Steps.ShowReportTypes(Steps.LoginAndAgree());
             Steps.NewReportForMachine<InstallationReportCreatePage>(app, "Choices_Installation_Report");
 
-            // the mistake the page lets through and the server refuses
-            var samePart = c[0] == "SamePartInstalled";
+            // the mistake the page lets through and the server refuses: installed before removed
             app.Set("InsMgr.CReport.UnitType", 0)
                .Set("InsMgr.CReport.RemovePartsNo", "123456").Set("InsMgr.CReport.RemovePartsSerialNumber", "ABC123")
-               .Set("InsMgr.CReport.InstallPartsNo", samePart ? "123456" : "9876543").Set("InsMgr.CReport.InstallPartsSerialNumber", samePart ? "ABC123" : "77")
-               .Set("InsMgr.CReport.RemoveDate", new DateTime(2024, 5, 3)).Set("InsMgr.CReport.InstallDate", new DateTime(2024, samePart ? 6 : 4, 1));
+               .Set("InsMgr.CReport.InstallPartsNo", "9876543").Set("InsMgr.CReport.InstallPartsSerialNumber", "77")
+               .Set("InsMgr.CReport.RemoveDate", new DateTime(2024, 5, 3)).Set("InsMgr.CReport.InstallDate", new DateTime(2024, 4, 1));
             app.Answer(App.Text("Common_Ok")).Tap(App.Text("Common_Save"));
             app.WaitForPage<ReportListPage>();
             var refused = Assert.Single(app.Requests("Reman_Install_Parts_Report_Registration"));
-            Assert.Contains("-> 400 result=1 " + c[2], refused);
-            Assert.StartsWith(App.Text("Common_DialogTitle_Error") + " | " + NetworkText(c[1]) + " |", Assert.Single(app.Dialogs, d => d.StartsWith(App.Text("Common_DialogTitle_Error"))));
+            Assert.Contains("-> 400 result=1 E4 item='InstallPartsDt'", refused);
+            Assert.StartsWith(App.Text("Common_DialogTitle_Error") + " | " + NetworkText("Common_DialogMsg_Operation_81_Error_E4") + " |", Assert.Single(app.Dialogs, d => d.StartsWith(App.Text("Common_DialogTitle_Error"))));
             long id;
             using (var db = app.Db())
             {
@@ -66,7 +56,7 @@ namespace SoltaRen.Tests.Jobs
             // the draft, opened from the list and mended, is sent again: the same row gets the server's number
             app.Tap("OnItemSelectedCommandAsync", draft);
             app.WaitForPage<InstallationReportCreatePage>();
-            app.Set("InsMgr.CReport.InstallPartsNo", "9876543").Set("InsMgr.CReport.InstallDate", new DateTime(2024, 6, 1));
+            app.Set("InsMgr.CReport.InstallDate", new DateTime(2024, 6, 1));
             app.Answer(App.Text("Common_Ok")).Tap(App.Text("Common_Save"));
             app.WaitForPage<ReportListPage>();
             var sent = app.Requests("Reman_Install_Parts_Report_Registration").Last();

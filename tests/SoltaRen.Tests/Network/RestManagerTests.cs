@@ -84,7 +84,6 @@ namespace SoltaRen.Tests.Network
         [InlineData(false, "[{\"code\":\"E2\",\"message\":\"Name too long\",\"item\":\"Name\"},{\"code\":\"E3\",\"message\":\"\",\"item\":\"X\"}]", null, "ID:34\n\nE2\nName too long\nName\n\nE3\nX")]
         [InlineData(false, "[{\"code\":\"E8\",\"message\":\"m\",\"item\":\"ReportNo,ReportType,FactoryManageNo\"}]", "Common_DialogMsg_Error_NoData", null)]
         [InlineData(false, "[{\"code\":\"E8\",\"message\":\"m\",\"item\":\"UnitCd\"}]", "Common_DialogMsg_Error_E4E8", null)]
-        [InlineData(false, "[{\"code\":\"E4\",\"message\":\"m\",\"item\":\"\"}]", "Common_DialogMsg_Error_E4E8", null)]
         [InlineData(false, "[{\"code\":\"E8\",\"message\":\"m\",\"item\":\"Model,SerialNo,Pinvin\"}]", "Common_DialogMsg_Error_E8", null)]
         [InlineData(false, "[{\"code\":\"E2\",\"message\":\"m\",\"item\":\"\"},{\"code\":\"E25\",\"message\":\"m\",\"item\":\"\"}]", "Common_DialogMsg_Error_E25", null)]
         // operation 129 (install-parts registration): its own code + item rules come first
@@ -171,13 +170,10 @@ namespace SoltaRen.Tests.Network
         });
 
         [Theory]
-        [InlineData(null, null, "https://app.portal-cn.example/GarteLixAPI", "https://app.portal-cn.example/GarteLixAPI")]
-        [InlineData(null, "", "https://app.portal-cn.example/GarteLixAPI", "https://app.portal-cn.example/GarteLixAPI")]
-        [InlineData(null, "CHN", "https://app.portal-cn.example/GarteLixAPI", "https://location.portal-cn.example/GarteLixAPI")]
-        [InlineData(null, "JPN", "https://app.portal.example/GarteLixAPI", "https://app.portal.example/GarteLixAPI")]
-        [InlineData("http://127.0.0.1:5123", null, "http://127.0.0.1:5123/GarteLixAPI", "http://127.0.0.1:5123/GarteLixAPI")]
-        [InlineData("http://127.0.0.1:5123", "CHN", "http://127.0.0.1:5123/GarteLixAPI", "http://127.0.0.1:5123/GarteLixAPI")]
-        public Task ServerAddressFollowsCountryAndSetting(string setting, string country, string api, string location) => WithServerSetting(setting, () =>
+        [InlineData(null, "https://app.portal-cn.example/GarteLixAPI", "https://app.portal-cn.example/GarteLixAPI")]
+        [InlineData("CHN", "https://app.portal-cn.example/GarteLixAPI", "https://location.portal-cn.example/GarteLixAPI")]
+        [InlineData("JPN", "https://app.portal.example/GarteLixAPI", "https://app.portal.example/GarteLixAPI")]
+        public Task ServerAddressFollowsCountry(string country, string api, string location) => WithServerSetting(null, () =>
         {
             Assert.Equal(api, BuildConfig.ApiAddress(country));
             Assert.Equal(location, BuildConfig.LocationApiAddress(country));

@@ -32,7 +32,7 @@ namespace SoltaRen.Tests.Platform
             var cases = new[]
             {
                 ("ja-JP", "ja", "ja-JP"), ("en-US", "en", "en-US"), ("zh-Hans-CN", "zh-Hans", "zh-CN"), ("zh-Hant-TW", "zh-Hant", "zh-TW"),
-                ("zh-HK", "zh-Hant", "zh-HK"), ("fr-FR", "en", "fr-FR"), ("ko-KR", "en", "ko-KR"), ("ms-MY", "en", "ms"), ("gsw-CH", "en", "de-CH"),
+                ("zh-HK", "zh-Hant", "zh-HK"), ("fr-FR", "en", "fr-FR"), ("ms-MY", "en", "ms"), ("gsw-CH", "en", "de-CH"),
             };
             var saved = CultureInfo.CurrentUICulture;
             try

@@ -16,11 +16,12 @@ namespace SoltaRen.Consts
         private const string China = "https://app.portal-cn.example/GarteLixAPI";
         private const string LocationChina = "https://location.portal-cn.example/GarteLixAPI";
         private const string Origin = "https://app.portal-cn.example/GarteLixAPI";
-        private static string Server => System.Environment.GetEnvironmentVariable("SOLTAREN_SERVER");
+        internal static string Server => System.Environment.GetEnvironmentVariable("SOLTAREN_SERVER");
 
         /// <summary>
         /// A null or empty country selects Origin. Only the exact, case-sensitive "CHN" selects
         /// China, and every other code gets Product.
+        /// A non-empty SOLTAREN_SERVER setting comes first: $SOLTAREN_SERVER/GarteLixAPI for every country.
         /// </summary>
         public static string ApiAddress(string countryCode)
         {
@@ -35,6 +36,7 @@ namespace SoltaRen.Consts
         /// <summary>
         /// Same rule as ApiAddress, but "CHN" selects LocationChina, while other codes still get
         /// Product.
+        /// A non-empty SOLTAREN_SERVER setting comes first: $SOLTAREN_SERVER/GarteLixAPI for every country.
         /// </summary>
         public static string LocationApiAddress(string countryCode)
         {

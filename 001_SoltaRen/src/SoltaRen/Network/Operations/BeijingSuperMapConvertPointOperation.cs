@@ -90,7 +90,7 @@ namespace SoltaRen.Network.Operations
 
         protected override string Uri
         {
-            get { return (Environment.GetEnvironmentVariable("SOLTAREN_SERVER") ?? "http://apps.dituhui.com") + "/v1/coord" + EntryPoint + Parameters; }
+            get { return (string.IsNullOrEmpty(Consts.BuildConfig.Server) ? "http://apps.dituhui.com" : Consts.BuildConfig.Server) + "/v1/coord" + EntryPoint + Parameters; }
         }
 
         protected override internal int OperationId
