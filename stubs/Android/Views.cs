@@ -82,6 +82,8 @@ namespace Android.Views
         public virtual IBinder WindowToken => null;
 
         public event EventHandler Click;
+        /// <summary>A tap: the click listeners run; false when there is none.</summary>
+        public virtual bool PerformClick() { Click?.Invoke(this, EventArgs.Empty); return Click != null; }
         public event EventHandler<FocusChangeEventArgs> FocusChange;
         public event EventHandler<TouchEventArgs> Touch;
         IOnTouchListener touchListener;

@@ -113,6 +113,9 @@ namespace Android.Widget
             set { if (isChecked == value) return; isChecked = value; CheckedChange?.Invoke(this, new CheckedChangeEventArgs(this, value)); }
         }
         public event EventHandler<CheckedChangeEventArgs> CheckedChange;
+        public virtual void Toggle() { Checked = !Checked; }
+        /// <summary>A tap toggles the button, then the click listeners run.</summary>
+        public override bool PerformClick() { Toggle(); return base.PerformClick(); }
         public class CheckedChangeEventArgs : EventArgs
         {
             public CheckedChangeEventArgs(CompoundButton buttonView, bool isChecked) { ButtonView = buttonView; IsChecked = isChecked; }
@@ -239,7 +242,8 @@ namespace Android.Widget
         public abstract Java.Lang.Object GetItem(int position);
         public abstract long GetItemId(int position);
         public abstract View GetView(int position, View convertView, ViewGroup parent);
-        public virtual void NotifyDataSetChanged() { }
+        internal event Action DataSetChanged;
+        public virtual void NotifyDataSetChanged() { DataSetChanged?.Invoke(); }
     }
 
     public class ArrayAdapter : BaseAdapter, IFilterable
@@ -291,6 +295,30 @@ namespace Android.Widget
         public AdapterView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public event EventHandler<ItemClickEventArgs> ItemClick;
         public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
+
+        // As Android lays a list out after its adapter was set or its data changed: the rows are asked of the adapter
+        // (each row shown before offered for reuse) and become the list's children. Every row counts as on screen.
+        BaseAdapter rowsAdapter;
+        bool layoutPosted;
+        internal void SetRowsAdapter(BaseAdapter adapter)
+        {
+            if (rowsAdapter != null) rowsAdapter.DataSetChanged -= RequestRows;
+            rowsAdapter = adapter;
+            if (adapter != null) adapter.DataSetChanged += RequestRows;
+            RequestRows();
+        }
+        internal void RequestRows()
+        {
+            if (layoutPosted) return;
+            layoutPosted = true;
+            Android.Host.UiThread.Post(() => { layoutPosted = false; LayoutRows(); });
+        }
+        internal virtual void LayoutRows()
+        {
+            var shown = Enumerable.Range(0, ChildCount).Select(GetChildAt).ToList();
+            RemoveAllViews();
+            for (int i = 0; rowsAdapter != null && i < rowsAdapter.Count; i++) AddView(rowsAdapter.GetView(i, i < shown.Count ? shown[i] : null, this));
+        }
         /// <summary>A tap on the item at this position: the ItemClick listeners run; false when there is none.</summary>
         public bool PerformItemClick(View view, int position, long id) { ItemClick?.Invoke(this, new ItemClickEventArgs(this, view, position, id)); return ItemClick != null; }
         public class ItemClickEventArgs : EventArgs
@@ -342,7 +370,8 @@ namespace Android.Widget
     {
         public ListView(Context context) : base(context) { }
         public ListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public IListAdapter Adapter { get; set; }
+        IListAdapter adapter;
+        public IListAdapter Adapter { get => adapter; set { adapter = value; SetRowsAdapter(value as BaseAdapter); } }
         public virtual Drawable Divider { get; set; }
     }
 
@@ -350,7 +379,8 @@ namespace Android.Widget
     {
         public GridView(Context context) : base(context) { }
         public GridView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public IListAdapter Adapter { get; set; }
+        IListAdapter adapter;
+        public IListAdapter Adapter { get => adapter; set { adapter = value; SetRowsAdapter(value as BaseAdapter); } }
     }
 
     public interface IExpandableListAdapter : IJavaObject
@@ -380,7 +410,8 @@ namespace Android.Widget
         public abstract long GetGroupId(int groupPosition);
         public abstract View GetGroupView(int groupPosition, bool isExpanded, View convertView, ViewGroup parent);
         public abstract bool IsChildSelectable(int groupPosition, int childPosition);
-        public virtual void NotifyDataSetChanged() { }
+        internal event Action DataSetChanged;
+        public virtual void NotifyDataSetChanged() { DataSetChanged?.Invoke(); }
     }
 
     public class ExpandableListView : ListView
@@ -389,11 +420,35 @@ namespace Android.Widget
         public ExpandableListView(Context context) : base(context) { }
         public ExpandableListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public virtual IExpandableListAdapter ExpandableListAdapter { get; private set; }
-        public virtual void SetAdapter(IExpandableListAdapter adapter) { ExpandableListAdapter = adapter; expanded.Clear(); }
+        public virtual void SetAdapter(IExpandableListAdapter adapter)
+        {
+            if (ExpandableListAdapter is BaseExpandableListAdapter old) old.DataSetChanged -= RequestRows;
+            ExpandableListAdapter = adapter;
+            if (adapter is BaseExpandableListAdapter b) b.DataSetChanged += RequestRows;
+            expanded.Clear();
+            RequestRows();
+        }
         public virtual void SetGroupIndicator(Drawable groupIndicator) { }
         public virtual void SetChildIndicator(Drawable childIndicator) { }
-        public virtual bool ExpandGroup(int groupPos) => expanded.Add(groupPos);
-        public virtual bool CollapseGroup(int groupPos) => expanded.Remove(groupPos);
+        public virtual bool ExpandGroup(int groupPos) { RequestRows(); return expanded.Add(groupPos); }
+        public virtual bool CollapseGroup(int groupPos) { RequestRows(); return expanded.Remove(groupPos); }
+        /// <summary>The rows: each group's view, then the views of the children of an expanded group.</summary>
+        internal override void LayoutRows()
+        {
+            var shown = new Dictionary<(int, int), View>();
+            foreach (var v in Enumerable.Range(0, ChildCount).Select(GetChildAt)) if (rowPositions.TryGetValue(v, out var at)) shown[at] = v;
+            RemoveAllViews();
+            rowPositions.Clear();
+            var a = ExpandableListAdapter;
+            for (int g = 0; a != null && g < a.GroupCount; g++)
+            {
+                Row((g, -1), a.GetGroupView(g, expanded.Contains(g), shown.GetValueOrDefault((g, -1)), this));
+                int n = expanded.Contains(g) ? a.GetChildrenCount(g) : 0;
+                for (int c = 0; c < n; c++) Row((g, c), a.GetChildView(g, c, c == n - 1, shown.GetValueOrDefault((g, c)), this));
+            }
+        }
+        readonly Dictionary<View, (int, int)> rowPositions = new Dictionary<View, (int, int)>();
+        void Row((int, int) position, View view) { rowPositions[view] = position; AddView(view); }
         public interface IOnGroupClickListener : IJavaObject { bool OnGroupClick(ExpandableListView parent, View clickedView, int groupPosition, long id); }
         public interface IOnGroupCollapseListener : IJavaObject { void OnGroupCollapse(int groupPosition); }
     }

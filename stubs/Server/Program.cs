@@ -238,7 +238,7 @@ app.MapPost("/GarteLixAPI/Reman_Report_Registration", async (HttpContext c) =>
         if (!files.ContainsKey(S(p, "FileId"))) return Err(c, "E8", "FileId", $"File '{S(p, "FileId")}' is not registered.");
     var old = S(b, "ReportNo") == "" ? null : reports.FirstOrDefault(r => S(r, "ReportNo") == S(b, "ReportNo"));
     if (S(b, "ReportNo") != "" && old == null) return Err(c, "E8", "ReportNo", "No report with this ReportNo.");
-    return Ok(c, new JObject { ["ReportNo"] = Store(c, b, old) }, $"ReportNo={b["ReportNo"]} ReportType={S(b, "ReportType")} photos={(b["PhotoList"] as JArray)?.Count ?? 0} results={(b["AcceptanceResultList"] as JArray)?.Count ?? 0}");
+    return Ok(c, new JObject { ["ReportNo"] = Store(c, b, old) }, $"ReportNo={b["ReportNo"]} ReportType={S(b, "ReportType")} photos={(b["PhotoList"] as JArray)?.Count ?? 0} results={(b["AcceptanceResultList"] as JArray)?.Count ?? 0} checked={(b["AcceptanceResultList"] as JArray)?.Count(r => S(r, "StatusCd") == "1") ?? 0}");
 });
 
 app.MapPost("/GarteLixAPI/Reman_Install_Parts_Report_Registration", async (HttpContext c) =>

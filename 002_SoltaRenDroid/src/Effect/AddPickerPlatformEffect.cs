@@ -10,6 +10,7 @@ using SoltaRen.Droid.Effect;
 using Java.Lang;
 using System.Collections;
 
+[assembly: ResolutionGroupName("SoltaRen")]
 [assembly: ExportEffect(typeof(AddPickerPlatformEffect), nameof(SoltaRen.Effect.AddPicker))]
 namespace SoltaRen.Droid.Effect
 {

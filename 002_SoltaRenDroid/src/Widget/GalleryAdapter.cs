@@ -48,6 +48,8 @@ namespace SoltaRen.Droid.Widget
             _items.AddRange(items);
         }
 
+        public override int Count => _items.Count;
+
         /// <summary>
         /// Throws when index is outside the current item list.
         /// </summary>

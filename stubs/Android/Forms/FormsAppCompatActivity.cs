@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Android.Host;
+using Xamarin.Forms.Platform.Android;
 using Android.OS;
 using Xamarin.Forms;
 
@@ -20,7 +21,7 @@ namespace Xamarin.Forms.Platform.Android
         {
             this.application = application ?? throw new ArgumentNullException(nameof(application));
             global::Xamarin.Forms.Application.Current = application;
-            Screen.Attach(application);
+            Screen.Attach(application, this);
             // Created after OnStart already ran (LoadApplication outside OnCreate): start now.
             if (started && !stopped) application.SendStart();
         }
@@ -56,10 +57,13 @@ namespace Xamarin.Forms.Platform.Android
 
 namespace Android.Host
 {
-    /// <summary>The page the running Forms application shows; pages get Appearing/Disappearing as Android's renderers would send them.</summary>
+    /// <summary>The page the running Forms application shows; pages get Appearing/Disappearing as Android's renderers would send them,
+    /// and the renderers of their elements from when they are first shown until they leave the application.</summary>
     public static class Screen
     {
         static Application app;
+        static global::Android.Content.Context context;
+        static readonly Dictionary<Page, PageRenderers> rendered = new Dictionary<Page, PageRenderers>();
         static List<Page> shownChain = new List<Page>();
         static bool refreshPosted;
 
@@ -68,9 +72,10 @@ namespace Android.Host
 
         public static event Action<Page> PageShown;
 
-        internal static void Attach(Application application)
+        internal static void Attach(Application application, global::Android.Content.Context activity)
         {
             app = application;
+            context = activity;
             application.DescendantAdded += (s, e) => Track(e.Element);
             application.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(Application.MainPage)) { PostRefresh(); foreach (var d in application.MainPage?.Descendants().Prepend(application.MainPage) ?? Enumerable.Empty<Element>()) Track(d); } }; // a new MainPage raises no DescendantAdded
             application.ModalPushed += (s, e) => { e.Modal.DescendantAdded += (o, d) => Track(d.Element); foreach (var d in e.Modal.Descendants().Prepend(e.Modal)) Track(d); }; // modal pages are no descendants of the app
@@ -111,6 +116,11 @@ namespace Android.Host
                 chain.Add(p);
                 p = p is FlyoutPage f ? f.Detail : (p as IPageContainer<Page>)?.CurrentPage;
             }
+            // a flyout page shows its flyout beside its detail
+            foreach (var p in chain.Concat(chain.OfType<FlyoutPage>().Select(f => f.Flyout)).Where(p => p != null && !rendered.ContainsKey(p)))
+                rendered[p] = new PageRenderers(p, context);
+            var inApp = modal.Prepend(app.MainPage).Where(p => p != null).SelectMany(p => p.Descendants().OfType<Page>().Prepend(p)).ToList();
+            foreach (var p in rendered.Keys.Except(inApp).ToList()) { rendered[p].Dispose(); rendered.Remove(p); }
             if (chain.SequenceEqual(shownChain)) return;
             var old = shownChain;
             shownChain = chain;

@@ -73,6 +73,10 @@ namespace Android.Host
         static void CreateApplication(Assembly appAssembly)
         {
             if (application != null) return;
+            // each of the app's image loaders keeps a pool thread in its loop: start enough pool threads at once, as a phone's
+            // runtime (with more cores than this machine) does, so timers and awaits are not held up behind them
+            System.Threading.ThreadPool.GetMinThreads(out var workers, out var io);
+            System.Threading.ThreadPool.SetMinThreads(Math.Max(workers, 32), io);
             // Android creates the app's data folder before the app runs (SpecialFolder.Personal is only returned when it exists).
             System.IO.Directory.CreateDirectory(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal, System.Environment.SpecialFolderOption.DoNotVerify));
             Android.Content.Res.ResourceTable.AppAssembly = appAssembly;

@@ -95,9 +95,10 @@ namespace Xamarin.Forms.Platform.Android
         public virtual SizeRequest GetDesiredSize(int widthConstraint, int heightConstraint) => new SizeRequest(new Size(MeasuredWidth, MeasuredHeight));
         public void UpdateLayout() { }
 
+        /// <summary>As the platform does when the element's page goes: the element's effects detach and it has no renderer.</summary>
         protected override void Dispose(bool disposing)
         {
-            if (disposing && Element != null) { Element.PropertyChanged -= OnElementPropertyChanged; Element = null; }
+            if (disposing && Element != null) { Element.PropertyChanged -= OnElementPropertyChanged; Platform.Unregister(Element, this); Element = null; }
             base.Dispose(disposing);
         }
     }
@@ -218,6 +219,7 @@ namespace Xamarin.Forms.Platform.Android
         }
     }
 
+    /// <summary>Shows a ListView in a native list whose rows are its cells, each made by the cell renderer registered for it.</summary>
     public class ListViewRenderer : ViewRenderer<ListView, global::Android.Widget.ListView>
     {
         public ListViewRenderer(Context context) : base(context) { }
@@ -226,6 +228,28 @@ namespace Xamarin.Forms.Platform.Android
         {
             base.OnElementChanged(e);
             if (e.NewElement != null && Control == null) SetNativeControl(CreateNativeControl());
+            if (e.NewElement != null) Control.Adapter = new CellAdapter(Context, e.NewElement);
+        }
+
+        sealed class CellAdapter : global::Android.Widget.BaseAdapter
+        {
+            readonly Context context;
+            readonly ITemplatedItemsList<Cell> cells;
+            public CellAdapter(Context context, ListView list)
+            {
+                this.context = context;
+                cells = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+                cells.CollectionChanged += (s, e) => NotifyDataSetChanged();
+            }
+            public override int Count => cells.Count;
+            public override Java.Lang.Object GetItem(int position) => null;
+            public override long GetItemId(int position) => position;
+            public override AView GetView(int position, AView convertView, ViewGroup parent)
+            {
+                var cell = cells[position];
+                var renderer = Registrar.Registered.GetHandlerForObject<CellRenderer>(cell);
+                return renderer != null ? renderer.GetCell(cell, convertView, parent, context) : new FormsViewGroup(context);
+            }
         }
     }
 
@@ -241,6 +265,11 @@ namespace Xamarin.Forms.Platform.Android
             if (element != null) { Platform.SetRenderer(element, this); element.EffectControlProvider = this; }
             ElementChanged?.Invoke(this, new VisualElementChangedEventArgs(old, element));
         }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && Element != null) { Platform.Unregister(Element, this); Element = null; }
+            base.Dispose(disposing);
+        }
         void IEffectControlProvider.RegisterEffect(Effect effect) { if (effect is PlatformEffect pe) { pe.SetContainer(this); pe.SetControl(this); } }
         public SizeRequest GetDesiredSize(int widthConstraint, int heightConstraint) => new SizeRequest(new Size(MeasuredWidth, MeasuredHeight));
         public void UpdateLayout() { }
@@ -249,6 +278,8 @@ namespace Xamarin.Forms.Platform.Android
     public class CellRenderer : IRegisterable
     {
         public CellRenderer() { }
+        /// <summary>The row view of the cell (convertView: a row this renderer made before, to reuse).</summary>
+        public AView GetCell(Cell item, AView convertView, ViewGroup parent, Context context) => GetCellCore(item, convertView, parent, context);
         protected virtual AView GetCellCore(Cell item, AView convertView, ViewGroup parent, Context context) => new AView(context);
     }
     public class ViewCellRenderer : CellRenderer
@@ -276,6 +307,11 @@ namespace Xamarin.Forms.Platform.Android
         {
             renderers.Remove(bindable);
             if (value != null) renderers.Add(bindable, value);
+        }
+        internal static void Unregister(VisualElement element, IVisualElementRenderer renderer)
+        {
+            if (element.EffectControlProvider == renderer) element.EffectControlProvider = null;
+            if (GetRenderer(element) == renderer) SetRenderer(element, null);
         }
         /// <summary>The registered renderer for the element's type (or its nearest base type), set to the element; null when none is registered.</summary>
         public static IVisualElementRenderer CreateRendererWithContext(VisualElement element, Context context)

@@ -1,4 +1,5 @@
-// Stands in for Xam.Plugin.Media (CrossMedia, IMedia.TakePhotoAsync, MediaFile): the camera hands over what a driver queued.
+// Stands in for Xam.Plugin.Media (CrossMedia, IMedia.TakePhotoAsync, MediaFile): the camera hands over what a driver queued
+// and, with SaveToAlbum, copies it into the album.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -26,7 +27,23 @@ namespace Plugin.Media
 
             /// <summary>The next queued image; null (the user cancelled) when nothing is queued.</summary>
             public Task<MediaFile> TakePhotoAsync(StoreCameraMediaOptions options)
-                => Task.FromResult(Photos.TryDequeue(out var path) ? new MediaFile(path) : null);
+            {
+                if (!Photos.TryDequeue(out var path)) return Task.FromResult<MediaFile>(null);
+                if (options.SaveToAlbum) CopyToAlbum(path, options);
+                return Task.FromResult(new MediaFile(path));
+            }
+
+            /// <summary>As the plugin does: Pictures/Directory/Name (.jpg added when it has no extension, "_1", "_2"... when
+            /// taken) on shared storage, which the Android stand-in keeps in the app data folder's sdcard/.</summary>
+            static void CopyToAlbum(string path, StoreCameraMediaOptions options)
+            {
+                var dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create), "sdcard", "Pictures", options.Directory ?? "");
+                var name = Path.GetExtension(options.Name) == "" ? options.Name + ".jpg" : options.Name;
+                var target = Path.Combine(dir, name);
+                for (var i = 1; File.Exists(target); i++) target = Path.Combine(dir, $"{Path.GetFileNameWithoutExtension(name)}_{i}{Path.GetExtension(name)}");
+                Directory.CreateDirectory(dir);
+                File.Copy(path, target);
+            }
         }
     }
 }

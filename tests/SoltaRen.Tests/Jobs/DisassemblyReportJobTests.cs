@@ -86,15 +86,13 @@ namespace SoltaRen.Tests.Jobs
                 from.CopyTo(to);
         }
 
-        /// <summary>The gallery grid as the platform draws it (its renderer reads the album), then a tap on the photo at this position.</summary>
+        /// <summary>A tap on the photo at this position in the gallery grid the platform shows (its renderer reads the album off the main thread).</summary>
         static App TapInGallery(App app, int position)
         {
-            Xamarin.Forms.Platform.Android.IVisualElementRenderer renderer = null;
-            Android.Host.MainThread.Invoke(() => renderer = Xamarin.Forms.Platform.Android.Platform.CreateRendererWithContext(
-                app.Page.Descendants().OfType<SoltaRen.Controls.GalleryView>().Single(), Xamarin.Forms.Forms.Context));
-            app.WaitFor(() => ((Android.Views.ViewGroup)renderer.View).ChildCount > 0, "the gallery grid drawn");   // it reads the album off the main thread
+            Android.Widget.GridView Grid() => App.NativeOf(app.Page.Descendants().OfType<SoltaRen.Controls.GalleryView>().Single()) as Android.Widget.GridView;
+            app.WaitFor(() => Grid()?.ChildCount > position, "the gallery grid drawn");
             var selected = ((System.Collections.IList)app.Get("SelectedPathList")).Count;
-            Android.Host.MainThread.Invoke(() => ((Android.Widget.AdapterView)((Android.Views.ViewGroup)renderer.View).GetChildAt(0)).PerformItemClick(null, position, position));
+            Android.Host.MainThread.Invoke(() => Grid().PerformItemClick(Grid().GetChildAt(position), position, position));
             return app.WaitFor(() => ((System.Collections.IList)app.Get("SelectedPathList")).Count == selected + 1, "the photo selected");
         }
 

@@ -79,10 +79,10 @@ namespace SoltaRen.Tests.Jobs
             Assert.True(list.Properties.Sortable);
 
             // harmless mistake: choosing the order already shown saves nothing
-            app.Tap("SortCommand", 0);
+            Steps.Sort(app, 0);
             Assert.False(app.Properties.ContainsKey("PropertiesDictionaryKeySortCondition"));
 
-            app.Tap("SortCommand", 3);   // operating hours ascending
+            Steps.Sort(app, 3);   // operating hours ascending
             Assert.Equal(new[] { 1018, 3250 }, Listed().Select(r => r.OperatingTime));
             Assert.Equal(3, app.Properties["PropertiesDictionaryKeySortCondition"]);
             Assert.Equal(App.Text("Common_SortCondition_OperatingTime_Inc"), ((ApplicationManager)app.Get("AppMgr")).ApplicationSettings.ReportSortingConditionsAsString);

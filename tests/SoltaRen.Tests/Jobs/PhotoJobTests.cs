@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using Android.Graphics;
@@ -7,7 +6,6 @@ using Android.Views;
 using SoltaRen.Controls;
 using SoltaRen.Controls.Cell;
 using SoltaRen.Database.Models;
-using SoltaRen.Droid.CustomRenderers;
 using SoltaRen.Droid.CustomViews;
 using SoltaRen.Models;
 using SoltaRen.Views;
@@ -58,24 +56,17 @@ namespace SoltaRen.Tests.Jobs
             return app;
         }
 
-        /// <summary>The edit button: PictureEditPage. The screen (750x1334) shows its editor: as Android's platform does when the page
-        /// is pushed, the editor's renderer is made then (the headless platform makes none), and it is laid out and drawn once.</summary>
+        /// <summary>The edit button: PictureEditPage. The screen (750x1334) lays out and draws the editor the platform made for it once.</summary>
         static NativeEditPictureView Edit(App app)
         {
-            NativeEditPictureViewRenderer renderer = null;
-            EventHandler<Xamarin.Forms.ElementEventArgs> attach = (s, e) =>
-            {
-                if (e.Element is EditPictureView v) renderer = (NativeEditPictureViewRenderer)Xamarin.Forms.Platform.Android.Platform.CreateRendererWithContext(v, app.Launcher.Activity);
-            };
-            MainThread.Invoke(() => Xamarin.Forms.Application.Current.DescendantAdded += attach);
             app.Tap("OnEditPictureClickedCommandAsync").WaitForPage<PictureEditPage>();
-            MainThread.Invoke(() =>
+            return MainThread.Invoke(() =>
             {
-                Xamarin.Forms.Application.Current.DescendantAdded -= attach;
-                renderer.Control.Layout(0, 0, 750, 1334);
-                renderer.Control.Draw(new Canvas(Bitmap.CreateBitmap(750, 1334, Bitmap.Config.Argb8888)));
+                var view = (NativeEditPictureView)App.NativeOf(app.Page.Descendants().OfType<EditPictureView>().Single());
+                view.Layout(0, 0, 750, 1334);
+                view.Draw(new Canvas(Bitmap.CreateBitmap(750, 1334, Bitmap.Config.Argb8888)));
+                return view;
             });
-            return renderer.Control;
         }
 
         /// <summary>A finger put down, moved and lifted on the editor.</summary>
@@ -95,18 +86,19 @@ namespace SoltaRen.Tests.Jobs
             var app = OpenPhoto(NewReport(1));
             var name = app.Vm<ViewModels.CorePartsEditPageViewModel>().CurrentParts.ImgNameMain;
             var album = System.IO.Path.Combine(App.DataFolder, "sdcard", "Pictures", "GarteLix", name + ".jpg");
+            Assert.True(File.Exists(album), album);   // the camera kept its photo in the album
+            Android.Database.ICursor Images() => MainThread.Invoke(() => app.Launcher.Activity.ContentResolver.Query(
+                Android.Provider.MediaStore.Images.Media.ExternalContentUri, new[] { "_data" }, null, null, null));
 
             // harmless mistake: "copy photo", then No -> nothing saved
             app.Answer(App.Text("Common_No")).Tap(App.Text("Common_CopyPhoto"));
             Assert.Contains(App.Text("SoltaRen_DialogMsg_AskSavePhoto"), app.Dialogs.Last());
-            Assert.False(File.Exists(album));
+            Assert.False(Images().MoveToFirst());
 
             app.Answer(App.Text("Common_Yes")).Tap(App.Text("Common_CopyPhoto"));
             Assert.Contains(App.Text("Common_SavePhotoResult"), app.Dialogs.Last());
-            Assert.True(File.Exists(album), album);
             Assert.Equal(File.ReadAllBytes(app.Vm<ViewModels.CorePartsEditPageViewModel>().CurrentParts.ImgPathMain), File.ReadAllBytes(album));
-            var images = MainThread.Invoke(() => app.Launcher.Activity.ContentResolver.Query(
-                Android.Provider.MediaStore.Images.Media.ExternalContentUri, new[] { "_data" }, null, null, null));
+            var images = Images();
             Assert.True(images.MoveToFirst());
             Assert.Equal(album, images.GetString(0));
         }

@@ -1,6 +1,7 @@
 using System.Linq;
 using SoltaRen.Controls;
 using SoltaRen.Database.Models;
+using SoltaRen.Droid.CustomViews;
 using SoltaRen.Models;
 using SoltaRen.ViewModels;
 using SoltaRen.Views;
@@ -30,6 +31,13 @@ namespace SoltaRen.Tests.Jobs
             return app;
         }
 
+        /// <summary>The rows of this kind the check list's native list shows.</summary>
+        static System.Collections.Generic.IEnumerable<TRow> Rows<TRow>(Page page)
+        {
+            var list = (Android.Views.ViewGroup)App.NativeOf(page.Descendants().OfType<ExpandableListView>().Single());
+            return Enumerable.Range(0, list.ChildCount).Select(list.GetChildAt).OfType<TRow>();
+        }
+
         static ReceiveInspectionManager Rcv(App app) => app.Vm<ReceiveReportCreatePageViewModel>().RcvMgr;
 
         static void TypeReportNo(App app, string reportNo)
@@ -51,15 +59,20 @@ namespace SoltaRen.Tests.Jobs
             Assert.Equal(("1N48367001329", "01", "9251874PU", "1", "1381"), (r.OrderNo, r.CoreCode, r.PartsNo, r.Number, r.OriginalReportNo));
             Assert.NotEmpty(Rcv(app).Headers);
 
-            // an "entire" photo, a photo of the exterior check group, the check items, "abnormal"
+            // an "entire" photo, a photo of the exterior check group, "abnormal", a check item ticked
             Steps.CameraPhoto<ReceiveCapturePage>(app, "OnCaptureClickedCommndAsync", "entire.jpg");
             var exterior = Rcv(app).Headers.First(h => h.CheckGroupCode == "09");
-            app.Camera(App.MakeJpeg("exterior.jpg")).Tap("ClickCommandAsync", new ExpandableListView.Result(ExpandableListView.Mode.Photo, exterior));
+            Android.Views.View Exterior(Page page, int part) => Rows<CommonInspectionHeaderCell>(page)
+                .Single(h => h.FindViewById<Android.Widget.TextView>(SoltaRen.Droid.Resource.Id.headerTitle).Text == exterior.CheckGroupName).FindViewById(part);
+            app.Camera(App.MakeJpeg("exterior.jpg")).Click(page => Exterior(page, SoltaRen.Droid.Resource.Id.headerPictureButton));
             app.WaitFor(() => exterior.ThumbnailCount == 1 && (bool)app.Get("IsAnyControlEnabled"), "the exterior photo saved");
+            app.Click(page => Exterior(page, SoltaRen.Droid.Resource.Id.headerThumbnail)).WaitForPage<ReceivePhotosEditPage>();   // its thumbnail shows it
+            app.Back().WaitForPage<ReceiveReportCreatePage>();
             var items = Rcv(app).Items.Count;
-            Android.Host.MainThread.Invoke(() => { foreach (var item in Rcv(app).Items) item.State = 1; });
             app.Tap(App.Text("ManualReportCreate_Button_Yes"));
             Assert.True(Rcv(app).Report.ExteriorAbnormality);
+            app.Click(page => Rows<CommonInspectionItemCell>(page).First().FindViewById(SoltaRen.Droid.Resource.Id.check_box));
+            Assert.Single(Rcv(app).Items, i => i.State == 1);
 
             // harmless mistake: the core needs a factory management number -> 16659, nothing sent
             app.Tap("SaveCommandAsync");
@@ -74,7 +87,7 @@ namespace SoltaRen.Tests.Jobs
             app.WaitForPage<ReportListPage>();
             Assert.Equal(2, app.Requests("Common_File_Registration").Count(l => l.Contains("-> 200")));
             var sent = Assert.Single(app.Requests("Reman_Report_Registration"));
-            Assert.Contains($"-> 200 result=0 ReportNo=1384 ReportType=RS3 photos=2 results={items}", sent);   // abnormal: every check item
+            Assert.Contains($"-> 200 result=0 ReportNo=1384 ReportType=RS3 photos=2 results={items} checked=1", sent);   // abnormal: every check item
             using (var db = app.Db())
                 Assert.Equal("1384", db.Table<DBCommonInspectionReport>().Single().ReportId);
 
@@ -130,7 +143,7 @@ namespace SoltaRen.Tests.Jobs
             app.WaitForPage<ReportListPage>();
             var sent = Assert.Single(app.Requests("Reman_Report_Registration"));
             Assert.Contains("-> 200 result=0 ReportNo=1384 ReportType=RS", sent);
-            Assert.EndsWith($" photos=1 results={exterior}", sent.TrimEnd());   // no abnormality: only the exterior group
+            Assert.EndsWith($" photos=1 results={exterior} checked=0", sent.TrimEnd());   // no abnormality: only the exterior group
             using (var db = app.Db())
                 Assert.Equal(("1384", "CSR4", "F-777"), db.Table<DBCommonInspectionReport>().Select(x => (x.ReportId, x.InspectionCategory, x.FactoryManageNo)).Single());
         }

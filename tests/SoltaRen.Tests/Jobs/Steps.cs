@@ -42,13 +42,17 @@ namespace SoltaRen.Tests.Jobs
             return app;
         }
 
-        /// <summary>The red "+" on the report list, then the report type with this text (an AppResources key, e.g. "Choices_Core_Return").</summary>
+        /// <summary>The red "+" on the report list, then the report type with this text (an AppResources key, e.g. "Choices_Core_Return")
+        /// in the list its AddPicker effect shows.</summary>
         public static App ChooseReportType(App app, string choiceKey)
         {
-            var types = app.Vm<ReportListPageViewModel>().RLMgr._reportType;
-            Assert.Contains(App.Text(choiceKey), types);
-            return app.Tap("OnReportTypeSelecedCommand", types.IndexOf(App.Text(choiceKey)));
+            Assert.Contains(App.Text(choiceKey), app.Vm<ReportListPageViewModel>().RLMgr._reportType);
+            return app.Answer(App.Text(choiceKey)).Click(page => App.NativeOf(page.Descendants().OfType<SoltaRen.Controls.RoundImageButton>().Single()));
         }
+
+        /// <summary>The sort bar of the report list, then the order at this position in the list its AddPicker effect shows.</summary>
+        public static App Sort(App app, int index) =>
+            app.Answer(index).Click(page => App.NativeOf(page.Descendants().OfType<SoltaRen.Controls.SortButton>().Single()));
 
         /// <summary>"+" → this report type, the machine DFCA3 (this serial) searched by machine data and picked; returns the app
         /// showing the new report's page.</summary>
@@ -62,7 +66,7 @@ namespace SoltaRen.Tests.Jobs
             return app;
         }
 
-        /// <summary>Picks the core by name in the report page's core picker; waits until the report has the core's code
+        /// <summary>Picks the core by name in the list the report page's core picker opens; waits until the report has the core's code
         /// (the code the masters in cs.db give that name).</summary>
         public static App PickCore(App app, string name)
         {
@@ -78,12 +82,9 @@ namespace SoltaRen.Tests.Jobs
                 DisassemblyReportCreatePageViewModel disassembly => disassembly.DisMgr.CReport.CoreProductCd,
                 var vm => throw new ArgumentException("No core picker on the page of " + vm?.GetType().Name),
             };
-            MainThread.Invoke(() =>
-            {
-                var coreTypes = new[] { SoltaRen.Controls.Picker.Type.CoreInspectionItem, SoltaRen.Controls.Picker.Type.InspectionItem, SoltaRen.Controls.Picker.Type.DisassemblyInspectionItem };
-                var picker = app.Page.Descendants().OfType<SoltaRen.Controls.Picker>().Single(p => coreTypes.Contains(p.PickerType));
-                picker.SelectedIndex = picker.ItemsSource.IndexOf(name);
-            });
+            var coreTypes = new[] { SoltaRen.Controls.Picker.Type.CoreInspectionItem, SoltaRen.Controls.Picker.Type.InspectionItem, SoltaRen.Controls.Picker.Type.DisassemblyInspectionItem };
+            app.Answer(name).Click(page => App.NativeOf(page.Descendants().OfType<SoltaRen.Controls.Picker>().Single(p => coreTypes.Contains(p.PickerType)))
+                                               .FindViewById(SoltaRen.Droid.Resource.Id.rl_wrapper));
             return app.WaitFor(() => Chosen() == code, $"the core {name} ({code}) chosen");
         }
 

@@ -1,16 +1,13 @@
 using System;
 using System.Collections;
-using System.Threading.Tasks;
-using SoltaRen.Models;
 using Xamarin.Forms;
 
 namespace SoltaRen.Controls
 {
     /// <summary>
     /// Own picker (not Xamarin.Forms.Picker): a dialog list, a date picker, or one of the master-data
-    /// lists named by PickerType. SelectedIndex and TargetDate bind two-way. Choosing an item of a
-    /// master list hands its name to the report manager of that list (core, inspection,
-    /// disassembly class, unit), which looks up the code and updates the report.
+    /// lists named by PickerType. SelectedIndex and TargetDate bind two-way. Its renderer hands a
+    /// master-list choice to the report manager of that list.
     /// </summary>
     public class Picker : View
     {
@@ -27,8 +24,7 @@ namespace SoltaRen.Controls
 
         public static readonly BindableProperty PickerTypeProperty = BindableProperty.Create(nameof(PickerType), typeof(Type), typeof(Picker), Type.DialogPicker);
         public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(nameof(ItemsSource), typeof(IList), typeof(Picker), null);
-        public static readonly BindableProperty SelectedIndexProperty = BindableProperty.Create(nameof(SelectedIndex), typeof(int), typeof(Picker), -1, BindingMode.TwoWay,
-            propertyChanged: (b, o, n) => _ = ((Picker)b).OnItemChosen((int)n));
+        public static readonly BindableProperty SelectedIndexProperty = BindableProperty.Create(nameof(SelectedIndex), typeof(int), typeof(Picker), -1, BindingMode.TwoWay);
         public static readonly BindableProperty CheckedProperty = BindableProperty.Create(nameof(Checked), typeof(bool), typeof(Picker), false, BindingMode.TwoWay);
         public static readonly BindableProperty CheckedItemsProperty = BindableProperty.Create(nameof(CheckedItems), typeof(IList), typeof(Picker), null);
         public static readonly BindableProperty TargetDateProperty = BindableProperty.Create(nameof(TargetDate), typeof(DateTime), typeof(Picker), DateTime.Today, BindingMode.TwoWay);
@@ -58,27 +54,5 @@ namespace SoltaRen.Controls
         public string UncheckedFormat { get => (string)GetValue(UncheckedFormatProperty); set => SetValue(UncheckedFormatProperty, value); }
         [TypeConverter(typeof(FontSizeConverter))]
         public double PickerTextSize { get => (double)GetValue(PickerTextSizeProperty); set => SetValue(PickerTextSizeProperty, value); }
-
-        private async Task OnItemChosen(int index)
-        {
-            var items = ItemsSource;
-            if (index < 0 || items == null || index >= items.Count) return;
-            var name = items[index] as string;
-            switch (PickerType)
-            {
-                case Type.CoreInspectionItem:
-                    await CoreInspectionManager.Instance.SetCoreProductCode(await CoreInspectionManager.GetCoreCode(name));
-                    break;
-                case Type.InspectionItem:
-                    await ReceiveInspectionManager.Instance.UpdateInspection(await ReceiveInspectionManager.GetCoreCode(name));
-                    break;
-                case Type.DisassemblyInspectionItem:
-                    await DisassemblyInspectionManager.Instance.UpdateRemanClass(await DisassemblyInspectionManager.GetCoreCode(name));
-                    break;
-                case Type.UnitItem:
-                    await InstallationInspectionManager.Instance.UpdateUnitData(await InstallationInspectionManager.Instance.GetUnitCode(name));
-                    break;
-            }
-        }
     }
 }

@@ -1,21 +1,15 @@
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows.Input;
-using SoltaRen.Models;
 using Xamarin.Forms;
 
 namespace SoltaRen.Controls
 {
     /// <summary>
     /// Titled entry with a suggestion list. Text, Placeholder, Keyboard and FontSize come from Entry.
-    /// A pick or a committed input runs SuggestedCommand with a SuggestResult whose Id is SuggestKey
-    /// (ORed with ManualEntryFlag for typed input) and whose Key is the text.
+    /// Its renderer runs SuggestedCommand with a SuggestResult for a picked suggestion or committed input.
     /// </summary>
     public class TitledAutoCompleteEntry : Entry
     {
-        /// <summary>Id bit that marks typed (not picked) input.</summary>
-        public const int ManualEntryFlag = 0x200;
-
         public static readonly BindableProperty TitleProperty = BindableProperty.Create(nameof(Title), typeof(string), typeof(TitledAutoCompleteEntry), string.Empty);
         public static readonly BindableProperty TitleSizeProperty = BindableProperty.Create(nameof(TitleSize), typeof(double), typeof(TitledAutoCompleteEntry), Font.Default.FontSize);
         public static readonly BindableProperty TitleColorProperty = BindableProperty.Create(nameof(TitleColor), typeof(Color), typeof(TitledAutoCompleteEntry), Color.Black);
@@ -68,41 +62,5 @@ namespace SoltaRen.Controls
         public static void UpdateFocussingProperty(BindableObject view, bool hasFocus) => view?.SetValue(IsFocussingProperty, hasFocus);
 
         public static void UpdateScrollTo(BindableObject view, int positionY) => view?.SetValue(ScrollToProperty, positionY);
-
-        /// <summary>
-        /// The suggestions offered for typed text: items containing the text upper-cased (the match
-        /// is case-sensitive, so lower-case candidates never match). Empty text offers nothing.
-        /// </summary>
-        public static IList<string> GetMatchedItems(IEnumerable<string> items, string text)
-        {
-            if (items == null || string.IsNullOrEmpty(text)) return new List<string>();
-            var searchFor = text.ToUpper();
-            return items.Where(x => x != null && x.Contains(searchFor)).ToList();
-        }
-
-        /// <summary>Picks a suggestion: sets Text and runs SuggestedCommand with Id = SuggestKey.</summary>
-        public void SelectSuggestion(string item)
-        {
-            UpdateTextProperty(this, item);
-            RunSuggested(new SuggestResult { Id = SuggestKey, Key = item });
-        }
-
-        /// <summary>Commits typed text (focus leaves the entry): Id = SuggestKey | ManualEntryFlag.</summary>
-        public void CommitInput(string text)
-        {
-            if (UpdateTextProperty(this, text))
-            {
-                RunSuggested(new SuggestResult { Id = SuggestKey | ManualEntryFlag, Key = text });
-            }
-        }
-
-        protected void RunSuggested(SuggestResult result)
-        {
-            var command = SuggestedCommand;
-            if (command != null && command.CanExecute(result))
-            {
-                command.Execute(result);
-            }
-        }
     }
 }

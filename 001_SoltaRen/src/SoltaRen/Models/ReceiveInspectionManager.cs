@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using GarteLix.Network;
 using GarteLix.Network.Model;
 using Newtonsoft.Json;
+using Prism.Mvvm;
 using Reactive.Bindings;
 using SoltaRen.Consts;
 using SoltaRen.Database;
@@ -21,15 +22,17 @@ namespace SoltaRen.Models
     /// <summary>
     /// The acceptance (receive) inspection report being edited (CSR3 / CSR4): the report, its
     /// "entire" and "parts" photos, and the check groups, check items and check photos of the
-    /// chosen core.
+    /// chosen core. The report and the check lists are new objects when they are replaced, so bound
+    /// controls (the check list) reload them.
     /// </summary>
-    public class ReceiveInspectionManager
+    public class ReceiveInspectionManager : BindableBase
     {
         private const string ReportCategory = "01";
 
         public static ReceiveInspectionManager Instance { get; } = new ReceiveInspectionManager();
 
-        public CommonInspectionReport Report { get; private set; } = new CommonInspectionReport();
+        private CommonInspectionReport _report = new CommonInspectionReport();
+        public CommonInspectionReport Report { get => _report; private set => SetProperty(ref _report, value); }
 
         public Parts CParts { get; set; }
         public Parts CParts2 { get; set; }
@@ -40,10 +43,12 @@ namespace SoltaRen.Models
         public List<CommonInspectionPhoto> Photos { get; } = new List<CommonInspectionPhoto>();
 
         /// <summary>Check groups of the chosen core.</summary>
-        public List<CommonInspectionHeader> Headers { get; } = new List<CommonInspectionHeader>();
+        public List<CommonInspectionHeader> Headers { get => _headers; private set => SetProperty(ref _headers, value); }
+        private List<CommonInspectionHeader> _headers = new List<CommonInspectionHeader>();
 
         /// <summary>Check items of the chosen core; State holds the result.</summary>
-        public List<CommonInspectionItem> Items { get; } = new List<CommonInspectionItem>();
+        public List<CommonInspectionItem> Items { get => _items; private set => SetProperty(ref _items, value); }
+        private List<CommonInspectionItem> _items = new List<CommonInspectionItem>();
 
         /// <summary>Toggled whenever the photos change, so bound lists redraw.</summary>
         public ReactiveProperty<bool> NotifyDataSetChanged { get; } = new ReactiveProperty<bool>();
@@ -95,8 +100,8 @@ namespace SoltaRen.Models
             }
             CParts = CPartsList.FirstOrDefault();
             CParts2 = CPartsList2.FirstOrDefault();
-            Headers.AddRange(await mgr.LoadCommonInspectionHeader(reportId));
-            Items.AddRange(await mgr.LoadCommonInspectionItem(reportId));
+            Headers = (await mgr.LoadCommonInspectionHeader(reportId)).ToList();
+            Items = (await mgr.LoadCommonInspectionItem(reportId)).ToList();
             Photos.AddRange(await mgr.LoadObjectChildrenAsync<DBCommonInspectionPhoto, CommonInspectionPhoto>(reportId));
             UpdateStatus();
             TakeSnapshot();
@@ -120,8 +125,8 @@ namespace SoltaRen.Models
             CPartsList.Clear();
             CPartsList2.Clear();
             Photos.Clear();
-            Headers.Clear();
-            Items.Clear();
+            Headers = new List<CommonInspectionHeader>();
+            Items = new List<CommonInspectionItem>();
             _deletedParts.Clear();
             _deletedHeaders.Clear();
             _deletedItems.Clear();
@@ -529,9 +534,8 @@ namespace SoltaRen.Models
                 item.Deleted = true;
                 _deletedItems.Add(item);
             }
-            Headers.Clear();
-            Items.Clear();
-
+            var headers = new List<CommonInspectionHeader>();
+            var items = new List<CommonInspectionItem>();
             var master = SQLiteManager.GetInstance()
                 .LoadObjects<DBMasterReInspectionItem, MasterReInspectionItem>()
                 .Where(x => string.Equals(x.CoreCode, coreCode) && x.DeleteFlg == 0)
@@ -539,7 +543,7 @@ namespace SoltaRen.Models
             foreach (var group in master.GroupBy(x => x.CheckGroupCode))
             {
                 var first = group.First();
-                Headers.Add(new CommonInspectionHeader
+                headers.Add(new CommonInspectionHeader
                 {
                     CreateDate = DateTime.Now,
                     CoreCode = first.CoreCode,
@@ -547,7 +551,7 @@ namespace SoltaRen.Models
                     CheckGroupCode = first.CheckGroupCode,
                     CheckGroupName = first.CheckGroupName,
                 });
-                Items.AddRange(group.Where(x => !string.IsNullOrEmpty(x.CheckItemCode)).Select(x => new CommonInspectionItem
+                items.AddRange(group.Where(x => !string.IsNullOrEmpty(x.CheckItemCode)).Select(x => new CommonInspectionItem
                 {
                     CreateDate = DateTime.Now,
                     CoreCode = x.CoreCode,
@@ -559,6 +563,8 @@ namespace SoltaRen.Models
                     OtherContent = string.Empty,
                 }));
             }
+            Headers = headers;
+            Items = items;
         }
 
         private IEnumerable<Parts> AllParts()
