@@ -38,9 +38,22 @@ namespace SoltaRen.Tests.Jobs
         }
 
         /// <summary>Taps the report's "entire" photo: CorePartsEditPage.</summary>
-        static App OpenPhoto(App app)
+        static App OpenPhoto(App app) => OpenPhoto(app, out _);
+
+        /// <summary>Taps the photo the report's "entire" row shows (the screen, 750 wide, lays out and draws its view once):
+        /// CorePartsEditPage; <paramref name="tapped"/> is the photo the row showed (its first: nothing was flicked).</summary>
+        static App OpenPhoto(App app, out Parts tapped)
         {
-            app.Tap("OnMainPartsCommand", new DisplayPartsView.ClickResult(DisplayPartsView.CommandType.MainItemClick, 0));
+            tapped = MainThread.Invoke(() =>
+            {
+                var row = app.Page.Descendants().OfType<DisplayPartsView>().First();
+                var view = (NativeDisplayPartsView)App.NativeOf(row);
+                view.Layout(0, 0, 750, 600);
+                view.Draw(new Canvas(Bitmap.CreateBitmap(750, 600, Bitmap.Config.Argb8888)));
+                view.OnTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, 375, 100, 0));
+                view.OnTouchEvent(MotionEvent.Obtain(0, 10, MotionEventActions.Up, 375, 100, 0));
+                return row.ItemsSource.First(p => !p.IsDeleted);
+            });
             app.WaitForPage<CorePartsEditPage>();
             return app;
         }
@@ -105,9 +118,10 @@ namespace SoltaRen.Tests.Jobs
 
         static void DeletePhotoJob()
         {
-            var app = OpenPhoto(NewReport(2));
+            var app = OpenPhoto(NewReport(2), out var tapped);
             var mgr = app.Vm<ViewModels.CorePartsEditPageViewModel>().CoreMgr;
             var shown = app.Vm<ViewModels.CorePartsEditPageViewModel>().CurrentParts;
+            Assert.Same(tapped, shown);   // the photo tapped is the one opened
 
             // the job: delete the photo shown, confirm (20481) -> done (20482); one "entire" photo is left
             app.Answer(App.Text("Common_Ok")).Tap(App.Text("Common_Delete"));

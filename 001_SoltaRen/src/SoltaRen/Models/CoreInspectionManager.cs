@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -31,9 +32,9 @@ namespace SoltaRen.Models
         public Parts CParts2 { get; set; }
         public Parts CParts3 { get; set; }
 
-        public List<Parts> CPartsList { get; } = new List<Parts>();
-        public List<Parts> CPartsList2 { get; } = new List<Parts>();
-        public List<Parts> CPartsList3 { get; } = new List<Parts>();
+        public ObservableCollection<Parts> CPartsList { get; } = new ObservableCollection<Parts>();
+        public ObservableCollection<Parts> CPartsList2 { get; } = new ObservableCollection<Parts>();
+        public ObservableCollection<Parts> CPartsList3 { get; } = new ObservableCollection<Parts>();
 
         public InspectionStatus Status { get; } = new InspectionStatus();
 
@@ -160,7 +161,11 @@ namespace SoltaRen.Models
             parts.OrderNumber = list.Count == 0 ? 1 : list.Max(x => x.OrderNumber) + 1;
             parts.ReportCategory = ReportCategory;
             list.Add(parts);
-            SetCurrent(parts.CaptureCd, parts);
+            // The report page goes on showing the photo it showed (its current one); a first photo becomes current.
+            if (list.Count(x => !x.IsDeleted) == 1)
+            {
+                SetCurrent(parts.CaptureCd, parts);
+            }
             Status.IsChangeParts = true;
             UpdateStatus();
         }
@@ -209,7 +214,7 @@ namespace SoltaRen.Models
                 return -1;
             }
             var index = list.IndexOf(parts);
-            return 0 <= index ? index : list.FindIndex(x => x.OrderNumber == parts.OrderNumber);
+            return 0 <= index ? index : list.ToList().FindIndex(x => x.OrderNumber == parts.OrderNumber);
         }
 
         public void SetCurrentTo(int index, string captureCategory)
@@ -447,7 +452,7 @@ namespace SoltaRen.Models
             return CPartsList.Concat(CPartsList2).Concat(CPartsList3).Concat(_deletedParts).ToList();
         }
 
-        private List<Parts> ListOf(string captureCategory)
+        private ObservableCollection<Parts> ListOf(string captureCategory)
         {
             switch (captureCategory)
             {

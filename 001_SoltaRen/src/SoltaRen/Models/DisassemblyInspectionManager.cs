@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
@@ -29,7 +30,7 @@ namespace SoltaRen.Models
         public RemanPartMaster CParts { get; set; }
 
         /// <summary>Photos in display order; deleted ones stay marked IsDeleted.</summary>
-        public List<RemanPartMaster> CPartsList { get; } = new List<RemanPartMaster>();
+        public ObservableCollection<RemanPartMaster> CPartsList { get; } = new ObservableCollection<RemanPartMaster>();
 
         public InspectionStatus Status { get; } = new InspectionStatus();
 
@@ -91,7 +92,10 @@ namespace SoltaRen.Models
                 return;
             }
             CReport = report;
-            CPartsList.AddRange((await mgr.LoadRemanPartMaster(reportId)).OrderBy(x => x.OrderNumber));
+            foreach (var parts in (await mgr.LoadRemanPartMaster(reportId)).OrderBy(x => x.OrderNumber))
+            {
+                CPartsList.Add(parts);
+            }
             ReceiveCoreType.AddRange(await mgr.LoadDisassemblyInspectionCoreType(reportId));
             CParts = CPartsList.FirstOrDefault(x => !x.IsDeleted);
             UpdateStatus();
@@ -162,7 +166,7 @@ namespace SoltaRen.Models
         /// </summary>
         public int IndexOf(RemanPartMaster parts)
         {
-            return parts == null ? -1 : CPartsList.FindIndex(x => x.OrderNumber == parts.OrderNumber);
+            return parts == null ? -1 : CPartsList.ToList().FindIndex(x => x.OrderNumber == parts.OrderNumber);
         }
 
         public void SetCurrentTo(int index)
@@ -185,7 +189,10 @@ namespace SoltaRen.Models
             var sorted = CPartsList.OrderBy(x => x.ClassCode ?? string.Empty, StringComparer.Ordinal)
                 .ThenBy(x => x.OrderNumber).ToList();
             CPartsList.Clear();
-            CPartsList.AddRange(sorted);
+            foreach (var parts in sorted)
+            {
+                CPartsList.Add(parts);
+            }
             await Task.CompletedTask;
         }
 
@@ -277,7 +284,10 @@ namespace SoltaRen.Models
                 return;
             }
             CReport.IsDeleted = true;
-            CPartsList.ForEach(x => x.IsDeleted = true);
+            foreach (var parts in CPartsList)
+            {
+                parts.IsDeleted = true;
+            }
             ReceiveCoreType.ForEach(x => x.Deleted = true);
             await Store();
             _backup = CReport.Clone();
