@@ -92,19 +92,14 @@ namespace Xamarin.Forms
             public void QuitApplication() => Console.WriteLine("[app] quit");
             public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(new Size(0, 0));
 
-            // running timers stay referenced here: an unreferenced Timer is collected and stops
-            static readonly System.Collections.Generic.HashSet<Timer> timers = new System.Collections.Generic.HashSet<Timer>();
-
             public void StartTimer(TimeSpan interval, Func<bool> callback)
             {
                 Timer timer = null;
                 timer = new Timer(_ => MainThread.Post(() =>
                 {
                     if (callback()) timer.Change(interval, Timeout.InfiniteTimeSpan);
-                    else { lock (timers) timers.Remove(timer); timer.Dispose(); }
-                }), null, Timeout.InfiniteTimeSpan, Timeout.InfiniteTimeSpan);
-                lock (timers) timers.Add(timer);
-                timer.Change(interval, Timeout.InfiniteTimeSpan);
+                    else timer.Dispose();
+                }), null, interval, Timeout.InfiniteTimeSpan);
             }
         }
 
