@@ -76,7 +76,7 @@ namespace Xamarin.Forms.Platform.Android
         {
             var old = Element;
             Element = element;
-            if (old != null) { old.PropertyChanged -= OnElementPropertyChanged; if (old.EffectControlProvider == this) old.EffectControlProvider = null; }
+            if (old != null) { old.PropertyChanged -= OnElementPropertyChanged; Platform.Unregister(old, this); }
             if (element != null) { element.PropertyChanged += OnElementPropertyChanged; Platform.SetRenderer(element, this); }
             OnElementChanged(new ElementChangedEventArgs<TElement>(old, element));
             if (element != null) element.EffectControlProvider = this;
