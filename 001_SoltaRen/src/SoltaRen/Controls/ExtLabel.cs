@@ -5,7 +5,7 @@ namespace SoltaRen.Controls
     /// <summary>Label that can fade in/out (IsVisibleUsingAnimation) over its own background.</summary>
     public class ExtLabel : Label
     {
-        public static readonly BindableProperty IsVisibleUsingAnimationProperty = BindableProperty.Create(nameof(IsVisibleUsingAnimation), typeof(bool), typeof(ExtLabel), false);
+        public static readonly BindableProperty IsVisibleUsingAnimationProperty = BindableProperty.Create(nameof(IsVisibleUsingAnimation), typeof(bool), typeof(ExtLabel), true);
         public static readonly BindableProperty ControlBackgroundColorProperty = BindableProperty.Create(nameof(ControlBackgroundColor), typeof(Color), typeof(ExtLabel), Color.Default);
 
         public bool IsVisibleUsingAnimation { get => (bool)GetValue(IsVisibleUsingAnimationProperty); set => SetValue(IsVisibleUsingAnimationProperty, value); }

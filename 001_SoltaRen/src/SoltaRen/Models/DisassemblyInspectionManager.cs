@@ -11,6 +11,7 @@ using Reactive.Bindings;
 using SoltaRen.Database;
 using SoltaRen.Database.Models;
 using SoltaRen.Network.Operations;
+using SoltaRen.Utils;
 using SoltaRen.ViewModels;
 using MasterReInspectionItem = SoltaRen.Data.MasterReInspectionItem;
 using MasterRemanParts = SoltaRen.Data.MasterRemanParts;
@@ -58,6 +59,7 @@ namespace SoltaRen.Models
         public async Task UpdateRemanClass(string coreProductCode)
         {
             CReport.CoreProductCd = coreProductCode;
+            ClassCodeManager.GetInstance().SetCoreProductCode(coreProductCode);
             await Task.CompletedTask;
         }
 
@@ -92,6 +94,7 @@ namespace SoltaRen.Models
                 return;
             }
             CReport = report;
+            ClassCodeManager.GetInstance().SetCoreProductCode(report.CoreProductCd);
             foreach (var parts in (await mgr.LoadRemanPartMaster(reportId)).OrderBy(x => x.OrderNumber))
             {
                 CPartsList.Add(parts);

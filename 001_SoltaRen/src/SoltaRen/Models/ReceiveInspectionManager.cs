@@ -172,6 +172,12 @@ namespace SoltaRen.Models
         /// </summary>
         public async Task UpdateInspection(string coreCode)
         {
+            // The picker reports a choice twice: choosing the built core again changes nothing, so that
+            // NotifyDataSetChanged is toggled once and the check list refreshes.
+            if (string.Equals(Report.CoreCode, coreCode) && Headers.Any(x => x.CoreCode == coreCode))
+            {
+                return;
+            }
             Report.CoreCode = coreCode;
             BuildInspection(coreCode);
             UpdateStatus();
