@@ -146,7 +146,8 @@ namespace Android.App
         protected override void Interact()
         {
             if (!IsShowing) return;
-            foreach (var edit in EditTexts(view)) edit.Text = Android.Host.Dialogs.TakeText(edit.Text);
+            foreach (var edit in Views<Android.Widget.EditText>(view)) edit.Text = Android.Host.Dialogs.TakeText(edit.Text);
+            foreach (var wheel in Views<Android.Widget.NumberPicker>(view)) wheel.Turn(Android.Host.Dialogs.TakeTurn());
             var list = items ?? new string[0];
             int n = list.Length;
             var shown = list.Concat(buttons.Select(b => b.Text)).ToArray();
@@ -161,10 +162,10 @@ namespace Android.App
             Dismiss();
         }
 
-        static IEnumerable<Android.Widget.EditText> EditTexts(View v)
+        static IEnumerable<T> Views<T>(View v) where T : View
         {
-            if (v is Android.Widget.EditText e) { yield return e; yield break; }
-            if (v is ViewGroup g) for (int i = 0; i < g.ChildCount; i++) foreach (var x in EditTexts(g.GetChildAt(i))) yield return x;
+            if (v is T e) { yield return e; yield break; }
+            if (v is ViewGroup g) for (int i = 0; i < g.ChildCount; i++) foreach (var x in Views<T>(g.GetChildAt(i))) yield return x;
         }
 
         public class Builder : Java.Lang.Object

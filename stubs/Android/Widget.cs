@@ -175,12 +175,27 @@ namespace Android.Widget
     {
         public NumberPicker(Context context) : base(context) { }
         public NumberPicker(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        int value;
-        public virtual int MinValue { get; set; }
-        public virtual int MaxValue { get; set; }
-        /// <summary>Setting the value from code clamps it and raises nothing (as Android); the user turning the wheel raises ValueChanged (Scroll).</summary>
-        public virtual int Value { get => value; set => this.value = System.Math.Max(MinValue, System.Math.Min(MaxValue, value)); }
+        int value, min, max;
+        /// <summary>A new limit pulls the value inside it.</summary>
+        public virtual int MinValue { get => min; set { min = value; if (this.value < min) this.value = min; } }
+        public virtual int MaxValue { get => max; set { max = value; if (this.value > max) this.value = max; } }
+        /// <summary>Setting the value from code raises nothing (as Android): one outside the limits is wrapped round
+        /// the wheel, or clamped on a wheel of fewer than three values.</summary>
+        public virtual int Value { get => value; set => this.value = Wrapped(value); }
         public event EventHandler<ValueChangeEventArgs> ValueChanged;
+        bool Wraps => max - min + 1 >= 3;
+        int Wrapped(int v) => !Wraps ? System.Math.Max(min, System.Math.Min(max, v))
+            : v > max ? min + (v - max) % (max - min) - 1 : v < min ? max - (min - v) % (max - min) + 1 : v;
+        /// <summary>The user turns the wheel by this many values (up +, down -): each value passed is set and raises ValueChanged.</summary>
+        internal void Turn(int steps)
+        {
+            for (int i = 0; i < System.Math.Abs(steps); i++)
+            {
+                int old = value;
+                value = Wrapped(value + System.Math.Sign(steps));
+                if (value != old) ValueChanged?.Invoke(this, new ValueChangeEventArgs(this, old, value));
+            }
+        }
         public class ValueChangeEventArgs : EventArgs
         {
             public ValueChangeEventArgs(NumberPicker picker, int oldVal, int newVal) { Picker = picker; OldVal = oldVal; NewVal = newVal; }
@@ -320,7 +335,7 @@ namespace Android.Widget
             for (int i = 0; rowsAdapter != null && i < rowsAdapter.Count; i++) AddView(rowsAdapter.GetView(i, i < shown.Count ? shown[i] : null, this));
         }
         /// <summary>A tap on the item at this position: the ItemClick listeners run; false when there is none.</summary>
-        public bool PerformItemClick(View view, int position, long id) { ItemClick?.Invoke(this, new ItemClickEventArgs(this, view, position, id)); return ItemClick != null; }
+        public virtual bool PerformItemClick(View view, int position, long id) { ItemClick?.Invoke(this, new ItemClickEventArgs(this, view, position, id)); return ItemClick != null; }
         public class ItemClickEventArgs : EventArgs
         {
             public ItemClickEventArgs(AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; }
@@ -449,6 +464,15 @@ namespace Android.Widget
         }
         readonly Dictionary<View, (int, int)> rowPositions = new Dictionary<View, (int, int)>();
         void Row((int, int) position, View view) { rowPositions[view] = position; AddView(view); }
+        /// <summary>A tap on the row at this position: a group row expands its group, or collapses it when expanded
+        /// (no group-click listener is set here to consume it); a child row has no listener.</summary>
+        public override bool PerformItemClick(View view, int position, long id)
+        {
+            var row = GetChildAt(position);
+            if (row == null || !rowPositions.TryGetValue(row, out var at) || at.Item2 >= 0) return false;
+            if (expanded.Contains(at.Item1)) CollapseGroup(at.Item1); else ExpandGroup(at.Item1);
+            return true;
+        }
         public interface IOnGroupClickListener : IJavaObject { bool OnGroupClick(ExpandableListView parent, View clickedView, int groupPosition, long id); }
         public interface IOnGroupCollapseListener : IJavaObject { void OnGroupCollapse(int groupPosition); }
     }

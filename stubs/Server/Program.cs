@@ -266,7 +266,7 @@ app.MapPost("/GarteLixAPI/Reman_Install_Parts_Report_Registration", async (HttpC
     if (S(b, "InstallPartsNo") == S(b, "RemovalPartsNo") && S(b, "InstallPartsSerialNo") == S(b, "RemovalPartsSerialNo"))
         return Err(c, "E31", "InstallPartsNo,InstallPartsSerialNo", "The installed part is the removed part.");
     b["Kind"] = "InstallParts";
-    return Ok(c, new JObject { ["ReportNo"] = Store(c, b, old) }, $"ReportNo={b["ReportNo"]} UnitCd={S(b, "UnitCd")}");
+    return Ok(c, new JObject { ["ReportNo"] = Store(c, b, old) }, $"ReportNo={b["ReportNo"]} UnitCd={S(b, "UnitCd")} InstallPartsDt={installed:yyyy-MM-dd}");
 });
 
 // ---- coordinate service (its own envelope: Status/Info/Result) ----

@@ -10,6 +10,7 @@ namespace Android.Host
     {
         static readonly ConcurrentQueue<object> answers = new ConcurrentQueue<object>();
         static readonly ConcurrentQueue<string> texts = new ConcurrentQueue<string>();
+        static readonly ConcurrentQueue<int> turns = new ConcurrentQueue<int>();
         static readonly List<string> log = new List<string>();
 
         /// <summary>Every dialog shown, as "title | message | [button1, button2, ...] -> answer".</summary>
@@ -30,10 +31,18 @@ namespace Android.Host
         /// <summary>The queued typed text, or the field's current text when none is queued.</summary>
         public static string TakeText(string current) => texts.TryDequeue(out var t) ? t : current;
 
+        /// <summary>Queues how far a user turns the next wheels (NumberPickers) shown in a dialog, one value per wheel
+        /// in layout order: values up (+) or down (-), 0 for a wheel left alone.</summary>
+        public static void EnqueueTurns(params int[] steps) { foreach (var s in steps) turns.Enqueue(s); }
+
+        /// <summary>The queued turn of the next wheel, or 0 when none is queued.</summary>
+        public static int TakeTurn() => turns.TryDequeue(out var t) ? t : 0;
+
         public static void Clear()
         {
             while (answers.TryDequeue(out _)) { }
             while (texts.TryDequeue(out _)) { }
+            while (turns.TryDequeue(out _)) { }
             lock (log) log.Clear();
         }
 

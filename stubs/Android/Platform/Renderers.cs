@@ -227,9 +227,13 @@ namespace Xamarin.Forms.Platform.Android
         protected override void OnElementChanged(ElementChangedEventArgs<ListView> e)
         {
             base.OnElementChanged(e);
-            if (e.NewElement != null && Control == null) SetNativeControl(CreateNativeControl());
+            if (e.NewElement != null && Control == null) { SetNativeControl(CreateNativeControl()); Control.ItemClick += OnItemClick; }
             if (e.NewElement != null) Control.Adapter = new CellAdapter(Context, e.NewElement);
         }
+
+        /// <summary>A tap on a row tells the list, as Forms' list adapter does: the row's item is selected (ItemSelected), then ItemTapped.</summary>
+        void OnItemClick(object sender, global::Android.Widget.AdapterView.ItemClickEventArgs e)
+            => Element?.NotifyRowTapped(e.Position, ((ITemplatedItemsView<Cell>)Element).TemplatedItems[e.Position]);
 
         sealed class CellAdapter : global::Android.Widget.BaseAdapter
         {

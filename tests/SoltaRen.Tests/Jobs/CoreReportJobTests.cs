@@ -127,7 +127,7 @@ namespace SoltaRen.Tests.Jobs
             }
 
             // the mail link of the sent report: opened from the list, "send mail" shares its detail-page link
-            app.Tap("OnItemSelectedCommandAsync", listed);
+            Steps.TapRow(app, listed);
             app.WaitForPage<CoreReportCreatePage>();
             app.Tap("OnClickedCommandAsync", ButtonId.SendMail);
             var mail = Android.Host.DeviceState.StartedIntents.Last();
@@ -141,7 +141,7 @@ namespace SoltaRen.Tests.Jobs
             var app = FillAll(NewCoreReport());
             app.Tap("OnClickedCommandAsync", ButtonId.TemporarySave);
             app.WaitForPage<ReportListPage>();
-            app.Tap("OnItemSelectedCommandAsync", Assert.Single(Listed(app)));
+            Steps.TapRow(app, Assert.Single(Listed(app)));
             app.WaitForPage<CoreReportCreatePage>();
             Assert.Equal(("01", 3), (((CoreInspectionManager)app.Get("CoreMgr")).CReport.CoreProductCd, ((CoreInspectionManager)app.Get("CoreMgr")).Status.PartsCount));
 

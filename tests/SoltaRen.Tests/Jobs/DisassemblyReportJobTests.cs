@@ -113,7 +113,7 @@ namespace SoltaRen.Tests.Jobs
 
             // a camera photo, class "Other"
             Steps.TakePhoto<DisassemblyCapturePage>(app.Answer(App.Text("Choices_Camera")), "OnCaptureClickedCommndAsync", "camera.jpg");
-            app.Set("CurrentParts.Value.ClassCode", "16001002").Back();
+            Steps.PickClass(app, "Overall", "Other").Back();
             app.WaitForPage<DisassemblyReportCreatePage>();
             Assert.Equal(2, app.Vm<DisassemblyReportCreatePageViewModel>().DisMgr.CPartsList.Count);
             Assert.Equal(2, Directory.GetFiles(Path.Combine(App.DataFolder, ".disparts")).Count(f => !f.EndsWith("_s")));
@@ -126,7 +126,7 @@ namespace SoltaRen.Tests.Jobs
             // the gallery photo gets the required class on the parts edit page
             app.Tap("OnMainPartsCommand", new SoltaRen.Controls.DisplaySelectPartsListView.ClickResult(SoltaRen.Controls.DisplaySelectPartsListView.CommandType.MainItemClick, 0));
             app.WaitForPage<DisassemblyPartsEditPage>();
-            app.Set("CurrentParts.ClassCode", "16001001").Back();
+            Steps.PickClass(app, "Overall", "(Required) Whole").Back();
             app.WaitForPage<DisassemblyReportCreatePage>();
 
             app.Tap(App.Text("Common_Save"));
@@ -158,7 +158,7 @@ namespace SoltaRen.Tests.Jobs
             Assert.Equal(App.Text("Choices_Disassembly_Report_Manual_Input"), app.Get("PageTitle"));
             Steps.PickCore(app, "Travel motor");
             Steps.TakePhoto<DisassemblyCapturePage>(app.Answer(App.Text("Choices_Camera")), "OnCaptureClickedCommndAsync");
-            app.Set("CurrentParts.Value.ClassCode", "16001001").Back();
+            Steps.PickClass(app, "Overall", "(Required) Whole").Back();
             app.WaitForPage<DisassemblyReportCreatePage>();
             app.Set("DisMgr.CReport.OperatingTime", "4100").Set("DisMgr.CReport.PartsNo", "9251874PU").Set("DisMgr.CReport.OrderNo", "1N48367001500");
 

@@ -42,7 +42,14 @@ namespace SoltaRen.Tests.Jobs
             app.QrFrame("9876543/77").WaitForPage<InstallationReportCreatePage>();
             Assert.Equal(("123456", "ABC123"), (ins.CReport.RemovePartsNo, ins.CReport.RemovePartsSerialNumber));
             Assert.Equal(("9876543", "77"), (ins.CReport.InstallPartsNo, ins.CReport.InstallPartsSerialNumber));
-            app.Set("InsMgr.CReport.RemoveDate", new DateTime(2024, 5, 1)).Set("InsMgr.CReport.InstallDate", new DateTime(2024, 5, 3));
+            Assert.Equal((DateTime.Today, DateTime.Today), (ins.CReport.RemoveDate, ins.CReport.InstallDate));
+
+            // the installation date a month on: a touch opens its dialog, its year and month wheels turned, OK
+            var installed = DateTime.Today.AddMonths(1);
+            Android.Host.Dialogs.EnqueueTurns(installed.Year - DateTime.Today.Year, 1);
+            app.Answer(App.Text("Common_Ok")).Click(page => App.NativeOf(page.Descendants().OfType<SoltaRen.Controls.TitledPicker>()
+                .Single(p => p.Title == App.Text("ReportCreate_Label_InstallPartsDt"))).FindViewById(SoltaRen.Droid.Resource.Id.rl_wrapper));
+            Assert.Equal(installed, ins.CReport.InstallDate);
 
             // harmless mistake: no unit chosen -> dialog 16660, nothing sent
             app.Tap(App.Text("Common_Save"));
@@ -57,14 +64,14 @@ namespace SoltaRen.Tests.Jobs
             var line = Assert.Single(app.Requests("Reman_Install_Parts_Report_Registration"));
             Assert.Contains("POST", line);
             Assert.Contains("-> 200", line);
-            Assert.Contains("UnitCd=02", line);
+            Assert.Contains($"UnitCd=02 InstallPartsDt={installed:yyyy-MM-dd}", line);
             var reportNo = line.Substring(line.IndexOf("ReportNo=") + 9).Split(' ')[0];
             using (var db = app.Db())
             {
                 var row = db.Table<DBInstallationInspectionReport>().Single();
                 Assert.Equal(reportNo, row.ReportId);
                 Assert.False(row.Temporary);
-                Assert.Equal(new DateTime(2024, 5, 1), row.RemoveDate);
+                Assert.Equal((DateTime.Today, installed), (row.RemoveDate, row.InstallDate));
             }
             Assert.Contains(app.Vm<ReportListPageViewModel>().RLMgr.DisplayReportList, r => r is InstallationInspectionReport && r.ReportId == reportNo);
         }

@@ -87,7 +87,7 @@ namespace SoltaRen.Tests.Jobs
             Assert.Equal(3, app.Properties["PropertiesDictionaryKeySortCondition"]);
             Assert.Equal(App.Text("Common_SortCondition_OperatingTime_Inc"), ((ApplicationManager)app.Get("AppMgr")).ApplicationSettings.ReportSortingConditionsAsString);
 
-            app.Tap("OnItemSelectedCommandAsync", Listed()[1]);
+            Steps.TapRow(app, Listed()[1]);
             app.WaitForPage<CoreReportCreatePage>();
             Assert.Equal(("502114", 3250), (app.Vm<CoreReportCreatePageViewModel>().CoreMgr.CReport.SerialNumber, app.Vm<CoreReportCreatePageViewModel>().CoreMgr.CReport.OperatingTime));
         }

@@ -151,7 +151,7 @@ namespace SoltaRen.Tests.Jobs
             Assert.False(string.IsNullOrEmpty(sent));
 
             // the sent report again, its photo turned left
-            app.Tap("OnItemSelectedCommandAsync", ((ReportListManager)app.Get("RLMgr")).DisplayReportList.Single());
+            Steps.TapRow(app, ((ReportListManager)app.Get("RLMgr")).DisplayReportList.Single());
             app.WaitForPage<CoreReportCreatePage>();
             OpenPhoto(app).Tap("OnRotatePictureClickedCommand");
             // harmless mistake: four more turns (a full circle too many) leave it turned left once

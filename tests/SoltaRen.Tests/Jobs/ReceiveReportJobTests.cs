@@ -1,4 +1,5 @@
 using System.Linq;
+using Android.Host;
 using SoltaRen.Controls;
 using SoltaRen.Database.Models;
 using SoltaRen.Droid.CustomViews;
@@ -31,12 +32,16 @@ namespace SoltaRen.Tests.Jobs
             return app;
         }
 
+        static Android.Widget.ExpandableListView CheckList(Page page) => (Android.Widget.ExpandableListView)App.NativeOf(page.Descendants().OfType<ExpandableListView>().Single());
+
         /// <summary>The rows of this kind the check list's native list shows.</summary>
         static System.Collections.Generic.IEnumerable<TRow> Rows<TRow>(Page page)
         {
-            var list = (Android.Views.ViewGroup)App.NativeOf(page.Descendants().OfType<ExpandableListView>().Single());
+            var list = CheckList(page);
             return Enumerable.Range(0, list.ChildCount).Select(list.GetChildAt).OfType<TRow>();
         }
+
+        static string Title(CommonInspectionHeaderCell header) => header.FindViewById<Android.Widget.TextView>(SoltaRen.Droid.Resource.Id.headerTitle).Text;
 
         static ReceiveInspectionManager Rcv(App app) => app.Vm<ReceiveReportCreatePageViewModel>().RcvMgr;
 
@@ -63,7 +68,7 @@ namespace SoltaRen.Tests.Jobs
             Steps.CameraPhoto<ReceiveCapturePage>(app, "OnCaptureClickedCommndAsync", "entire.jpg");
             var exterior = Rcv(app).Headers.First(h => h.CheckGroupCode == "09");
             Android.Views.View Exterior(Page page, int part) => Rows<CommonInspectionHeaderCell>(page)
-                .Single(h => h.FindViewById<Android.Widget.TextView>(SoltaRen.Droid.Resource.Id.headerTitle).Text == exterior.CheckGroupName).FindViewById(part);
+                .Single(h => Title(h) == exterior.CheckGroupName).FindViewById(part);
             app.Camera(App.MakeJpeg("exterior.jpg")).Click(page => Exterior(page, SoltaRen.Droid.Resource.Id.headerPictureButton));
             app.WaitFor(() => exterior.ThumbnailCount == 1 && (bool)app.Get("IsAnyControlEnabled"), "the exterior photo saved");
             app.Click(page => Exterior(page, SoltaRen.Droid.Resource.Id.headerThumbnail)).WaitForPage<ReceivePhotosEditPage>();   // its thumbnail shows it
@@ -139,11 +144,23 @@ namespace SoltaRen.Tests.Jobs
             Assert.Equal("01", Rcv(app).Report.CoreCode);
             var exterior = Rcv(app).Items.Count(x => x.CheckGroupCode == "09");
             Assert.True(exterior < Rcv(app).Items.Count);
+
+            // the check list shows the exterior group, collapsed: a tap on its header opens it, one item ticked
+            var group = Rcv(app).Headers.Single(h => h.CheckGroupCode == "09").CheckGroupName;
+            Assert.Equal(new[] { group }, MainThread.Invoke(() => Rows<CommonInspectionHeaderCell>(app.Page).Select(Title).ToArray()));
+            MainThread.Invoke(() =>
+            {
+                var list = CheckList(app.Page);
+                var header = Enumerable.Range(0, list.ChildCount).Single(i => list.GetChildAt(i) is CommonInspectionHeaderCell h && Title(h) == group);
+                list.PerformItemClick(list.GetChildAt(header), header, header);
+            });
+            app.Settle().Click(page => Rows<CommonInspectionItemCell>(page).First().FindViewById(SoltaRen.Droid.Resource.Id.check_box));
+            Assert.Single(Rcv(app).Items, i => i.State == 1);
             app.Answer(App.Text("Common_Ok")).Tap("SaveCommandAsync");
             app.WaitForPage<ReportListPage>();
             var sent = Assert.Single(app.Requests("Reman_Report_Registration"));
             Assert.Contains("-> 200 result=0 ReportNo=1384 ReportType=RS", sent);
-            Assert.EndsWith($" photos=1 results={exterior} checked=0", sent.TrimEnd());   // no abnormality: only the exterior group
+            Assert.EndsWith($" photos=1 results={exterior} checked=1", sent.TrimEnd());   // no abnormality: only the exterior group
             using (var db = app.Db())
                 Assert.Equal(("1384", "CSR4", "F-777"), db.Table<DBCommonInspectionReport>().Select(x => (x.ReportId, x.InspectionCategory, x.FactoryManageNo)).Single());
         }

@@ -72,7 +72,7 @@ namespace SoltaRen.Tests.Jobs
             Assert.Equal(new[] { "502114", "502013" }, rows.Select(r => r.SerialNumber));
             Assert.Equal(2, app.Get("MachineCount"));
 
-            app.Tap("OnItemSelectedCommandAsync", rows[0]);
+            Steps.TapRow(app, rows[0]);
             Assert.Contains("?Model=DFCA3&SerialNo=502114 ->", Assert.Single(app.Requests("Common_Machine_Search")));
             var report = NewReport(app);
             Assert.Equal(("DFCA3", "502114", "HCMDFCA3C00502114"), (report.ModelCode, report.SerialNumber, report.Pin));
@@ -109,7 +109,7 @@ namespace SoltaRen.Tests.Jobs
             Assert.Contains("?PinVin=HCMDFCA3L00502013&MaxNum=100&Start=1&", app.Requests("Common_Machine_List_Search").Last());
             var row = Assert.Single(Rows(app));
 
-            app.Tap("OnItemSelectedCommandAsync", row);
+            Steps.TapRow(app, row);
             var report = NewReport(app);
             Assert.Equal(("DFCA3", "502013", "HCMDFCA3L00502013"), (report.ModelCode, report.SerialNumber, report.Pin));
         }
@@ -162,7 +162,7 @@ namespace SoltaRen.Tests.Jobs
             app.Set("Serial", "1234").Tap("OnClickedCommandAsync", MachineSearchFooter.ClickValue.Search);
             app.WaitFor(() => Rows(app).Count > 0, "the local hit");   // searched off the main thread
             var row = Assert.Single(Rows(app));
-            app.Tap("OnItemSelectedCommandAsync", row);
+            Steps.TapRow(app, row);
             var report = NewReport(app);
             Assert.Equal(("ZX200", "001234", "HCMZX200K00001234"), (report.ModelCode, report.SerialNumber, report.Pin));
             Assert.Equal(before, app.ServerLog.Length);

@@ -61,9 +61,31 @@ namespace SoltaRen.Tests.Jobs
             ChooseReportType(app, choiceKey).WaitForPage<SearchByMachineryInformationPage>();
             app.Set("ModelCode", "DFCA3").Set("Serial", serial).Tap("OnClickedCommandAsync", MachineSearchFooter.ClickValue.Search);
             app.WaitFor(() => app.Vm<SearchByMachineryInformationPageViewModel>().MachineList.Any(), "the machine found");
-            app.Tap("OnItemSelectedCommandAsync", Assert.Single(app.Vm<SearchByMachineryInformationPageViewModel>().MachineList));
+            TapRow(app, Assert.Single(app.Vm<SearchByMachineryInformationPageViewModel>().MachineList));
             app.WaitForPage<TReportPage>();
             return app;
+        }
+
+        /// <summary>A tap on the native row that shows this item in the page's list, once the list has drawn it.</summary>
+        public static App TapRow(App app, object item)
+        {
+            Android.Widget.ListView Native(out int index)
+            {
+                var list = app.Page.Descendants().OfType<ListView>().First(l => l.ItemsSource?.Cast<object>().Contains(item) == true);
+                index = list.ItemsSource.Cast<object>().ToList().IndexOf(item);
+                return (Android.Widget.ListView)App.NativeOf(list);
+            }
+            app.WaitFor(() => Native(out var i).ChildCount > i, "the row drawn");
+            MainThread.Invoke(() => { var list = Native(out var i); list.PerformItemClick(list.GetChildAt(i), i, i); });
+            return app.Settle();
+        }
+
+        /// <summary>The class picker's large list, then its middle list, each opened by a touch on its row and answered with this name.</summary>
+        public static App PickClass(App app, string large, string middle)
+        {
+            Android.Views.View Row(Page page, int id) => App.NativeOf(page.Descendants().OfType<SoltaRen.Controls.ClassPicker>().Single()).FindViewById(id);
+            app.Answer(large).Click(page => Row(page, SoltaRen.Droid.Resource.Id.LargeParent));
+            return app.Answer(middle).Click(page => Row(page, SoltaRen.Droid.Resource.Id.MiddleParent));
         }
 
         /// <summary>Picks the core by name in the list the report page's core picker opens; waits until the report has the core's code

@@ -54,7 +54,7 @@ namespace SoltaRen.Tests.Jobs
             Assert.True(draft.IsTemporary && string.IsNullOrEmpty(draft.ReportId));
 
             // the draft, opened from the list and mended, is sent again: the same row gets the server's number
-            app.Tap("OnItemSelectedCommandAsync", draft);
+            Steps.TapRow(app, draft);
             app.WaitForPage<InstallationReportCreatePage>();
             app.Set("InsMgr.CReport.InstallDate", new DateTime(2024, 6, 1));
             app.Answer(App.Text("Common_Ok")).Tap(App.Text("Common_Save"));
