@@ -16,6 +16,7 @@ namespace Android.Views
 {
     public enum ViewStates { Visible = 0, Invisible = 4, Gone = 8 }
     public enum DescendantFocusability { BeforeDescendants = 131072, AfterDescendants = 262144, BlockDescendants = 393216 }
+    public enum FocusSearchDirection { Down = 130 }
     public enum KeyEventActions { Down = 0, Up = 1 }
     public enum Keycode { Back = 4, Enter = 66 }
     public enum MeasureSpecMode { Unspecified = 0, Exactly = 1073741824, AtMost = -2147483648 }
@@ -37,7 +38,10 @@ namespace Android.Views
         public virtual bool Enabled { get; set; } = true;
         public virtual bool Selected { get; set; }
         public virtual bool LongClickable { get; set; }
-        public virtual bool IsFocused => false;
+        static View focused;   // the focused view of the window (there is one window here)
+        public virtual bool IsFocused => focused == this;
+        public virtual bool HasFocus { get { for (var v = focused; v != null; v = v.Parent) if (v == this) return true; return false; } }
+        public virtual bool FocusableInTouchMode { get; set; }
         public virtual float Alpha { get; set; } = 1f;
         public virtual float Rotation { get; set; }
         public virtual float ScaleX { get; set; } = 1f;
@@ -89,7 +93,27 @@ namespace Android.Views
         IOnTouchListener touchListener;
         public virtual void SetOnTouchListener(IOnTouchListener l) { touchListener = l; }
 
-        public virtual void ClearFocus() { }
+        /// <summary>Gives this view the window's focus if it can take it (visible, enabled, focusable in touch mode): the view that had
+        /// it loses it first, then this one gains it (FocusChange on each).</summary>
+        public bool RequestFocus()
+        {
+            if (Visibility != ViewStates.Visible || !Enabled || !FocusableInTouchMode) return false;
+            if (focused == this) return true;
+            var old = focused;
+            focused = this;
+            old?.OnFocusChanged(false, 0, null);
+            OnFocusChanged(true, FocusSearchDirection.Down, null);
+            return true;
+        }
+        /// <summary>The focus leaves this view (or the descendant that has it); no other view takes it here.</summary>
+        public virtual void ClearFocus()
+        {
+            if (!HasFocus) return;
+            var v = focused;
+            focused = null;
+            v.OnFocusChanged(false, 0, null);
+        }
+        protected virtual void OnFocusChanged(bool gainFocus, FocusSearchDirection direction, Rect previouslyFocusedRect) => FocusChange?.Invoke(this, new FocusChangeEventArgs(gainFocus));
         public virtual bool OnTouchEvent(MotionEvent e) => false;
         public virtual bool OnKeyPreIme(Keycode keyCode, KeyEvent e) => false;
 
@@ -235,6 +259,8 @@ namespace Android.Views
         public virtual View Inflate(int resource, ViewGroup root) => Inflate(resource, root, root != null);
         public virtual View Inflate(int resource, ViewGroup root, bool attachToRoot)
         {
+            if (resource == Android.Resource.Layout.SimpleListItem1)   // the framework's one-line row: a TextView, android:id/text1
+                return Attached(new Android.Widget.TextView(context) { Id = Android.Resource.Id.Text1 }, root, attachToRoot);
             var name = ResourceTable.NameOf(resource) ?? throw new Resources.NotFoundException("layout #0x" + resource.ToString("X"));
             var file = ResourceTable.ResFile("layout", name) ?? throw new InflateException("res/layout/" + name + ".xml not found (under " + Android.Host.DeviceState.ProjectFolder + ")");
             var xml = XElement.Load(file);
@@ -244,9 +270,14 @@ namespace Android.Views
                 foreach (var c in xml.Elements()) AddChild(root, c);
                 return root;
             }
-            var view = Build(xml);
-            if (root != null && attachToRoot) { root.AddView(view); return root; }
-            return view;
+            return Attached(Build(xml), root, attachToRoot);
+        }
+
+        static View Attached(View view, ViewGroup root, bool attachToRoot)
+        {
+            if (root == null || !attachToRoot) return view;
+            root.AddView(view);
+            return root;
         }
 
         void AddChild(ViewGroup parent, XElement e)

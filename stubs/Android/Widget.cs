@@ -55,6 +55,8 @@ namespace Android.Widget
 
         public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
         public event EventHandler<EditorActionEventArgs> EditorAction;
+        /// <summary>The keyboard's action key (e.g. Done): the EditorAction listeners run; there is no keyboard to hide.</summary>
+        public virtual void OnEditorAction(ImeAction actionCode) => EditorAction?.Invoke(this, new EditorActionEventArgs(true, actionCode, null));
 
         public class EditorActionEventArgs : EventArgs
         {
@@ -67,8 +69,8 @@ namespace Android.Widget
 
     public class EditText : TextView
     {
-        public EditText(Context context) : base(context) { }
-        public EditText(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public EditText(Context context) : base(context) { FocusableInTouchMode = true; }
+        public EditText(Context context, IAttributeSet attrs) : base(context, attrs) { FocusableInTouchMode = true; }
         /// <summary>The text as typed, cut to the length filter if one is set.</summary>
         public override string Text
         {
@@ -81,19 +83,59 @@ namespace Android.Widget
         }
     }
 
-    public class AutoCompleteTextView : EditText
+    public class AutoCompleteTextView : EditText, Filter.IFilterListener
     {
-        public AutoCompleteTextView(Context context) : base(context) { }
-        public AutoCompleteTextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public AutoCompleteTextView(Context context) : base(context) { AfterTextChanged += RefreshAutoCompleteResults; }
+        public AutoCompleteTextView(Context context, IAttributeSet attrs) : base(context, attrs) { AfterTextChanged += RefreshAutoCompleteResults; }
+        bool blockCompletion, popupCanBeUpdated = true;
+        int listSelection = -1;
         public IListAdapter Adapter { get; set; }
         public virtual int DropDownAnchor { get; set; } = -1;
         public virtual int Threshold { get; set; } = 2;
         public event EventHandler<AdapterView.ItemClickEventArgs> ItemClick;
         public virtual bool EnoughToFilter() => Text.Length >= Threshold;
-        /// <summary>Runs the adapter's filter on the text (here at once, not on a worker thread).</summary>
-        public virtual void PerformFiltering(ICharSequence text, int keyCode) { if (Adapter is IFilterable f) f.Filter?.InvokeFilter(text); }
+        /// <summary>A text change (not a completion's) filters when EnoughToFilter, else the drop-down goes.</summary>
+        void RefreshAutoCompleteResults(object sender, AfterTextChangedEventArgs e)
+        {
+            if (blockCompletion) return;
+            if (EnoughToFilter()) { popupCanBeUpdated = true; PerformFiltering(new Java.Lang.String(Text), 0); }
+            else DismissDropDown();
+        }
+        /// <summary>Runs the adapter's filter on the text, then OnFilterComplete (here at once, not on a worker thread).</summary>
+        public virtual void PerformFiltering(ICharSequence text, int keyCode) { if (Adapter is IFilterable f) f.Filter?.InvokeFilter(text, this); }
         public void PerformFiltering(string text, int keyCode) => PerformFiltering(new Java.Lang.String(text ?? ""), keyCode);
-        public virtual void ShowDropDown() { }
+        /// <summary>The drop-down shows when the filter found rows, the text is enough to filter and the view has the focus; else it goes.</summary>
+        public virtual void OnFilterComplete(int count)
+        {
+            if (count > 0 && EnoughToFilter()) { if (HasFocus && popupCanBeUpdated) ShowDropDown(); }
+            else if (IsPopupShowing) { DismissDropDown(); popupCanBeUpdated = true; }
+        }
+        /// <summary>Whether the drop-down of the adapter's rows shows (nothing is drawn).</summary>
+        public virtual bool IsPopupShowing { get; private set; }
+        public virtual void ShowDropDown() { IsPopupShowing = true; }
+        public virtual void DismissDropDown() { IsPopupShowing = false; listSelection = -1; popupCanBeUpdated = false; }
+        /// <summary>The selected row of the drop-down shown (-1: none).</summary>
+        public virtual int ListSelection { get => IsPopupShowing ? listSelection : -1; set { if (IsPopupShowing && value >= 0) listSelection = value; } }
+        /// <summary>Completes to the selected row: the text becomes its item, the ItemClick listeners run with its position, the drop-down goes.</summary>
+        public virtual void PerformCompletion()
+        {
+            if (IsPopupShowing)
+            {
+                int position = listSelection;
+                var item = position < 0 ? null : Adapter.GetItem(position);
+                if (item == null) return;
+                blockCompletion = true;
+                Text = item.ToString();
+                blockCompletion = false;
+                ItemClick?.Invoke(this, new AdapterView.ItemClickEventArgs(null, null, position, Adapter.GetItemId(position)));
+            }
+            DismissDropDown();
+        }
+        protected override void OnFocusChanged(bool gainFocus, FocusSearchDirection direction, Rect previouslyFocusedRect)
+        {
+            base.OnFocusChanged(gainFocus, direction, previouslyFocusedRect);
+            if (!gainFocus) DismissDropDown();
+        }
     }
 
     public class Button : TextView
@@ -263,7 +305,7 @@ namespace Android.Widget
         {
             var view = convertView;
             if (view == null)
-                view = resource == Android.Resource.Layout.SimpleListItem1 ? new TextView(Context) { Id = Android.Resource.Id.Text1 } : LayoutInflater.FromContext(Context).Inflate(resource, parent, false);
+                view = LayoutInflater.FromContext(Context).Inflate(resource, parent, false);
             var text = textViewResourceId == 0 ? view as TextView : view.FindViewById<TextView>(textViewResourceId);
             if (text != null) text.Text = GetItem(position)?.ToString();
             return view;
@@ -280,8 +322,15 @@ namespace Android.Widget
         protected Filter() { }
         protected abstract FilterResults PerformFiltering(ICharSequence constraint);
         protected abstract void PublishResults(ICharSequence constraint, FilterResults results);
-        /// <summary>Filters for the constraint and publishes the results (at once; Android does it on a worker thread, then the UI thread).</summary>
-        public void InvokeFilter(ICharSequence constraint) => PublishResults(constraint, PerformFiltering(constraint));
+        public void InvokeFilter(ICharSequence constraint) => InvokeFilter(constraint, null);
+        /// <summary>Filters for the constraint, publishes the results and tells the listener their count (at once; Android does it on a worker thread, then the UI thread).</summary>
+        public void InvokeFilter(ICharSequence constraint, IFilterListener listener)
+        {
+            var results = PerformFiltering(constraint);
+            PublishResults(constraint, results);
+            listener?.OnFilterComplete(results?.Count ?? -1);
+        }
+        public interface IFilterListener : IJavaObject { void OnFilterComplete(int count); }
         protected class FilterResults : Java.Lang.Object
         {
             public int Count { get; set; }
