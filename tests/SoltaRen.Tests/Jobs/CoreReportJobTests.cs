@@ -63,9 +63,16 @@ namespace SoltaRen.Tests.Jobs
             Expect("SoltaRen_DialogMsg_ReportSaveValidation_CoreProductCdData");
             Steps.PickCore(app, "Cylinder");
             Expect("SoltaRen_DialogMsg_ReportSaveValidation_PartsNo");
-            app.Set("CoreMgr.CReport.PartsNo", "9251874PU");
+            // parts and order numbers picked from their suggestions; each pick narrows the other's suggestions to its deliveries
+            var vm = app.Vm<SoltaRen.ViewModels.CoreReportCreatePageViewModel>();
+            var (partsNo, orderNo) = (Steps.SuggestionField(vm.SuggestKeyPartsNo), Steps.SuggestionField(vm.SuggestKeyOrderNo));
+            app.Type(partsNo, "PU").Pick(partsNo, "9251874PU");
             Expect("SoltaRen_DialogMsg_ReportSaveValidation_DeliveryData");
-            app.Set("CoreMgr.CReport.OrderNo", "1N48367001329").Set("CoreMgr.CReport.ReturnType", 2);
+            app.Type(orderNo, "1N");
+            Assert.Equal(new[] { "1N48367001329" }, app.DropDown(orderNo));   // not 1N48367001330, the order of 4640525PU
+            app.Pick(orderNo, "1N48367001329").Set("CoreMgr.CReport.ReturnType", 2);
+            Assert.Equal("1N48367001329", ((CoreInspectionManager)app.Get("CoreMgr")).CReport.OrderNo);
+            Assert.Equal(new[] { "9251874PU" }, ((SoltaRen.Utils.SuggestDeliveryInfoManeger)app.Get("SgtdMgr")).SuggestPartsNo);
             Expect("SoltaRen_DialogMsg_ReportSaveValidation_FIRNo");
             app.Set("CoreMgr.CReport.FirNo", "0012").Set("CoreMgr.CReport.OperatingTime", "-5");
             Expect("Common_DialogMsg_ValidationRequireOperatingTime");

@@ -16,7 +16,7 @@ namespace SoltaRen.Tests.Jobs
     {
         static JObject Seed => JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "server", "seed.json")));
 
-        /// <summary>J-8 on two phones: "no" to the held-machine question (harmless), then "yes" on another phone.</summary>
+        /// <summary>J-8 on two phones: "no" to the held-machine question (harmless), then "yes" on another phone (the machine search suggests them).</summary>
         [Fact]
         public void HeldMachineData() { Job.Run(DeclineHeldMachineJob); Job.Run(HeldMachineJob); }
 
@@ -47,6 +47,15 @@ namespace SoltaRen.Tests.Jobs
                 Assert.Equal(machines.Select(m => (string)m["SerialNo"]).OrderBy(s => s), rows.Select(r => r.SerialNumber).OrderBy(s => s));
             }
             Assert.Equal(true, app.Properties["PropertiesDictionaryKeyInitialSuggest"]);
+
+            // they are the machine search's suggestions: a PIN picked from the drop-down fills model, serial and customer
+            Steps.ChooseReportType(app, "Choices_Core_Return").WaitForPage<SearchByMachineryInformationPage>();
+            var pin = Steps.SuggestionField(SoltaRen.Consts.SuggestKeys.Pin);
+            app.Type(pin, "DFCA3");
+            Assert.Equal(new[] { "HCMDFCA3C00502114", "HCMDFCA3L00502013" }, app.DropDown(pin));
+            app.Pick(pin, "HCMDFCA3L00502013").WaitFor(() => (string)app.Get("Serial") == "502013", "the machine filled");
+            Assert.Equal(("HCMDFCA3L00502013", "DFCA3", "C001", "Yamada Kensetsu"),
+                         ((string)app.Get("Pin"), (string)app.Get("ModelCode"), (string)app.Get("CustomerCode"), (string)app.Get("CustomerName")));
         }
 
         /// <summary>"+" → core return report for this machine, the items a draft needs, "temporary save" → back on the list.</summary>

@@ -145,7 +145,8 @@ namespace SoltaRen.Tests.Jobs
             Assert.Equal(("ZX135", "300555", "HCMZX135E00300555"), (report.ModelCode, report.SerialNumber, report.Pin));
         }
 
-        /// <summary>J-13: with the held machines downloaded and no network, the two-tab offline search finds them locally.</summary>
+        /// <summary>J-13: with the held machines downloaded and no network, the two-tab offline search finds them locally (a serial typed
+        /// fills the rest from them).</summary>
         static void OfflineJob()
         {
             var app = Steps.LoginAndAgree(App.Launch().Answer(App.Text("Common_Yes")));
@@ -159,7 +160,12 @@ namespace SoltaRen.Tests.Jobs
             app.Set("Serial", "777").Tap("OnClickedCommandAsync", MachineSearchFooter.ClickValue.Search);
             app.WaitFor(() => app.Dialogs.Any(d => d.Contains(App.Text("Common_Message_27"))), "the no-hit dialog");
 
-            app.Set("Serial", "1234").Tap("OnClickedCommandAsync", MachineSearchFooter.ClickValue.Search);
+            // the serial typed and committed with Done fills the held machine that has it
+            var serial = Steps.SuggestionField(SoltaRen.Consts.SuggestKeys.SerialNumber);
+            app.Type(serial, "1234").Done(serial);
+            app.WaitFor(() => (string)app.Get("Pin") == "HCMZX200K00001234", "the machine filled");   // looked up off the main thread
+            Assert.Equal(("ZX200", "001234", "C002"), ((string)app.Get("ModelCode"), (string)app.Get("Serial"), (string)app.Get("CustomerCode")));
+            app.Tap("OnClickedCommandAsync", MachineSearchFooter.ClickValue.Search);
             app.WaitFor(() => Rows(app).Count > 0, "the local hit");   // searched off the main thread
             var row = Assert.Single(Rows(app));
             app.Tap("OnItemSelectedCommandAsync", row);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Android.Host;
 using SoltaRen.Controls.Cell;
@@ -87,6 +88,14 @@ namespace SoltaRen.Tests.Jobs
                                                .FindViewById(SoltaRen.Droid.Resource.Id.rl_wrapper));
             return app.WaitFor(() => Chosen() == code, $"the core {name} ({code}) chosen");
         }
+
+        /// <summary>The text box of the page's suggestion entry that suggests for this key (its SuggestKey), as 002's renderer shows it.</summary>
+        public static Func<Page, Android.Widget.AutoCompleteTextView> SuggestionField(int suggestKey) => page =>
+            Tree(App.NativeOf(page.Descendants().OfType<SoltaRen.Controls.TitledAutoCompleteEntry>().Single(e => e.SuggestKey == suggestKey)))
+                .OfType<Android.Widget.AutoCompleteTextView>().Single();
+
+        static IEnumerable<Android.Views.View> Tree(Android.Views.View v) => new[] { v }.Concat(
+            v is Android.Views.ViewGroup g ? Enumerable.Range(0, g.ChildCount).SelectMany(i => Tree(g.GetChildAt(i))) : Enumerable.Empty<Android.Views.View>());
 
         /// <summary>A capture button: the camera hands over a new JPEG; returns the app on the capture page once the photo is saved
         /// (the capture pages refuse Back while saving).</summary>
