@@ -337,7 +337,6 @@ namespace Android.Widget
         protected Filter() { }
         protected abstract FilterResults PerformFiltering(ICharSequence constraint);
         protected abstract void PublishResults(ICharSequence constraint, FilterResults results);
-        public void InvokeFilter(ICharSequence constraint) => InvokeFilter(constraint, null);
         /// <summary>Filters for the constraint, publishes the results and tells the listener their count (at once; Android does it on a worker thread, then the UI thread).</summary>
         public void InvokeFilter(ICharSequence constraint, IFilterListener listener)
         {

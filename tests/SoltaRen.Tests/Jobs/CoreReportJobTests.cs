@@ -66,6 +66,7 @@ namespace SoltaRen.Tests.Jobs
             // parts and order numbers picked from their suggestions; each pick narrows the other's suggestions to its deliveries
             var vm = app.Vm<SoltaRen.ViewModels.CoreReportCreatePageViewModel>();
             var (partsNo, orderNo) = (Steps.SuggestionField(vm.SuggestKeyPartsNo), Steps.SuggestionField(vm.SuggestKeyOrderNo));
+            Assert.Equal(new[] { "1N48367001329", "1N48367001330" }, ((SoltaRen.Utils.SuggestDeliveryInfoManeger)app.Get("SgtdMgr")).SuggestOrderNo);   // the deliveries of tanaka's office
             app.Type(partsNo, "PU").Pick(partsNo, "9251874PU");
             Expect("SoltaRen_DialogMsg_ReportSaveValidation_DeliveryData");
             app.Type(orderNo, "1N");

@@ -17,8 +17,6 @@ namespace SoltaRen.Utils
 	{
 		private const string InitializeQuery = "SELECT * FROM DBCommonDeliveryInfoData;";
 
-		private const string OfficeQuery = "SELECT * FROM DBCommonDeliveryInfoData WHERE OrderNumber LIKE ?;";
-
 		public class SuggestDeliveryInfoExtract
 		{
 			public string OrderNo { get; set; }
@@ -112,7 +110,7 @@ namespace SoltaRen.Utils
 		}
 
 		/// <summary>
-		/// Order numbers of the user's office: those that start with the office code.
+		/// Order numbers of the user's office: the stored deliveries, which the server gives for that office.
 		/// </summary>
 		public async Task SetSuggestOrderNo(string officeCode)
 		{
@@ -120,8 +118,7 @@ namespace SoltaRen.Utils
 			{
 				return;
 			}
-			var elements = await Task.Run(() => SQLiteManager.GetInstance()
-				.GetSuggestDeliveryInfoData(OfficeQuery, new object[] { officeCode + "%" }).ToList());
+			var elements = await Task.Run(() => SQLiteManager.GetInstance().GetSuggestDeliveryInfoData(InitializeQuery).ToList());
 			Fill(SuggestOrderNo, elements.Select(x => x.OrderNumber));
 		}
 
