@@ -38,14 +38,6 @@ namespace Android.Host
         /// <summary>The queued turn of the next wheel, or 0 when none is queued.</summary>
         public static int TakeTurn() => turns.TryDequeue(out var t) ? t : 0;
 
-        public static void Clear()
-        {
-            while (answers.TryDequeue(out _)) { }
-            while (texts.TryDequeue(out _)) { }
-            while (turns.TryDequeue(out _)) { }
-            lock (log) log.Clear();
-        }
-
         /// <summary>
         /// Prints a dialog and returns the index of the button chosen: the next queued answer, or with an
         /// empty queue the first button. Null or empty buttons are not offered (their index is never returned).

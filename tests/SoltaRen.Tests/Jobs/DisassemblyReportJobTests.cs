@@ -89,10 +89,8 @@ namespace SoltaRen.Tests.Jobs
         /// <summary>A tap on the photo at this position in the gallery grid the platform shows (its renderer reads the album off the main thread).</summary>
         static App TapInGallery(App app, int position)
         {
-            Android.Widget.GridView Grid() => App.NativeOf(app.Page.Descendants().OfType<SoltaRen.Controls.GalleryView>().Single()) as Android.Widget.GridView;
-            app.WaitFor(() => Grid()?.ChildCount > position, "the gallery grid drawn");
             var selected = ((System.Collections.IList)app.Get("SelectedPathList")).Count;
-            Android.Host.MainThread.Invoke(() => Grid().PerformItemClick(Grid().GetChildAt(position), position, position));
+            app.ClickRow(page => (App.NativeOf(page.Descendants().OfType<SoltaRen.Controls.GalleryView>().Single()) as Android.Widget.GridView, position));
             return app.WaitFor(() => ((System.Collections.IList)app.Get("SelectedPathList")).Count == selected + 1, "the photo selected");
         }
 

@@ -148,13 +148,11 @@ namespace SoltaRen.Tests.Jobs
             // the check list shows the exterior group, collapsed: a tap on its header opens it, one item ticked
             var group = Rcv(app).Headers.Single(h => h.CheckGroupCode == "09").CheckGroupName;
             Assert.Equal(new[] { group }, MainThread.Invoke(() => Rows<CommonInspectionHeaderCell>(app.Page).Select(Title).ToArray()));
-            MainThread.Invoke(() =>
+            app.ClickRow(page =>
             {
-                var list = CheckList(app.Page);
-                var header = Enumerable.Range(0, list.ChildCount).Single(i => list.GetChildAt(i) is CommonInspectionHeaderCell h && Title(h) == group);
-                list.PerformItemClick(list.GetChildAt(header), header, header);
-            });
-            app.Settle().Click(page => Rows<CommonInspectionItemCell>(page).First().FindViewById(SoltaRen.Droid.Resource.Id.check_box));
+                var list = CheckList(page);
+                return (list, Enumerable.Range(0, list.ChildCount).Single(i => list.GetChildAt(i) is CommonInspectionHeaderCell h && Title(h) == group));
+            }).Click(page => Rows<CommonInspectionItemCell>(page).First().FindViewById(SoltaRen.Droid.Resource.Id.check_box));
             Assert.Single(Rcv(app).Items, i => i.State == 1);
             app.Answer(App.Text("Common_Ok")).Tap("SaveCommandAsync");
             app.WaitForPage<ReportListPage>();

@@ -68,18 +68,11 @@ namespace SoltaRen.Tests.Jobs
         }
 
         /// <summary>A tap on the native row that shows this item in the page's list, once the list has drawn it.</summary>
-        public static App TapRow(App app, object item)
+        public static App TapRow(App app, object item) => app.ClickRow(page =>
         {
-            Android.Widget.ListView Native(out int index)
-            {
-                var list = app.Page.Descendants().OfType<ListView>().First(l => l.ItemsSource?.Cast<object>().Contains(item) == true);
-                index = list.ItemsSource.Cast<object>().ToList().IndexOf(item);
-                return (Android.Widget.ListView)App.NativeOf(list);
-            }
-            app.WaitFor(() => Native(out var i).ChildCount > i, "the row drawn");
-            MainThread.Invoke(() => { var list = Native(out var i); list.PerformItemClick(list.GetChildAt(i), i, i); });
-            return app.Settle();
-        }
+            var list = page.Descendants().OfType<ListView>().First(l => l.ItemsSource?.Cast<object>().Contains(item) == true);
+            return ((Android.Widget.AdapterView)App.NativeOf(list), list.ItemsSource.Cast<object>().ToList().IndexOf(item));
+        });
 
         /// <summary>The class picker's large list, then its middle list, each opened by a touch on its row and answered with this name.</summary>
         public static App PickClass(App app, string large, string middle)
