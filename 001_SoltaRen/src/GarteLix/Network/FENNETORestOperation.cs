@@ -122,12 +122,12 @@ namespace GarteLix.Network
                         return SoltaRen.Network.Resx.AppResources.Common_DialogMsg_Operation_81_Error_E1;
                     }
                     if (error.Code.Equals(ErrorCodes.FormatDifference)
-                        && error.Item.Equals("RemovalPartsDt"))
+                        && "RemovalPartsDt".Equals(error.Item))
                     {
                         return SoltaRen.Network.Resx.AppResources.Common_DialogMsg_Operation_81_Error_E3_RemovalPartsDt;
                     }
                     if (error.Code.Equals(ErrorCodes.FormatDifference)
-                        && error.Item.Equals("InstallPartsDt"))
+                        && "InstallPartsDt".Equals(error.Item))
                     {
                         return SoltaRen.Network.Resx.AppResources.Common_DialogMsg_Operation_81_Error_E3_InstallPartsDt;
                     }
@@ -140,27 +140,27 @@ namespace GarteLix.Network
                         return SoltaRen.Network.Resx.AppResources.Common_DialogMsg_Operation_81_Error_E5;
                     }
                     if (error.Code.Equals(ErrorCodes.NoTargetData)
-                        && error.Item.Equals("ReportNo"))
+                        && "ReportNo".Equals(error.Item))
                     {
                         return SoltaRen.Network.Resx.AppResources.Common_DialogMsg_Operation_81_Error_E8_ReportNo;
                     }
                     if (error.Code.Equals(ErrorCodes.NoTargetData)
-                        && error.Item.Equals("Model,SerialNo,Pinvin"))
+                        && "Model,SerialNo,Pinvin".Equals(error.Item))
                     {
                         return SoltaRen.Network.Resx.AppResources.Common_DialogMsg_Operation_81_Error_E8_ModelSerialNoPinVin;
                     }
                     if (error.Code.Equals(ErrorCodes.NoTargetData)
-                        && error.Item.Equals("UnitCd"))
+                        && "UnitCd".Equals(error.Item))
                     {
                         return SoltaRen.Network.Resx.AppResources.Common_DialogMsg_Operation_81_Error_E8_UnitCd;
                     }
                     if (error.Code.Equals(ErrorCodes.DateCode)
-                        && error.Item.Equals("RemovalPartsDt, InstallPartsDt"))
+                        && "RemovalPartsDt, InstallPartsDt".Equals(error.Item))
                     {
                         return SoltaRen.Network.Resx.AppResources.Common_DialogMsg_Operation_81_Error_E20_RemovalPartsDtInstallPartsDt;
                     }
                     if (error.Code.Equals(ErrorCodes.DateCode)
-                        && error.Item.Equals("InstallPartsDt"))
+                        && "InstallPartsDt".Equals(error.Item))
                     {
                         return SoltaRen.Network.Resx.AppResources.Common_DialogMsg_Operation_81_Error_E20_InstallPartsDt;
                     }
@@ -169,12 +169,12 @@ namespace GarteLix.Network
                         return SoltaRen.Network.Resx.AppResources.Common_DialogMsg_Operation_81_Error_E30;
                     }
                     if (error.Code.Equals(ErrorCodes.NoChangeError)
-                        && error.Item.Equals("Model,SerialNo,UnitCd"))
+                        && "Model,SerialNo,UnitCd".Equals(error.Item))
                     {
                         return SoltaRen.Network.Resx.AppResources.Common_DialogMsg_Operation_81_Error_E31_ModelSerialNoUnitCd;
                     }
                     if (error.Code.Equals(ErrorCodes.NoChangeError)
-                        && error.Item.Equals("InstallPartsNo,InstallPartsSerialNo"))
+                        && "InstallPartsNo,InstallPartsSerialNo".Equals(error.Item))
                     {
                         return SoltaRen.Network.Resx.AppResources.Common_DialogMsg_Operation_81_Error_E31_InstallPartsNoInstallPartsSerialNo;
                     }
@@ -183,7 +183,7 @@ namespace GarteLix.Network
                 // This check must stay above the next one. That rule also matches E8 with this
                 // item, so moving it lower would hide this message.
                 if (error.Code.Equals(ErrorCodes.NoTargetData)
-                    && error.Item.Equals("ReportNo,ReportType,FactoryManageNo"))
+                    && "ReportNo,ReportType,FactoryManageNo".Equals(error.Item))
                 {
                     return SoltaRen.Network.Resx.AppResources.Common_DialogMsg_Error_NoData;
                 }
@@ -192,7 +192,7 @@ namespace GarteLix.Network
                 // leaves the following E8 check reachable only for that one item.
                 if (error.Code.Equals(ErrorCodes.NumericalRange)
                     || (error.Code.Equals(ErrorCodes.NoTargetData)
-                    && !error.Item.Equals("Model,SerialNo,Pinvin")))
+                    && !"Model,SerialNo,Pinvin".Equals(error.Item)))
                 {
                     return SoltaRen.Network.Resx.AppResources.Common_DialogMsg_Error_E4E8;                    
                 }
