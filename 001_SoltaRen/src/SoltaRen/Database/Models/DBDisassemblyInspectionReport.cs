@@ -118,9 +118,9 @@ namespace SoltaRen.Database.Models
             if (string.IsNullOrEmpty(str)) return default(DateTime);
 
             System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex("[\\D_]+");
-            // A non-digit at the start makes the first part empty, so every field moves down one
-            // place and the year falls back to 1.
-            string[] s = r.Replace(str, " ").Split(' ');
+            // Non-digits at the start and end are dropped, so the first part is always the year
+            // and every field stays in its place.
+            string[] s = r.Replace(str, " ").Trim().Split(' ');
 
             int year = 1, month = 1, day = 1, hour = 0, min = 0, sec = 0;
 

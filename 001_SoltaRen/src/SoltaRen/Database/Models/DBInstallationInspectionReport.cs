@@ -92,7 +92,7 @@ namespace SoltaRen.Database.Models
             if (string.IsNullOrEmpty(str)) return default(DateTime);
 
             System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex("[\\D_]+");
-            string[] s = r.Replace(str, " ").Split(' ');
+            string[] s = r.Replace(str, " ").Trim().Split(' ');
 
             int year = 1, month = 1, day = 1, hour = 0, min = 0, sec = 0;
 

@@ -328,11 +328,10 @@ namespace SoltaRen.Database.Models
                 return new DateTime();
             }
 
-            // Every run of non-digits collapses to one space. A leading or trailing non-digit
-            // therefore produces an empty token, and the numbers after a leading one shift one
-            // position later.
+            // Every run of non-digits collapses to one space, and the spaces at the start and end
+            // are dropped, so the numbers keep their positions.
             var regex = new Regex(@"[\D_]+");
-            var strlist = regex.Replace(str, " ").Split(' ');
+            var strlist = regex.Replace(str, " ").Trim().Split(' ');
             var year = 1;
             var month = 1;
             var day = 1;
