@@ -217,6 +217,11 @@ namespace SoltaRen.Database
                 Rollback();
                 return false;
             }
+            catch (Exception)
+            {
+                Rollback();
+                throw;
+            }
             _connection.Commit();
             return true;
         }
@@ -244,6 +249,11 @@ namespace SoltaRen.Database
                 Rollback();
                 return false;
             }
+            catch (Exception)
+            {
+                Rollback();
+                throw;
+            }
             _connection.Commit();
             return true;
         }
@@ -264,6 +274,11 @@ namespace SoltaRen.Database
                 Rollback();
                 return false;
             }
+            catch (Exception)
+            {
+                Rollback();
+                throw;
+            }
             _connection.Commit();
             return true;
         }
@@ -283,6 +298,11 @@ namespace SoltaRen.Database
 				_ = IsDebugLog;
 				Rollback();
 				return false;
+			}
+			catch (Exception)
+			{
+				Rollback();
+				throw;
 			}
 			_connection.Commit();
 			return true;
@@ -332,6 +352,11 @@ namespace SoltaRen.Database
 					_ = IsDebugLog;
 					Rollback();
 					return false;
+				}
+				catch (Exception)
+				{
+					Rollback();
+					throw;
 				}
 			}
 			_connection.Commit();
@@ -472,6 +497,11 @@ namespace SoltaRen.Database
 				_ = IsDebugLog;
 				Rollback();
 				return false;
+			}
+			catch (Exception)
+			{
+				Rollback();
+				throw;
 			}
 			_connection.Commit();
 			return true;
@@ -650,7 +680,7 @@ namespace SoltaRen.Database
 						}
 					}
 					return true;
-				}))
+				}).ConfigureAwait(false))
 				{
 					Rollback();
 					return false;
@@ -661,6 +691,11 @@ namespace SoltaRen.Database
 				_ = IsDebugLog;
 				Rollback();
 				return false;
+			}
+			catch (Exception)
+			{
+				Rollback();
+				throw;
 			}
 			_connection.Commit();
 			return true;
@@ -797,9 +832,8 @@ namespace SoltaRen.Database
 		/// <returns></returns>
 		public async Task<int> GetMasterVersion<T>() where T : MasterDBObject, new()
 		{
-			// The version is read from the first row of the table, so the table must hold at least
-			// one row.
-			return await Task.Run(() => _connection.Table<T>().FirstOrDefault().MasterVersion);
+			// The version is read from the first row of the table, and an empty table gives 0.
+			return await Task.Run(() => _connection.Table<T>().FirstOrDefault()?.MasterVersion ?? 0);
 		}
 
 		/// <summary>
