@@ -1,6 +1,7 @@
 using SoltaRen.Network.Model;
 using Newtonsoft.Json;
 using System;
+using System.Globalization;
 using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using static SoltaRen.Network.Operations.BeijingSuperMapConvertPointOperation;
@@ -108,7 +109,7 @@ namespace SoltaRen.Network.Operations
         /// </summary>
         public BeijingSuperMapConvertPointOperation(Args args)
         {
-            this.Parameters = string.Format("?points={0},{1}&from={2}&to={3}&key={4}", 
+            this.Parameters = string.Format(CultureInfo.InvariantCulture, "?points={0},{1}&from={2}&to={3}&key={4}", 
                 args.Latitude, 
                 args.Longitude,
                 args.From,
