@@ -140,7 +140,7 @@ namespace SoltaRen.Network.Operations
             // 表示対象範囲
             StrBuilder.Append("&Rds=");
             // Radius, Limit and Start are always sent, even when zero.
-            StrBuilder.Append(args.Radius);
+            StrBuilder.Append(Convert.ToString(args.Radius).Replace(',', '.'));
 
 			// 表示件数上限
 			StrBuilder.Append("&Lmt=");
