@@ -222,7 +222,7 @@ namespace SoltaRen.Network.Operations
                 StrBuilder.Append(longitude);
 
                 StrBuilder.Append("&Rds=");
-                StrBuilder.Append(args.Radius);
+                StrBuilder.Append(Convert.ToString(args.Radius).Replace(',', '.'));
             }
 
             if (!string.IsNullOrEmpty(args.Model))
@@ -231,7 +231,7 @@ namespace SoltaRen.Network.Operations
                 StrBuilder.Append(arg);
                 StrBuilder.Append("Model=");
                 // Model and PinVin are upper-cased before sending. Serial, Sticker and the
-                // customer fields are sent as given.
+                // customer fields keep their case.
                 StrBuilder.Append(args.Model.ToUpper());
             }
 
@@ -240,7 +240,7 @@ namespace SoltaRen.Network.Operations
                 var arg = StrBuilder.Length == delim ? "?" : "&";
                 StrBuilder.Append(arg);
                 StrBuilder.Append("SerialNo=");
-                StrBuilder.Append(args.Serial);
+                StrBuilder.Append(System.Uri.EscapeDataString(args.Serial));
             }
 
             if (!string.IsNullOrEmpty(args.Pin))
@@ -256,7 +256,7 @@ namespace SoltaRen.Network.Operations
                 var arg = StrBuilder.Length == delim ? "?" : "&";
                 StrBuilder.Append(arg);
                 StrBuilder.Append("Sticker=");
-                StrBuilder.Append(args.Sticker);
+                StrBuilder.Append(System.Uri.EscapeDataString(args.Sticker));
             }
 
             if (!string.IsNullOrEmpty(args.CustomerName))
@@ -264,7 +264,7 @@ namespace SoltaRen.Network.Operations
                 var arg = StrBuilder.Length == delim ? "?" : "&";
                 StrBuilder.Append(arg);
                 StrBuilder.Append("CustomerName=");
-                StrBuilder.Append(args.CustomerName);
+                StrBuilder.Append(System.Uri.EscapeDataString(args.CustomerName));
             }
 
             // A MaxNumber of 0 means the parameter is not sent. Negative values are sent.
@@ -299,7 +299,7 @@ namespace SoltaRen.Network.Operations
                 var arg = StrBuilder.Length == delim ? "?" : "&";
                 StrBuilder.Append(arg);
                 StrBuilder.Append("CustomerAdNo=");
-                StrBuilder.Append(args.CustomerAdNumber);
+                StrBuilder.Append(System.Uri.EscapeDataString(args.CustomerAdNumber));
             }
 
             // Example: Radius 0, Model "ab12" and Offset 40 give "?Model=AB12&Start=40". With no

@@ -84,11 +84,11 @@ namespace SoltaRen.Network.Operations
             if (!string.IsNullOrEmpty(args.Model) && !string.IsNullOrEmpty(args.Serial))
             {
                 StrBuilder.Append("?Model=");
-                // Values are appended as given, with no URL encoding, so a value holding "&", "#"
-                // or a space changes the query.
+                // Model and PIN are appended as given; the serial and the sticker are URL-encoded,
+                // so a value holding "&", "#" or a space stays one parameter.
                 StrBuilder.Append(args.Model);
                 StrBuilder.Append("&SerialNo=");
-                StrBuilder.Append(args.Serial);
+                StrBuilder.Append(System.Uri.EscapeDataString(args.Serial));
                 Parameters = StrBuilder.ToString();
 
                 if (IsDebugLog)
@@ -111,7 +111,7 @@ namespace SoltaRen.Network.Operations
             else if (!string.IsNullOrEmpty(args.Sticker))
             {
                 StrBuilder.Append("?Sticker=");
-                StrBuilder.Append(args.Sticker);
+                StrBuilder.Append(System.Uri.EscapeDataString(args.Sticker));
 
                 Parameters = StrBuilder.ToString();
 
