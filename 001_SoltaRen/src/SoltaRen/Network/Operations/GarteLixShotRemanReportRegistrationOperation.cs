@@ -591,7 +591,7 @@ namespace SoltaRen.Network.Operations
 
         private readonly long _primaryKey;
 
-        private static readonly StringBuilder StrBuilder
+        private readonly StringBuilder StrBuilder
             = new StringBuilder();
 
         protected internal override int OperationId
@@ -613,7 +613,7 @@ namespace SoltaRen.Network.Operations
 
             _primaryKey = primaryKey;
 
-            // The builder is static and shared by every instance, so it is cleared before this
+            // The builder belongs to this instance, and it is cleared before this
             // body is written.
             StrBuilder.Length = 0;
             StrBuilder.Append("{");
@@ -643,7 +643,7 @@ namespace SoltaRen.Network.Operations
                 StrBuilder.Append("\"ModelNm\":" + ToJsonString(args.ModelNm) + ",");
             }
 
-            StrBuilder.Append(string.Format("\"OperationTm\":{0},", args.OperationTm));
+            StrBuilder.Append(string.Format(CultureInfo.InvariantCulture, "\"OperationTm\":{0},", args.OperationTm));
 
             if (!string.IsNullOrEmpty(args.Comment))
             {
