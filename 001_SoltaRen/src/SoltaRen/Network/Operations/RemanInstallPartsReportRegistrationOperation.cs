@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Text;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 using System.Net.Http.Headers;
 using System.Threading.Tasks;
@@ -244,9 +245,11 @@ namespace SoltaRen.Network.Operations
             if (value == null || value == "null")
                 return "null";
             double number;
-            // Numeric text is emitted as-is, so a code like "007" is sent as an unquoted number
-            // literal.
-            if (double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+            // Numeric text that is already a valid finite JSON number is emitted as-is; a code
+            // like "007" stays a string.
+            if (double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out number)
+                && !double.IsInfinity(number)
+                && Regex.IsMatch(value, @"^-?(0|[1-9][0-9]*)(\.[0-9]+)?([eE][+-]?[0-9]+)?\z"))
                 return value;
             if (value.Length >= 2 && value[0] == '"' && value[value.Length - 1] == '"')
             {
