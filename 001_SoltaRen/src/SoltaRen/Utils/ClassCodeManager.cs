@@ -200,9 +200,9 @@ namespace SoltaRen.Utils
                             string.Equals(x.MiddleClassCd, middleCode))
                 .FirstOrDefault();
 
-            // Throws when no row matches the core product, large and middle codes, since
-            // FirstOrDefault yields null.
-            return item.ClassSerial;
+            // Returns an empty string when no row matches the core product, large and middle codes,
+            // since FirstOrDefault yields null.
+            return item?.ClassSerial ?? string.Empty;
         }
 
         /// <summary>
@@ -219,8 +219,8 @@ namespace SoltaRen.Utils
                 .Select(x => x.FirstOrDefault().LargeClassCd)
                 .ToArray();
 
-            // Only an empty list is guarded; an index outside a non-empty list throws.
-            if (lis.Length < 1)
+            // An index outside the list, including an empty list, returns an empty code.
+            if (index < 0 || index >= lis.Length)
             {
                 return string.Empty;
             }
