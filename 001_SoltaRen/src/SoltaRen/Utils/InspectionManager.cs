@@ -141,6 +141,7 @@ namespace SoltaRen.Utils
 
             // The handler is attached before IsRunning is set, so that startImmediate=true starts
             // the stopwatch and the timer.
+            IsRunning.PropertyChanged -= RunningStateChanged;
             IsRunning.PropertyChanged += RunningStateChanged;
 
             IsRunning.Value = startImmediate;
