@@ -292,9 +292,13 @@ namespace SoltaRen.Utils
 				return value;
 			}
 
-			byte[] bytes = encoding.GetBytes(value);
+			int length = value.Length;
+			while (length > 0 && (encoding.GetByteCount(value.Substring(0, length)) > size || char.IsHighSurrogate(value[length - 1])))
+			{
+				length--;
+			}
 
-			return encoding.GetString(bytes, 0, size);
+			return value.Substring(0, length);
 		}
 	}
 }
