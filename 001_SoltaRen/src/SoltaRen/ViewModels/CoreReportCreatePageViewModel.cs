@@ -740,6 +740,7 @@ namespace SoltaRen.ViewModels
 			// shown and navigation stays here.
 			bool c = await CoreMgr.Save(this, ErrorReportRegistrationOperation, ApplicationManager.Instance.ApplicationUserSettings.CanSendLocationInfo);
 			if (!c) {
+				HideIndicator();
 				await ShowDialogAsync(DialogId.Err_16389);
 				return;
 			}
