@@ -530,10 +530,10 @@ namespace SoltaRen.ViewModels
             bool res = await DisMgr.Save(this, ErrorReportRegistrationOperation, ApplicationManager.Instance.ApplicationUserSettings.CanSendLocationInfo);
             if (IsDebugLog) Log.Print();
 
-            // On failure the busy indicator stays shown, because it is hidden only after a
-            // successful save.
+            // On failure the busy indicator is hidden before the error dialog is shown.
             if (!res)
             {
+                HideIndicator();
                 await ShowDialogAsync(DialogConstants.ReportTemporarySaveError);
                 return;
             }
