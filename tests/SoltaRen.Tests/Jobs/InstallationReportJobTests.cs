@@ -56,11 +56,13 @@ namespace SoltaRen.Tests.Jobs
             Assert.Contains(App.Text("InstalltionReportCreate_DialogMsg_ReportSaveValidation_UnitCode"), app.Dialogs.Last());
             Assert.Empty(app.Requests("Reman_Install_Parts_Report_Registration"));
 
-            // choose the second unit, send
+            // choose the second unit, send with a double tap on Save: the second tap finds the button busy, one report goes out
             app.Set("InsMgr.CReport.UnitType", 1);
             Assert.Equal("02", ins.CReport.UnitCd);
-            app.Tap(App.Text("Common_Save"));
-            app.WaitForPage<ReportListPage>();
+            var save = app.Page.ToolbarItems.Single(t => t.Text == App.Text("Common_Save"));
+            for (var tap = 0; tap < 2; tap++)
+                Android.Host.MainThread.Invoke(() => { if (save.IsEnabled) ((IMenuItemController)save).Activate(); });
+            app.Settle().WaitForPage<ReportListPage>();
             var line = Assert.Single(app.Requests("Reman_Install_Parts_Report_Registration"));
             Assert.Contains("POST", line);
             Assert.Contains("-> 200", line);

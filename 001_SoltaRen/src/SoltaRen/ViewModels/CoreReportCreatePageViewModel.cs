@@ -513,10 +513,10 @@ namespace SoltaRen.ViewModels
 						OnSendMailClicked();
 						break;
 					case ButtonId.TemporarySave:
-						OnTemporarySaveClicked();
+						await OnTemporarySaveClicked();
 						break;
 					case ButtonId.Save:
-						OnSaveClicked();
+						await OnSaveClicked();
 						break;
 					case ButtonId.Delete:
 						await DeleteReportAndGoBack();

@@ -409,10 +409,10 @@ namespace SoltaRen.ViewModels
                 switch ((ButtonId)id)
                 {
                     case ButtonId.TemporarySave:
-                        OnTemporarySaveClicked();
+                        await OnTemporarySaveClicked();
                         break;
                     case ButtonId.Save:
-                        OnSaveClicked();
+                        await OnSaveClicked();
                         break;
                     case ButtonId.Delete:
                         await DeleteReportAndGoBack();

@@ -258,12 +258,12 @@ namespace SoltaRen.ViewModels
                 switch (pId)
                 {
                     case ButtonId.TemporarySave:
-                        // The save handlers are not awaited, so their exceptions are not seen here
-                        // and the command can finish before they do.
-                        OnTemporarySaveClicked();
+                        // The save handlers are awaited, so the command finishes only after they
+                        // do.
+                        await OnTemporarySaveClicked();
                         break;
                     case ButtonId.Save:
-                        OnSaveClicked();
+                        await OnSaveClicked();
                         break;
                     case ButtonId.Delete:
                         await DeleteReportAndGoBack();
