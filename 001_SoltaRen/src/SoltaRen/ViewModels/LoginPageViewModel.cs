@@ -789,7 +789,6 @@ namespace SoltaRen.ViewModels
 						if (nset.Contains(filename))
 						{
 							// ファイルがあったので問題ない
-							nset.Remove(filename);
 						}
 						else
 						{
