@@ -150,16 +150,22 @@ namespace SoltaRen.ViewModels
             // resolution would collide and fail the create call with FailIfExists.
             var filename = DateTime.Now.ToString(StrFormatPartsFileName, CultureInfo.InvariantCulture);
             string filepath;
-            using (var captured = await ExecCapture(filename))
+            try
             {
-                filepath = await ExecSave(filename, captured);
-            }
-            // A null path means the camera was unavailable, the user cancelled, or there was no
-            // captured media, so no part is created.
-            if (string.IsNullOrEmpty(filepath)) { IsAnyControlEnabled = true; return; }
+                using (var captured = await ExecCapture(filename))
+                {
+                    filepath = await ExecSave(filename, captured);
+                }
+                // A null path means the camera was unavailable, the user cancelled, or there was no
+                // captured media, so no part is created.
+                if (string.IsNullOrEmpty(filepath)) { return; }
 
-            await CreateParts(filename, filepath);
-            IsAnyControlEnabled = true;
+                await CreateParts(filename, filepath);
+            }
+            finally
+            {
+                IsAnyControlEnabled = true;
+            }
         }
 
         private async Task<MediaFile> ExecCapture(string fileName)
