@@ -13,7 +13,7 @@ using Xunit;
 
 namespace SoltaRen.Tests.Jobs
 {
-    /// <summary>J-20, J-21, J-23: a core report's photo rotated, annotated, deleted and saved to the album.</summary>
+    /// <summary>J-20, J-21, J-23: a core report's photo rotated, annotated, deleted and saved to the album; an acceptance report's photo deleted.</summary>
     [Collection("Jobs")]
     public class PhotoJobTests
     {
@@ -27,7 +27,7 @@ namespace SoltaRen.Tests.Jobs
         public void AnnotatePhoto() => Job.Run(AnnotatePhotoJob);
 
         [Fact]
-        public void DeletePhoto() => Job.Run(DeletePhotoJob);
+        public void DeletePhoto() => Job.Run(DeletePhotoJob, DeleteAcceptancePhotoJob);
 
         /// <summary>Logs in, starts a core report for the machine DFCA3 502013 and takes "entire" photos with the camera.</summary>
         static App NewReport(int photos)
@@ -38,11 +38,11 @@ namespace SoltaRen.Tests.Jobs
         }
 
         /// <summary>Taps the report's "entire" photo: CorePartsEditPage.</summary>
-        static App OpenPhoto(App app) => OpenPhoto(app, out _);
+        static App OpenPhoto(App app) => OpenPhoto<CorePartsEditPage>(app, out _);
 
         /// <summary>Taps the photo the report's "entire" row shows (the screen, 750 wide, lays out and draws its view once):
-        /// CorePartsEditPage; <paramref name="tapped"/> is the photo the row showed (its first: nothing was flicked).</summary>
-        static App OpenPhoto(App app, out Parts tapped)
+        /// the parts edit page; <paramref name="tapped"/> is the photo the row showed (its first: nothing was flicked).</summary>
+        static App OpenPhoto<TEditPage>(App app, out Parts tapped) where TEditPage : Xamarin.Forms.Page
         {
             tapped = MainThread.Invoke(() =>
             {
@@ -54,7 +54,7 @@ namespace SoltaRen.Tests.Jobs
                 view.OnTouchEvent(MotionEvent.Obtain(0, 10, MotionEventActions.Up, 375, 100, 0));
                 return row.ItemsSource.First(p => !p.IsDeleted);
             });
-            app.WaitForPage<CorePartsEditPage>();
+            app.WaitForPage<TEditPage>();
             return app;
         }
 
@@ -118,7 +118,7 @@ namespace SoltaRen.Tests.Jobs
 
         static void DeletePhotoJob()
         {
-            var app = OpenPhoto(NewReport(2), out var tapped);
+            var app = OpenPhoto<CorePartsEditPage>(NewReport(2), out var tapped);
             var mgr = app.Vm<ViewModels.CorePartsEditPageViewModel>().CoreMgr;
             var shown = app.Vm<ViewModels.CorePartsEditPageViewModel>().CurrentParts;
             Assert.Same(tapped, shown);   // the photo tapped is the one opened
@@ -140,6 +140,22 @@ namespace SoltaRen.Tests.Jobs
             // back on the report, its "entire" row shows the one photo left
             app.Back().WaitForPage<CoreReportCreatePage>();
             Assert.Equal(left.ImgPathMain, Assert.Single(app.Vm<ViewModels.CoreReportCreatePageViewModel>().CoreMgr.CPartsList).ImgPathMain);
+        }
+
+        /// <summary>On an acceptance report, the "entire" photo shown is deleted: the edit page then shows only the photo left.</summary>
+        static void DeleteAcceptancePhotoJob()
+        {
+            var app = Steps.ShowReportTypes(Steps.LoginAndAgree());
+            Steps.ChooseReportType(app, "Choices_Acceptance_Inspection_Manual_Input").WaitForPage<ReceiveReportCreatePage>();
+            for (var i = 1; i <= 2; i++) Steps.CameraPhoto<ReceiveCapturePage>(app, "OnCaptureClickedCommndAsync", $"entire{i}.jpg");
+            OpenPhoto<ReceivePartsEditPage>(app, out var tapped);
+            app.Answer(App.Text("Common_Ok")).Tap(App.Text("Common_Delete"));
+            Assert.Contains(App.Text("SoltaRenDialogMsg_DeletePartsInformation_Result"), app.Dialogs.Last());
+            var vm = app.Vm<ViewModels.ReceivePartsEditPageViewModel>();
+            var left = Assert.Single(vm.RcvMgr.CPartsList);
+            Assert.NotEqual(tapped.ImgPathMain, left.ImgPathMain);
+            Assert.Equal(new[] { left.ImgPathMain }, vm.CurrentPartsList.Where(p => !p.IsDeleted).Select(p => p.ImgPathMain));
+            Assert.Same(left, vm.CurrentParts);
         }
 
         static void RotateSentPhotoJob()

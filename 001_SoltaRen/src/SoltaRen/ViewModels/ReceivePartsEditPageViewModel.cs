@@ -247,9 +247,27 @@ namespace SoltaRen.ViewModels
         private async Task CmnDeleteParts()
         {
             if (IsDebugLog) {};
-            // The manager removes the current part of the category; this view model does not
-            // update its cloned list.
+            // The manager removes the current part of the category; this view model then rebuilds
+            // its cloned list and current part from the manager.
             RcvMgr.DeletePart(Category.Value);
+            CurrentPartsList.Clear();
+            switch (Category.Value)
+            {
+                case "entire":
+                    foreach (var item in RcvMgr.CPartsList)
+                    {
+                        CurrentPartsList.Add(item.Clone());
+                    }
+                    CurrentParts = RcvMgr.CParts;
+                    break;
+                case "parts":
+                    foreach (var item in RcvMgr.CPartsList2)
+                    {
+                        CurrentPartsList.Add(item.Clone());
+                    }
+                    CurrentParts = RcvMgr.CParts2;
+                    break;
+            }
 
             Invalidator.Value += 1;
             await ShowDialogAsync(20482);
