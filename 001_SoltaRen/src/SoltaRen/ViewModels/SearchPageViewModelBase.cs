@@ -86,8 +86,8 @@ namespace SoltaRen.ViewModels
                             .SetSticker(sticker)
                             .Build());
             // SearchResult is set by this callback during StartAsync, so the checks below read the
-            // first element of the response, or the value left by an earlier search when the
-            // response is null.
+            // first element of the response, or null when the response is null.
+            SearchResult = null;
             op.OnDataLoadedAsync += OnDataLoadedCommonMachineSearch;
             mgr.SetOperation(op);
             // The error handler is attached only around StartAsync and detached after it, because
