@@ -371,6 +371,10 @@ namespace SoltaRen.Droid.CustomRenderers.Base
         /// </summary>
         private void CmnUpdateText(string text)
         {
+            if (_picker == null)
+            {
+                return;
+            }
             Android.Graphics.Color color = (string.IsNullOrEmpty(text)) ? Android.Graphics.Color.Gray : Android.Graphics.Color.Black;
             string output = (string.IsNullOrEmpty(text)) ? Element.Placeholder : text;
             _picker.Text = output;
