@@ -42,7 +42,7 @@ namespace SoltaRen.Droid.CustomRenderers
             // is read.
             System.Threading.Tasks.Task.Run(() => {
                 System.Threading.Thread.Sleep(100);
-                OnTextUpdate();
+                Xamarin.Forms.Device.BeginInvokeOnMainThread(OnTextUpdate);
             });
         }
 
@@ -56,7 +56,7 @@ namespace SoltaRen.Droid.CustomRenderers
             {
                 System.Threading.Tasks.Task.Run(() => {
                     System.Threading.Thread.Sleep(50);
-                    OnTextUpdate();
+                    Xamarin.Forms.Device.BeginInvokeOnMainThread(OnTextUpdate);
                 });
             }
         }
@@ -66,6 +66,11 @@ namespace SoltaRen.Droid.CustomRenderers
         /// </summary>
         void OnTextUpdate()
         {
+            // The update is posted to the main thread, so the renderer may be disposed by then.
+            if (Control == null || Element == null)
+            {
+                return;
+            }
             int lineNum = Control.LineCount;
             // A count of zero is always recomputed, so an editor that has not yet been laid out
             // still gets a height.
