@@ -59,7 +59,8 @@ namespace SoltaRen.Droid.CustomRenderers
 					_icon.SetImageBitmap(bmp);
 				}
 
-				// Attached on every new element, while Dispose removes it only once.
+				// Detached first so a reused control keeps a single handler for Dispose to remove.
+				_btn.Click -= OnClick;
 				_btn.Click += OnClick;
 				UpdateIsButtonEnabled();
 			}
