@@ -59,7 +59,7 @@ namespace SoltaRen.Droid.CustomRenderers
                 // Awaited before any views exist, so a second OnElementChanged arriving during the
                 // query also finds Control null.
                 List<string> listImg = await LoadImageList();
-                if (listImg == null)
+                if (listImg == null || Element == null)
                 {
                     return;
 				}
@@ -259,38 +259,47 @@ namespace SoltaRen.Droid.CustomRenderers
             {
                 return;
             }
-            Bitmap bitmap = await Task.Run(() =>
+            Bitmap bitmap;
+            try
             {
-                using (BitmapFactory.Options options = new BitmapFactory.Options())
+                bitmap = await Task.Run(() =>
                 {
-                    ContentResolver resolver = MainApplication._Activity?.ContentResolver; ;
-                    Android.Net.Uri uri = Android.Net.Uri.Parse(path);
-                    // Every image is decoded twice: first only its bounds, then the pixels. Each
-                    // pass opens a new stream, because the first one has been read through.
-                    int sampleSize = 0;
-                    using (System.IO.Stream inputStream = resolver.OpenInputStream(uri))
+                    using (BitmapFactory.Options options = new BitmapFactory.Options())
                     {
-                        options.InJustDecodeBounds = true;
-                        BitmapFactory.DecodeStream(inputStream, null, options);
+                        ContentResolver resolver = MainApplication._Activity?.ContentResolver; ;
+                        Android.Net.Uri uri = Android.Net.Uri.Parse(path);
+                        // Every image is decoded twice: first only its bounds, then the pixels. Each
+                        // pass opens a new stream, because the first one has been read through.
+                        int sampleSize = 0;
+                        using (System.IO.Stream inputStream = resolver.OpenInputStream(uri))
+                        {
+                            options.InJustDecodeBounds = true;
+                            BitmapFactory.DecodeStream(inputStream, null, options);
 
-                        int imageWidth = options.OutWidth;
-                        int imageHeight = options.OutHeight;
-                        // Integer division by 640 keeps the preview's longer side close to 640 px;
-                        // for example 4000x3000 gives 4000 / 640 = 6. An image with a longer side
-                        // under 640 px gives 0, which BitmapFactory treats like 1.
-                        sampleSize = System.Math.Max(imageWidth, imageHeight) / 640;
+                            int imageWidth = options.OutWidth;
+                            int imageHeight = options.OutHeight;
+                            // Integer division by 640 keeps the preview's longer side close to 640 px;
+                            // for example 4000x3000 gives 4000 / 640 = 6. An image with a longer side
+                            // under 640 px gives 0, which BitmapFactory treats like 1.
+                            sampleSize = System.Math.Max(imageWidth, imageHeight) / 640;
+                        }
+                        using (System.IO.Stream inputStream = resolver.OpenInputStream(uri))
+                        {
+                            options.InSampleSize = sampleSize;
+                            // RGB_565 uses 2 bytes per pixel instead of 4, which halves the memory the
+                            // preview bitmap needs.
+                            options.InPreferredConfig = Bitmap.Config.Rgb565;
+                            options.InJustDecodeBounds = false;
+                            return BitmapFactory.DecodeStream(inputStream, null, options);
+                        }
                     }
-                    using (System.IO.Stream inputStream = resolver.OpenInputStream(uri))
-                    {
-                        options.InSampleSize = sampleSize;
-                        // RGB_565 uses 2 bytes per pixel instead of 4, which halves the memory the
-                        // preview bitmap needs.
-                        options.InPreferredConfig = Bitmap.Config.Rgb565;
-                        options.InJustDecodeBounds = false;
-                        return BitmapFactory.DecodeStream(inputStream, null, options);
-                    }
-                }
-            });
+                });
+            }
+            catch (Exception)
+            {
+                MainApplication.HideIndicator();
+                return;
+            }
             _popupImage.SetImageBitmap(bitmap);
             MainApplication.HideIndicator();
             // The frame and image are shown only after the decoded bitmap is set, so the previous
