@@ -33,9 +33,10 @@ namespace SoltaRen.Droid.CustomRenderers
 
 			if (e.NewElement != null)
 			{
-				// Only the image is pushed when the element is set; the rotation is applied only
-				// when RotateDegreesProperty changes later.
+				// The image and the rotation are pushed when the element is set; later changes
+				// arrive through OnElementPropertyChanged.
 				UpdateImage();
+				UpdateRotateDegree();
 			}
 		}
 
