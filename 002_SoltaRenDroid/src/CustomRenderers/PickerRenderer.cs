@@ -80,7 +80,7 @@ namespace SoltaRen.Droid.CustomRenderers
             var setHeight = (float)Element.Height - (_spLT.LayoutParameters.Height / density)
                 - (_spRB.LayoutParameters.Height / density);
 
-            _wrapper.LayoutParameters.Height = (int)setHeight;
+            _wrapper.LayoutParameters.Height = (int)(setHeight * density);
         }
     }
 }
