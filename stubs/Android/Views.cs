@@ -34,6 +34,9 @@ namespace Android.Views
         public Resources Resources => Context?.Resources ?? Resources.System;
         public ViewGroup Parent { get; internal set; }
         public virtual int Id { get; set; } = -1;
+        static int nextGeneratedId = 1;
+        /// <summary>An id no other call gave, below the range aapt gives resources (0x00FFFFFF and under).</summary>
+        public static int GenerateViewId() => System.Threading.Interlocked.Increment(ref nextGeneratedId) - 1;
         public virtual ViewStates Visibility { get; set; }
         public virtual bool Enabled { get; set; } = true;
         public virtual bool Selected { get; set; }

@@ -94,9 +94,9 @@ namespace SoltaRen.Droid.CustomRenderers
 				_primary.InputType = Element.Keyboard.ToInputType();
 
 				// The box anchors its drop-down to its own id, so the id must be set before
-				// DropDownAnchor. A random id keeps several entries on one screen from sharing an
-				// anchor, though collisions are not ruled out.
-				var id = new Random().Next();
+				// DropDownAnchor. A generated unique id keeps several entries on one screen from
+				// sharing an anchor.
+				var id = Android.Views.View.GenerateViewId();
 				_primary.Id = id;
 				_primary.DropDownAnchor = id;
 				_primary.FocusChange += FocusChangedAction;
