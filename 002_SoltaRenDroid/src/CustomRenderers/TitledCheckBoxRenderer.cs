@@ -116,8 +116,7 @@ namespace SoltaRen.Droid.CustomRenderers
         void OnHeightChanged()
         {
             // The height left after both spacers is split between the title and the checkbox.
-            // Example: 50 dp left at density 2 gives a title of 50 px and a checkbox of (50 - 0.5)
-            // × 2 = 99 px.
+            // Example: 50 dp left at density 2 gives a title of 50 px and a checkbox of 50 px.
             float density = Context.Resources.DisplayMetrics.Density;
             
             // Spaceの高さを加味して本体コントロールの高さを設定
@@ -126,7 +125,7 @@ namespace SoltaRen.Droid.CustomRenderers
                                              - (_spRB.LayoutParameters.Height / density);
 
             int titleH = (int)(tWHeight * 0.5 * density);
-            int checkH = (int)((tWHeight - 0.5) * density);
+            int checkH = (int)(tWHeight * 0.5 * density);
             _title.LayoutParameters.Height = titleH;
             _checkbox.LayoutParameters.Height = checkH;
         }
