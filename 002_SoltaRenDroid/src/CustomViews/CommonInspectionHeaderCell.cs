@@ -68,6 +68,7 @@ namespace SoltaRen.Droid.CustomViews
 			_thumbnail.Visibility = item.HasPicture ? ViewStates.Visible : ViewStates.Invisible;
 			_thumbnailCount.Visibility = _thumbnail.Visibility;
 			_thumbnailCount.Text = item.ThumbnailCount.ToString();
+			_thumbnail.SetImageBitmap(null);
 		}
 
 		void CmnCheckedChange(int index)
@@ -89,6 +90,7 @@ namespace SoltaRen.Droid.CustomViews
 			if (_thumbnail.Visibility != ViewStates.Visible || string.IsNullOrEmpty(path))
 				return;
 
+			int groupPosition = _groupPosition;
 			ImageLoader.Operation operation = new ImageLoader.Operation()
 			{
 				Path = path
@@ -104,6 +106,8 @@ namespace SoltaRen.Droid.CustomViews
 				// the main thread.
 				Device.BeginInvokeOnMainThread(() =>
 				{
+					if (_groupPosition != groupPosition)
+						return;
 					_thumbnail.SetImageBitmap(bmp);
 				});
 			});
