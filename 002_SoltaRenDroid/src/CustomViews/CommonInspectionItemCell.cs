@@ -44,7 +44,9 @@ namespace SoltaRen.Droid.CustomViews
         {
             _title.Text = item.CheckItemName;
             // Any State of 1 or more shows as checked.
+            _checkBox.CheckedChange -= CheckedChanged;
             _checkBox.Checked = 1 <= item.State;
+            _checkBox.CheckedChange += CheckedChanged;
             _groupPosition = groupPosition;
             _childPosition = childPosition;
 
@@ -61,6 +63,7 @@ namespace SoltaRen.Droid.CustomViews
             // The text field shows only when State is exactly 1, although any State of 1 or more
             // shows as checked.
             _editText.Visibility = ViewStates.Gone;
+            _isOtherChecked = false;
 
             if (item.State == 1)
             {
@@ -68,11 +71,14 @@ namespace SoltaRen.Droid.CustomViews
                 _isOtherChecked = true;
             }
 
-            // Empty content leaves the text from a previous item in place, because rows are
-            // reused.
+            // Empty content clears the field, because rows are reused.
             if (!System.String.IsNullOrEmpty(item.OtherContent))
             {
                 _editText.Text = item.OtherContent;
+            }
+            else
+            {
+                _editText.Text = string.Empty;
             }
         }
 
