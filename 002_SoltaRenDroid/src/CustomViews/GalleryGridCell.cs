@@ -70,23 +70,23 @@ namespace SoltaRen.Droid.CustomViews
             // Width spec is passed for both dimensions, making each cell square.
             base.OnMeasure(widthMeasureSpec, widthMeasureSpec);
             // Geometry is recomputed only when the width changes from the last measured one.
-            if (_cellSize == Width) return;
+            if (_cellSize == MeasuredWidth) return;
 
-            _strokeWidth = (int)(Width * 0.1f);
-            var areaSide = (int)(Width * 0.2f);
-            var marginIndex = (int)(Width * 0.05f);
+            _strokeWidth = (int)(MeasuredWidth * 0.1f);
+            var areaSide = (int)(MeasuredWidth * 0.2f);
+            var marginIndex = (int)(MeasuredWidth * 0.05f);
             // Badge side is 20% of the width with a 5% margin; at 200 px it spans 150 to 190 on
             // both axes.
-            _indexAreaL = Width - marginIndex - areaSide;
-            _indexAreaT = Width - marginIndex - areaSide;
-            _indexAreaR = Width - marginIndex;
-            _indexAreaB = Width - marginIndex;
+            _indexAreaL = MeasuredWidth - marginIndex - areaSide;
+            _indexAreaT = MeasuredWidth - marginIndex - areaSide;
+            _indexAreaR = MeasuredWidth - marginIndex;
+            _indexAreaB = MeasuredWidth - marginIndex;
             // Text centre is midway between badge left and the cell edge, so 175 for a 200 px
             // cell, the same on both axes.
-            _indexTextCv = _indexTextCh = (int)((Width + _indexAreaL) * 0.5f);
-            _indexFontSize = (int)(Width * 0.1f);
+            _indexTextCv = _indexTextCh = (int)((MeasuredWidth + _indexAreaL) * 0.5f);
+            _indexFontSize = (int)(MeasuredWidth * 0.1f);
             
-            _cellSize = Width;
+            _cellSize = MeasuredWidth;
         }
 
         protected override void Dispose(bool disposing)
