@@ -277,7 +277,7 @@ namespace SoltaRen.Droid.CustomViews
             // 点検日
             if (_item.InspectionDate != default(System.DateTime))
             {
-                var dateText = _item.LastSelfInspectionDate.ToString(Util.GetTranslateString("Common_Regex_DateFormatForList"), CultureInfo.InvariantCulture);
+                var dateText = _item.InspectionDate.ToString(Util.GetTranslateString("Common_Regex_DateFormatForList"), CultureInfo.InvariantCulture);
 
                 Drawer.DrawText(canvas, dateText, 16, _dateTextLeft, _statusCenterVertical, _statusTextSize, Color.Gray);
             }
