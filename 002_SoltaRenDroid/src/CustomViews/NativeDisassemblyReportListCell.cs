@@ -429,7 +429,7 @@ namespace SoltaRen.Droid.CustomViews
                 // The date is shown only when InspectionDate is set. The format comes from the
                 // translation table and is applied with the invariant culture, so digits and month
                 // names do not follow the device locale.
-                var dateString = _item.LastSelfInspectionDate.ToString(Util.GetTranslateString("Common_Regex_DateFormatForList"), CultureInfo.InvariantCulture);
+                var dateString = _item.InspectionDate.ToString(Util.GetTranslateString("Common_Regex_DateFormatForList"), CultureInfo.InvariantCulture);
                 Drawer.DrawText(canvas, dateString, 16, _dateTextLeft, _statusCenterVertical, _statusTextSize, Color.Gray);
             }
 
