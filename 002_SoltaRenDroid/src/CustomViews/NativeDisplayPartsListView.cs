@@ -162,9 +162,6 @@ namespace SoltaRen.Droid.CustomViews
             if (ObservablePartsList != null)
             {
                 ObservablePartsList.CollectionChanged -= OnCollectionChanged;
-                // Clear empties the caller's collection too, because the list is held by
-                // reference.
-                ObservablePartsList.Clear();
                 ObservablePartsList = null;
             }
 
@@ -194,7 +191,16 @@ namespace SoltaRen.Droid.CustomViews
                 ObservablePartsList.CollectionChanged += OnCollectionChanged;
             });
 
+            if (_disposing)
+            {
+                list.CollectionChanged -= OnCollectionChanged;
+                ObservablePartsList = null;
+                return;
+            }
+
             Parts first = list.FirstOrDefault(x => !x.IsDeleted);
+            SetCurrentParts(first);
+            Invalidate();
         }
 
         private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
