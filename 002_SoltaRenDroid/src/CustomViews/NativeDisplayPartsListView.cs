@@ -129,9 +129,6 @@ namespace SoltaRen.Droid.CustomViews
         {
             _mainPartsIndex = 0;
 
-            // Resets a static counter shared by every instance, so loads still pending in another
-            // instance can be miscounted.
-            _loadingImageCnt = 0;
             _gesture = new GestureDetector(Context, this)
             {
                 IsLongpressEnabled = true

@@ -172,7 +172,6 @@ namespace SoltaRen.Droid.CustomViews
         public void Initialize()
         {
             _mainPartsIndex = 0;
-            _loadingImageCnt = 0;
             
             _gesture = new GestureDetector(Context, this);
             _gesture.IsLongpressEnabled = true;
@@ -205,9 +204,6 @@ namespace SoltaRen.Droid.CustomViews
             {
                 ObservablePartsList.CollectionChanged -= OnCollectionChanged;
             }
-            // Clear empties the caller's own collection, not a copy, because the list passed in is
-            // stored by reference.
-            ObservablePartsList?.Clear();
             ObservablePartsList = null;
 
             _renderer = null;
@@ -242,6 +238,13 @@ namespace SoltaRen.Droid.CustomViews
                 ObservablePartsList = list;
                 ObservablePartsList.CollectionChanged += OnCollectionChanged;
             });
+
+            if (_disposing)
+            {
+                list.CollectionChanged -= OnCollectionChanged;
+                ObservablePartsList = null;
+                return;
+            }
 
             // The first non-deleted part goes to the renderer as the current part; the view itself
             // is not subscribed to it here.
@@ -541,7 +544,7 @@ namespace SoltaRen.Droid.CustomViews
 
             // Flings that start below the comment area top are swallowed and do not change the
             // part.
-            if (_textAreaTop < startY)
+            if (0 < _textAreaTop && _textAreaTop < startY)
             {
                 // コメント欄内のフリック
                 return true;
