@@ -122,7 +122,7 @@ namespace SoltaRen.Droid.CustomViews
             {
                 // The current part keeps its selection when one is set. Otherwise the first part
                 // is selected.
-                var startNo = _currentParts == null ? 0 : _partsList.IndexOf(_currentParts);
+                var startNo = _currentParts == null ? 0 : Math.Max(0, _partsList.IndexOf(_currentParts));
                 _currentParts = _partsList[startNo];
                 Renderer.OnSelectedItemChanged(_currentParts);
             }
@@ -458,7 +458,7 @@ namespace SoltaRen.Droid.CustomViews
                 // positive moves to the previous part. At either end the fling is not consumed.
                 if (velocityX < 0)
                 {
-                    if (curNo != _partsList.Count() - 1)
+                    if (curNo < _partsList.Count() - 1)
                     {
                         var next = curNo + 1;
                         _currentParts = _partsList[next];
@@ -547,7 +547,7 @@ namespace SoltaRen.Droid.CustomViews
                 }
 
                 var curNo = currentIndex;
-                if (curNo != _partsList.Count() - 1)
+                if (curNo < _partsList.Count() - 1)
                 {
                     var next = curNo + 1;
                     _currentParts = _partsList[next];
