@@ -236,7 +236,7 @@ namespace SoltaRen.Droid.CustomViews
             // string comes from the translation table and is applied with the invariant culture.
             if (_item.InspectionDate != default(DateTime))
             {
-                var checkDate = _item.LastSelfInspectionDate.ToString(GarteLix.Common.Util.GetTranslateString("Common_Regex_DateFormatForList"),
+                var checkDate = _item.InspectionDate.ToString(GarteLix.Common.Util.GetTranslateString("Common_Regex_DateFormatForList"),
                     System.Globalization.CultureInfo.InvariantCulture);
                 Drawer.DrawText(canvas, checkDate, 16, _dateTextLeft, _statusCenterVertical, _statusTextSize, Color.Gray);
             }
