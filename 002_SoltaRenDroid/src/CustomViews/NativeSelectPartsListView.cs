@@ -158,9 +158,8 @@ namespace SoltaRen.Droid.CustomViews
             if (ObservablePartsList != null) {
                 ObservablePartsList.CollectionChanged -= OnCollectionChanged;
             }
-            // Clear empties the caller's collection as well, since the same instance was passed to
+            // The caller's collection is only detached, since the same instance was passed to
             // SetItemsSource.
-            ObservablePartsList?.Clear();
             ObservablePartsList = null;
 
             _renderer = null;
@@ -189,6 +188,12 @@ namespace SoltaRen.Droid.CustomViews
                 ObservablePartsList = list;
                 ObservablePartsList.CollectionChanged += OnCollectionChanged;
             });
+
+            if (_disposing) {
+                list.CollectionChanged -= OnCollectionChanged;
+                ObservablePartsList = null;
+                return;
+            }
 
             // The renderer is told the initial part instead of this view's SetCurrentParts being
             // called directly.
@@ -560,7 +565,9 @@ namespace SoltaRen.Droid.CustomViews
             // Invalidate instead of one per image.
             _loadingImageCnt++;
             await ImageCache.GetInstance().CreateBitmapFromFile(path, isResizing, 640);
-            _loadingImageCnt--;
+            if (_loadingImageCnt > 0) {
+                _loadingImageCnt--;
+            }
 
             if (_loadingImageCnt != 0) {
                 return;
