@@ -367,10 +367,12 @@ namespace SoltaRen.Droid.DependencyService
                 //-------------------------------
 
                 //TAG_GPS_LATITUDE_REF		緯度計算方法	[N：北緯、S：南緯]指定
-                exif.SetAttribute(ExifInterface.TagGpsLatitudeRef, "N");
+                exif.SetAttribute(ExifInterface.TagGpsLatitude, ToExifRational(latitude));
+                exif.SetAttribute(ExifInterface.TagGpsLatitudeRef, latitude < 0 ? "S" : "N");
 
                 //TAG_GPS_LONGITUDE_REF		経度計算方法	[E：東経、W：西経]指定
-                exif.SetAttribute(ExifInterface.TagGpsLongitudeRef, "E");
+                exif.SetAttribute(ExifInterface.TagGpsLongitude, ToExifRational(longitude));
+                exif.SetAttribute(ExifInterface.TagGpsLongitudeRef, longitude < 0 ? "W" : "E");
 
                 //-------------------------------
                 //取得日時
@@ -389,6 +391,20 @@ namespace SoltaRen.Droid.DependencyService
             }
             // This returns true even when saving failed.
             return true;
+        }
+
+        /// <summary>
+        /// Converts a decimal coordinate to the EXIF "deg/1,min/1,sec/1000" rational form.
+        /// </summary>
+        private static string ToExifRational(double value)
+        {
+            value = System.Math.Abs(value);
+            var degrees = (int)value;
+            value = (value - degrees) * 60;
+            var minutes = (int)value;
+            value = (value - minutes) * 60;
+            var seconds = (int)(value * 1000);
+            return degrees.ToString(CultureInfo.InvariantCulture) + "/1," + minutes.ToString(CultureInfo.InvariantCulture) + "/1," + seconds.ToString(CultureInfo.InvariantCulture) + "/1000";
         }
 
         //位置情報を読み込み
