@@ -114,6 +114,8 @@ namespace SoltaRen.Droid
             Intent intent = this.Intent;
             if (Intent.ActionView.Equals(intent.Action))
             {
+                // 同じIntentを再開時に再度処理しないよう、処理済みとしてActionを外す
+                intent.SetAction(null);
                 // Intentのみの場合、 intent.getData() が Null (空) になる場合がある
                 // Warning: NullPointerException
                 var Uri = intent.Data;
