@@ -53,9 +53,9 @@ namespace SoltaRen.Droid.Utils
                     dialog.CancelEvent += cancelEvent;
                 }
                 dialog.SetCancelable(cancelable);
-                // A tap outside closes the dialog regardless of cancelable, and it fires
-                // CancelEvent when the dialog is cancelable.
-                dialog.SetCanceledOnTouchOutside(true);
+                // A tap outside closes the dialog only when it is cancelable, and then it
+                // fires CancelEvent.
+                dialog.SetCanceledOnTouchOutside(cancelable);
                 return dialog;
             }
         }
@@ -112,7 +112,7 @@ namespace SoltaRen.Droid.Utils
                     dialog.CancelEvent += cancelEvent;
                 }
                 dialog.SetCancelable(cancelable);
-                dialog.SetCanceledOnTouchOutside(true);
+                dialog.SetCanceledOnTouchOutside(cancelable);
                 return dialog;
             }
         }
