@@ -40,9 +40,12 @@ namespace Android.Util
     public class LruCache : Java.Lang.Object
     {
         readonly int maxSize;
+        int size;
         readonly LinkedList<KeyValuePair<Java.Lang.Object, Java.Lang.Object>> order = new LinkedList<KeyValuePair<Java.Lang.Object, Java.Lang.Object>>();
         readonly Dictionary<Java.Lang.Object, LinkedListNode<KeyValuePair<Java.Lang.Object, Java.Lang.Object>>> map = new Dictionary<Java.Lang.Object, LinkedListNode<KeyValuePair<Java.Lang.Object, Java.Lang.Object>>>();
         public LruCache(int maxSize) { if (maxSize <= 0) throw new ArgumentException("maxSize <= 0"); this.maxSize = maxSize; }
+        /// <summary>An entry's size in the units of maxSize: 1 (an entry count) unless overridden.</summary>
+        protected virtual int SizeOf(Java.Lang.Object key, Java.Lang.Object value) => 1;
         public Java.Lang.Object Get(Java.Lang.Object key)
         {
             lock (map)
@@ -56,10 +59,10 @@ namespace Android.Util
         {
             lock (map)
             {
-                Java.Lang.Object previous = null;
-                if (map.TryGetValue(key, out var old)) { previous = old.Value.Value; order.Remove(old); }
+                var previous = Remove(key);
                 map[key] = order.AddFirst(new KeyValuePair<Java.Lang.Object, Java.Lang.Object>(key, value));
-                while (map.Count > maxSize) { var last = order.Last; order.RemoveLast(); map.Remove(last.Value.Key); }
+                size += SizeOf(key, value);
+                while (size > maxSize && order.Last != null) Remove(order.Last.Value.Key);
                 return previous;
             }
         }
@@ -69,6 +72,7 @@ namespace Android.Util
             {
                 if (!map.TryGetValue(key, out var node)) return null;
                 order.Remove(node); map.Remove(key);
+                size -= SizeOf(key, node.Value.Value);
                 return node.Value.Value;
             }
         }

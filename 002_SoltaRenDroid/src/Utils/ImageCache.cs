@@ -31,14 +31,26 @@ namespace SoltaRen.Droid.Utils
     private readonly LruCache _cache;
     private readonly DictionaryExt<string, int> _orientationCache;
 
+    private class BitmapLruCache : LruCache
+    {
+        public BitmapLruCache(int maxSize) : base(maxSize)
+        {
+        }
+
+        protected override int SizeOf(Java.Lang.Object key, Java.Lang.Object value)
+        {
+            return value is Bitmap bitmap ? bitmap.ByteCount : 1;
+        }
+    }
+
     private ImageCache()
     {
         var activityManager = (ActivityManager)Android.App.Application.Context.GetSystemService(Context.ActivityService);
         var memClass=activityManager.MemoryClass;
         // Uses an eighth of the app memory class. For example, 64 MB gives 8,388,608. LruCache
-        // counts entries unless SizeOf is overridden, so this number is an entry limit.
+        // counts entries unless SizeOf is overridden; SizeOf counts bitmap bytes here, so this number is a byte limit.
         var cacheSize = 1024*1024*memClass / CacheSizeBoundary;
-        _cache = new LruCache(cacheSize);
+        _cache = new BitmapLruCache(cacheSize);
         _orientationCache = new DictionaryExt<string, int>();
     }
 
@@ -105,6 +117,10 @@ namespace SoltaRen.Droid.Utils
 
                 options.InTempStorage = new byte[qTempStorageSize];
                 var bitmap = BitmapFactory.DecodeFile(path, options);
+                if (bitmap == null)
+                {
+                    return;
+                }
                 var rotatedBitmap = Bitmap.CreateBitmap(bitmap, 0, 0, bitmap.Width, bitmap.Height, matrix, true);
                 lock (_cache)
                 {
@@ -166,6 +182,10 @@ namespace SoltaRen.Droid.Utils
                     bitmap = BitmapFactory.DecodeStream(stream, null, options);
                 }
 
+                if (bitmap == null)
+                {
+                    return;
+                }
                 var rotatedBitmap = Bitmap.CreateBitmap(bitmap, 0, 0, bitmap.Width, bitmap.Height, matrix, true);
                 lock (_cache)
                 {
