@@ -27,7 +27,10 @@ namespace SoltaRen.Droid.Utils
 
         public void Add(Operation operation)
         {
-            Que.Enqueue(operation);
+            lock (Que)
+            {
+                Que.Enqueue(operation);
+            }
         }
 
         private void MainLoop()
@@ -36,14 +39,22 @@ namespace SoltaRen.Droid.Utils
             {
                 try
                 {
-                    if (Que.Count == 0)
+                    Operation next = null;
+                    lock (Que)
+                    {
+                        if (Que.Count > 0)
+                        {
+                            next = Que.Dequeue();
+                        }
+                    }
+                    if (next == null)
                     {
                         System.Threading.Thread.Sleep(500);
                         continue;
                     }
                     // Errors in one job are swallowed so the loop survives. A job that throws
                     // never invokes its action.
-                    Que.Dequeue().Start();
+                    next.Start();
                 }
                 catch (Exception)
                 {
@@ -54,7 +65,10 @@ namespace SoltaRen.Droid.Utils
         public void Dispose()
         {
             IsCancel = true;
-            Que.Clear();
+            lock (Que)
+            {
+                Que.Clear();
+            }
         }
 
         /// <summary>
