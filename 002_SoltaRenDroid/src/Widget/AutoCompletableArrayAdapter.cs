@@ -123,12 +123,13 @@ namespace SoltaRen.Droid.Widget
         }
 
         /// <summary>
-        /// Filter that narrows _items by substring. PerformFiltering writes the new matches
-        /// straight into the adapter, and PublishResults then pushes them into the ArrayAdapter.
+        /// Filter that narrows _items by substring. PerformFiltering hands the new matches over,
+        /// and PublishResults stores them in the adapter and pushes them into the ArrayAdapter.
         /// </summary>
         private class FilterExt : Filter
         {
             private int _previousCount;
+            private string[] _pendingMatches;
             private AutoCompletableArrayAdapter _adapter;
             protected override FilterResults PerformFiltering(ICharSequence constraint)
             {
@@ -148,10 +149,11 @@ namespace SoltaRen.Droid.Widget
                 searchFor = searchFor.ToUpper();
 
                 var matches = _adapter._items.Where(x => x != null && x.Contains(searchFor));
-                // Filter.PerformFiltering runs on a worker thread, so _matchItems is replaced
-                // there before PublishResults runs.
-                _adapter._matchItems = matches.ToArray();
-                result.Count = matches.Count();
+                // Filter.PerformFiltering runs on a worker thread, so the new matches are handed
+                // over and _matchItems is replaced in PublishResults on the UI thread.
+                var matchArray = matches.ToArray();
+                System.Threading.Interlocked.Exchange(ref _pendingMatches, matchArray);
+                result.Count = matchArray.Length;
 
                 return result;
             }
@@ -159,17 +161,17 @@ namespace SoltaRen.Droid.Widget
             protected override void PublishResults(ICharSequence constraint, FilterResults results)
             {
                 if (results == null) return;
-                // When nothing matches, the old list is kept rather than cleared, although
-                // _matchItems is already empty at this point.
-                if (results.Count == 0) return;
+                // A pass that did not filter hands over no matches, so the old list is kept.
+                var newItems = System.Threading.Interlocked.Exchange(ref _pendingMatches, null);
+                if (newItems == null) return;
                 if (_adapter == null || _adapter._items == null) return;
+                _adapter._matchItems = newItems;
 
                 var current = _adapter._items.Length;
                 var pre = _previousCount;
                 var result = results.Count;
                 if (IsDebugLog) DeviceLogger.Debug("Search_TAG" ,$"current={current}, 前回の件数={pre}, 検索結果={result}");
 
-                var newItems = _adapter._matchItems;
                 // The adapter is cleared before the add so the displayed rows equal exactly the
                 // new matches.
                 _adapter?.Clear();// 前回の候補リストをクリアし
