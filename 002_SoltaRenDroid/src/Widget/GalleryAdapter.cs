@@ -193,7 +193,10 @@ namespace SoltaRen.Droid.Widget
 
             public void Add(Operation operation)
             {
-                Jobs.Push(operation);
+                lock (Jobs)
+                {
+                    Jobs.Push(operation);
+                }
             }
 
             private void MainLoop()
@@ -202,13 +205,19 @@ namespace SoltaRen.Droid.Widget
                 {
                     try
                     {
-                        if (!Jobs.Any())
+                        Operation job = null;
+                        lock (Jobs)
+                        {
+                            if (Jobs.Any())
+                                job = Jobs.Pop();
+                        }
+                        if (job == null)
                         {
                             System.Threading.Thread.Sleep(500);
                             continue;
                         }
                         // Any exception from a single job is swallowed so the loop keeps running.
-                        Jobs.Pop().Start(adapter);
+                        job.Start(adapter);
                     }
                     catch (System.Exception)
                     {
@@ -219,7 +228,10 @@ namespace SoltaRen.Droid.Widget
             public void Dispose()
             {
                 IsCancel = true;
-                Jobs.Clear();
+                lock (Jobs)
+                {
+                    Jobs.Clear();
+                }
             }
         }
 
