@@ -11,7 +11,7 @@ using static SoltaRen.ViewModels.CoreReportCreatePageViewModel;
 
 namespace SoltaRen.Tests.Jobs
 {
-    /// <summary>J-15: the core return report (CSR1) from a new report to draft, send, delete and the mail link.</summary>
+    /// <summary>The core return report (CSR1) from a new report to draft, send, delete and the mail link.</summary>
     [Collection("Jobs")]
     public class CoreReportJobTests
     {

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace SoltaRen.Tests.Jobs
 {
-    /// <summary>J-18 installation report (CS07): machine search, unit search, part numbers from QR, dates, send.</summary>
+    /// <summary>The installation report (CS07): machine search, unit search, part numbers from QR, dates, send.</summary>
     [Collection("Jobs")]
     public class InstallationReportJobTests
     {

@@ -16,7 +16,7 @@ namespace SoltaRen.Tests.Jobs
     {
         static JObject Seed => JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "server", "seed.json")));
 
-        /// <summary>J-8 on two phones: "no" to the held-machine question (harmless), then "yes" on another phone (the machine search suggests them).</summary>
+        /// <summary>The held machines on two phones: "no" to the held-machine question (harmless), then "yes" on another phone (the machine search suggests them).</summary>
         [Fact]
         public void HeldMachineData() { Job.Run(DeclineHeldMachineJob); Job.Run(HeldMachineJob); }
 
@@ -70,7 +70,7 @@ namespace SoltaRen.Tests.Jobs
             app.WaitForPage<ReportListPage>();
         }
 
-        /// <summary>J-7 / J-19: two drafts listed as not uploaded; sorted by operating hours (saved); one opened into its page.</summary>
+        /// <summary>Two drafts listed as not uploaded; sorted by operating hours (saved); one opened into its page.</summary>
         [Fact]
         public void ReportList() => Job.Run(ReportListJob);
 
@@ -101,7 +101,7 @@ namespace SoltaRen.Tests.Jobs
             Assert.Equal(("502114", 3250), (app.Vm<CoreReportCreatePageViewModel>().CoreMgr.CReport.SerialNumber, app.Vm<CoreReportCreatePageViewModel>().CoreMgr.CReport.OperatingTime));
         }
 
-        /// <summary>J-24: "update home position" for all held machines, then nearby (wide radius); the settings after a restart.</summary>
+        /// <summary>"Update home position" for all held machines, then nearby (wide radius); the settings after a restart.</summary>
         [Fact]
         public void Settings() => Job.Run(UpdateHomePositionJob, SettingsAfterRestartJob);
 
@@ -147,7 +147,7 @@ namespace SoltaRen.Tests.Jobs
             Assert.Equal(DateTime.Now.ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture), settings.HomeLastUpdateDate);
         }
 
-        /// <summary>J-25: the help manual from the menu: "no" with none stored (harmless), then downloaded, stored and opened.</summary>
+        /// <summary>The help manual from the menu: "no" with none stored (harmless), then downloaded, stored and opened.</summary>
         [Fact]
         public void HelpManual() => Job.Run(HelpManualJob);
 

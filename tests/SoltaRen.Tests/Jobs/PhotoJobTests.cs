@@ -13,7 +13,7 @@ using Xunit;
 
 namespace SoltaRen.Tests.Jobs
 {
-    /// <summary>J-20, J-21, J-23: a core report's photo rotated, annotated, deleted and saved to the album; an acceptance report's photo deleted.</summary>
+    /// <summary>A core report's photo rotated, annotated, deleted and saved to the album; an acceptance report's photo deleted.</summary>
     [Collection("Jobs")]
     public class PhotoJobTests
     {

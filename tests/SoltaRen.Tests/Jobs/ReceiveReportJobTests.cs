@@ -11,7 +11,7 @@ using Xunit;
 
 namespace SoltaRen.Tests.Jobs
 {
-    /// <summary>J-16 acceptance (receive) inspection report: the core report looked up, check items and photos, send.</summary>
+    /// <summary>The acceptance (receive) inspection report: the core report looked up, check items and photos, send.</summary>
     [Collection("Jobs")]
     public class ReceiveReportJobTests
     {

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace SoltaRen.Tests.Jobs
 {
-    /// <summary>New report -> machine search (J-9 .. J-14): each search way ends with the chosen machine in the new report.</summary>
+    /// <summary>New report -> machine search: each search way ends with the chosen machine in the new report.</summary>
     [Collection("Jobs")]
     public class SearchJobTests
     {
@@ -32,7 +32,7 @@ namespace SoltaRen.Tests.Jobs
         [Fact]
         public void SearchOffline() => Job.Run(OfflineJob);
 
-        /// <summary>J-9 and J-14: the "+" list offers the two core reports (the "show report types" setting is off);
+        /// <summary>The "+" list offers the two core reports (the "show report types" setting is off);
         /// Back from the search makes no report; "other manufacturer" opens a total-loss report with no machine.</summary>
         static void ChooseReportTypeJob()
         {
@@ -53,7 +53,7 @@ namespace SoltaRen.Tests.Jobs
             Assert.True(string.IsNullOrEmpty(report.ModelCode) && string.IsNullOrEmpty(report.SerialNumber) && string.IsNullOrEmpty(report.Pin));
         }
 
-        /// <summary>J-10: the machines near the position the GPS gave, nearest first; a row fills the new report.</summary>
+        /// <summary>The machines near the position the GPS gave, nearest first; a row fills the new report.</summary>
         static void NearbyJob()
         {
             var app = Steps.LoginAndAgree(App.Launch().Answer(App.Text("Common_No")));
@@ -78,7 +78,7 @@ namespace SoltaRen.Tests.Jobs
             Assert.Equal(("DFCA3", "502114", "HCMDFCA3C00502114"), (report.ModelCode, report.SerialNumber, report.Pin));
         }
 
-        /// <summary>J-11: model and PIN typed in lower case are sent in upper case; Next asks for the following page.</summary>
+        /// <summary>Model and PIN typed in lower case are sent in upper case; Next asks for the following page.</summary>
         static void MachineDataJob()
         {
             var app = Steps.LoginAndAgree(App.Launch().Answer(App.Text("Common_No")));
@@ -114,7 +114,7 @@ namespace SoltaRen.Tests.Jobs
             Assert.Equal(("DFCA3", "502013", "HCMDFCA3L00502013"), (report.ModelCode, report.SerialNumber, report.Pin));
         }
 
-        /// <summary>J-12: a sticker URL is looked up by its ID; a URL without ID is refused and the scan goes on.</summary>
+        /// <summary>A sticker URL is looked up by its ID; a URL without ID is refused and the scan goes on.</summary>
         static void QrStickerJob()
         {
             var app = Steps.LoginAndAgree(App.Launch().Answer(App.Text("Common_No")));
@@ -133,7 +133,7 @@ namespace SoltaRen.Tests.Jobs
             Assert.Equal(("DFCA3", "502114", "HCMDFCA3C00502114"), (report.ModelCode, report.SerialNumber, report.Pin));
         }
 
-        /// <summary>J-12, the app started again: any other text is looked up as a PIN.</summary>
+        /// <summary>The QR search, the app started again: any other text is looked up as a PIN.</summary>
         static void QrPinJob()
         {
             var app = Steps.LoginAndAgree();
@@ -145,7 +145,7 @@ namespace SoltaRen.Tests.Jobs
             Assert.Equal(("ZX135", "300555", "HCMZX135E00300555"), (report.ModelCode, report.SerialNumber, report.Pin));
         }
 
-        /// <summary>J-13: with the held machines downloaded and no network, the two-tab offline search finds them locally (a serial typed
+        /// <summary>With the held machines downloaded and no network, the two-tab offline search finds them locally (a serial typed
         /// fills the rest from them).</summary>
         static void OfflineJob()
         {
