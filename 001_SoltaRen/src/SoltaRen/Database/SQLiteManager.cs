@@ -58,7 +58,6 @@ namespace SoltaRen.Database
 
 		private SQLiteManager()
 		{
-			_ = IsDebugLog;
 			Open();
 		}
 
@@ -66,7 +65,6 @@ namespace SoltaRen.Database
 		{
 			if (IsDatabaseOpened())
 			{
-				_ = IsDebugLog;
 				return;
 			}
 
@@ -213,7 +211,6 @@ namespace SoltaRen.Database
             }
             catch (SQLiteException e)
             {
-				_ = IsDebugLog;
                 Rollback();
                 return false;
             }
@@ -245,7 +242,6 @@ namespace SoltaRen.Database
             }
             catch (SQLiteException e)
             {
-				_ = IsDebugLog;
                 Rollback();
                 return false;
             }
@@ -270,7 +266,6 @@ namespace SoltaRen.Database
             }
             catch (SQLiteException e)
             {
-				_ = IsDebugLog;
                 Rollback();
                 return false;
             }
@@ -295,7 +290,6 @@ namespace SoltaRen.Database
 			}
 			catch (SQLiteException e)
 			{
-				_ = IsDebugLog;
 				Rollback();
 				return false;
 			}
@@ -339,7 +333,6 @@ namespace SoltaRen.Database
 					{
 						DBObject dbParts = parts.ToDBObject();
 						
-						_ = IsDebugLog;
 						if (InsertOrReplace(dbParts) == 0)
 						{
 							Rollback();
@@ -349,7 +342,6 @@ namespace SoltaRen.Database
 				}
 				catch (SQLiteException e)
 				{
-					_ = IsDebugLog;
 					Rollback();
 					return false;
 				}
@@ -424,7 +416,6 @@ namespace SoltaRen.Database
 			string sqlText =
 					 "SELECT * FROM DBClassMasterInfo " +
 					 "WHERE Id = 1;";
-			_ = IsDebugLog;
 			DBClassMasterInfo[] infoList = _connection.Query<DBClassMasterInfo>(sqlText).ToArray();
 			if (!infoList.Any())
 			{
@@ -472,7 +463,6 @@ namespace SoltaRen.Database
 				InsertOrReplace(dbInfo);
 				foreach (var dbClassMaster in classMasterList)
 				{
-					_ = IsDebugLog;
 					DBClassMaster dbClass = DBClassMaster.CreateDBClassMaster(dbClassMaster);
 					if (InsertOrReplace(dbClass) == 0)
 					{
@@ -483,7 +473,6 @@ namespace SoltaRen.Database
 
 				foreach (var dbTypeMaster in inspectionTypeMasterList)
 				{
-					_ = IsDebugLog;
 					DBInspectionTypeMaster dbType = DBInspectionTypeMaster.CreateDBInspectionTypeMaster(dbTypeMaster);
 					if (InsertOrReplace(dbType) == 0)
 					{
@@ -494,7 +483,6 @@ namespace SoltaRen.Database
 			}
 			catch (SQLiteException e)
 			{
-				_ = IsDebugLog;
 				Rollback();
 				return false;
 			}
@@ -644,7 +632,6 @@ namespace SoltaRen.Database
 				}
 				catch (SQLiteException e)
 				{
-					_ = IsDebugLog;
 					return -1;
 				}
 			});
@@ -688,7 +675,6 @@ namespace SoltaRen.Database
 			}
 			catch (SQLiteException e)
 			{
-				_ = IsDebugLog;
 				Rollback();
 				return false;
 			}
@@ -856,7 +842,6 @@ namespace SoltaRen.Database
 
 		public SQLiteConnection Connect()
 		{
-			_ = IsDebugLog;
 			// The platform service opens the connection to the file name given here, and every
 			// call opens a new connection.
 			return DependencyService.Get<ISQLiteService>().GetConnection(DataBaseFileName);
@@ -864,7 +849,6 @@ namespace SoltaRen.Database
 
 		public void BeginTransaction()
 		{
-			_ = IsDebugLog;
 			// SQLite-net does not nest transactions and throws if BeginTransaction is called while
 			// one is open, so this waits until the shared connection has no open transaction. It
 			// blocks the calling thread until then.
@@ -878,7 +862,6 @@ namespace SoltaRen.Database
 		/// </summary>
 		public void Rollback()
 		{
-			_ = IsDebugLog;
 			if (_connection.IsInTransaction)
 			{
 				_connection.Rollback();
@@ -890,7 +873,6 @@ namespace SoltaRen.Database
 		/// </summary>
 		public void Commit()
 		{
-			_ = IsDebugLog;
 			if (_connection.IsInTransaction)
 			{
 				_connection.Commit();
@@ -904,14 +886,10 @@ namespace SoltaRen.Database
 		/// </summary>
 		private int InsertOrReplace(DBObject obj)
 		{
-			_ = IsDebugLog;
 			if (obj.Id == 0)
 			{
-				_ = IsDebugLog;
-				_ = IsDebugLog;
 				return _connection.Insert(obj);
 			}
-			_ = IsDebugLog;
 			return _connection.Update(obj);
 		}
 

@@ -222,7 +222,6 @@ namespace SoltaRen.ViewModels
         /// </summary>
         public async void OnInputQRRemovalClicked()
         {
-            var isDebugLog = IsDebugLog;
             var searchCR9Parame = new NavigationParameters();
             // The "QRIndex" value tells the QR page which field it is scanning; the result comes
             // back in OnNavigatedToBackAsync under RemovePartsDataKey.
@@ -236,7 +235,6 @@ namespace SoltaRen.ViewModels
         /// </summary>
         public async void OnInputQRInstallClicked()
         {
-            var isDebugLog = IsDebugLog;
             var searchCR9Parame = new NavigationParameters();
             searchCR9Parame.Add("QRIndex", "InstallPartsNo");
             await NavigateAsync("SearchReportQRCodePage", searchCR9Parame);
@@ -279,8 +277,6 @@ namespace SoltaRen.ViewModels
         /// </summary>
         private async Task OnTemporarySaveClicked()
         {
-            var isDebugLog = IsDebugLog;
-
             // 整備報告書が必須入力が入力不備あり場合はエラーダイアログを表示する
             var errorId = ValidateSaveReport();
             if (errorId != 0)
@@ -332,8 +328,6 @@ namespace SoltaRen.ViewModels
         /// </summary>
         private async Task OnSaveClicked()
         {
-            var isDebugLog = IsDebugLog;
-
             // Checks run in this order: online, then required fields, then login, then
             // confirmation. So an offline user sees the offline message even when fields are
             // missing.
@@ -417,7 +411,6 @@ namespace SoltaRen.ViewModels
         {
             // Saving locally before showing the error keeps the user's input even though the
             // submission failed.
-            var isDebugLog = IsDebugLog;
 
             // ローカルに一時保存する
             await InsMgr.SaveTemporary();
@@ -432,8 +425,6 @@ namespace SoltaRen.ViewModels
         /// </summary>
         private async Task DeleteReportAndGoBack()
         {
-            var isDebugLog = IsDebugLog;
-
             var result = await ShowDialogAsyncForResult(16385);
 
             if (1 != result)

@@ -112,7 +112,6 @@ namespace SoltaRen.ViewModels
 
         private void OnRotateLeftClicked()
         {
-            if (IsDebugLog) {};
             if (CurrentParts.Value == null) { return; }
             CurrentParts.Value.RotateImageLeft();
             CurrentRotateDegrees.Value = CurrentParts.Value.RotateDegrees;
@@ -137,8 +136,6 @@ namespace SoltaRen.ViewModels
 
         private async Task OnCaptureCliicked()
         {
-            if (IsDebugLog) {};
-
             // Without camera permission nothing happens and the controls stay as they were.
             if (!GetDependencyService().Get<IApplicationUtil>().IsCameraGranted()) { return; }
 

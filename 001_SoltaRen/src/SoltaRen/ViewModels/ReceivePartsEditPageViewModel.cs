@@ -82,7 +82,6 @@ namespace SoltaRen.ViewModels
         }
         protected override void OnNavigatingToNew(NavigationParameters parameters)
         {
-            if (IsDebugLog) {};
             Category.Value = parameters.GetValue<string>(CaptureIndexKey);
             // Any category other than "entire" or "parts" leaves the list empty and CurrentParts
             // null.
@@ -111,8 +110,6 @@ namespace SoltaRen.ViewModels
 
         protected override void OnNavigatedToBack(NavigationParameters parameters)
         {
-            if (IsDebugLog) {};
-
             // Clears FileId after returning from the editor, presumably so the edited image is not
             // tied to its earlier stored file.
             if (!string.IsNullOrEmpty(CurrentParts.FileId))
@@ -192,7 +189,6 @@ namespace SoltaRen.ViewModels
 
         private void SaveParts()
         {
-            if (IsDebugLog) {};
             switch (Category.Value)
             {
                 case "entire":
@@ -207,7 +203,6 @@ namespace SoltaRen.ViewModels
 
         private void SavePhoto(string path, string name)
         {
-            if (IsDebugLog) {};
             GetDependencyService().Get<IApplicationUtil>().DownloadPhoto(path, name);
             // The dialog task is not awaited, so this method returns before the dialog closes.
             ShowDialogAsync(5);
@@ -215,7 +210,6 @@ namespace SoltaRen.ViewModels
 
         private async void DeleteParts()
         {
-            if (IsDebugLog) {};
             switch (Category.Value)
             {
                 case "entire":
@@ -246,7 +240,6 @@ namespace SoltaRen.ViewModels
 
         private async Task CmnDeleteParts()
         {
-            if (IsDebugLog) {};
             // The manager removes the current part of the category; this view model then rebuilds
             // its cloned list and current part from the manager.
             RcvMgr.DeletePart(Category.Value);

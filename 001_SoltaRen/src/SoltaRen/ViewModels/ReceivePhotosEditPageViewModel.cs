@@ -86,7 +86,6 @@ namespace SoltaRen.ViewModels
 
         protected override void OnNavigatingToNew(NavigationParameters parameters)
         {
-            if (IsDebugLog) {};
             CoreProductCd.Value = parameters.GetValue<string>(CoreProductCdKey);
             CheckProductCd.Value = parameters.GetValue<string>(CheckProductCdKey);
 
@@ -105,8 +104,6 @@ namespace SoltaRen.ViewModels
 
         protected override void OnNavigatedToBack(NavigationParameters parameters)
         {
-            if (IsDebugLog) {};
-
             if (!string.IsNullOrEmpty(CurrentPhotos.FileId))
             {
                 CurrentPhotos.FileId = string.Empty;
@@ -175,8 +172,6 @@ namespace SoltaRen.ViewModels
 
         private void SaveParts()
         {
-            if (IsDebugLog) {};
-
             var cp = RcvMgr.Photos.Where(x => {
                 return
                     string.Equals(x.CoreCode, CurrentPhotos.CoreCode) &&
@@ -189,15 +184,12 @@ namespace SoltaRen.ViewModels
 
         private void SavePhoto(string path, string name)
         {
-            if (IsDebugLog) {};
             GetDependencyService().Get<IApplicationUtil>().DownloadPhoto(path, name);
             ShowDialogAsync(5);
         }
 
         private async void DeletePhotos()
         {
-            if (IsDebugLog) {};
-
             // Counts photos not yet marked deleted, so one photo always remains.
             var photoCount = CurrentPhotosList.Where(x => !x.Deleted).Count();
             if (photoCount < 2)
@@ -216,8 +208,6 @@ namespace SoltaRen.ViewModels
 
         private async Task CmnDeletePhotos()
         {
-            if (IsDebugLog) {};
- 
             var cp = RcvMgr.Photos.Where(x => {
                 return
                     string.Equals(x.CoreCode, CurrentPhotos.CoreCode) &&

@@ -86,9 +86,6 @@ namespace SoltaRen.ViewModels
 
         public SearchByLocationPageViewModel(INavigationService navigationService, IPageDialogService pageDialogService, IDependencyService dependencyService) : base(navigationService, pageDialogService, dependencyService)
         {
-            if (IsDebugLog)
-            { }
-
             // DisposableCollectionに登録せず、最初に購読だけ行う
             OnReSearchClickedCommandAsync.Subscribe(async x => await OnClicked(x));
             // The command is disposed together with the view model, which also ends this
@@ -108,9 +105,6 @@ namespace SoltaRen.ViewModels
 
         public override void OnNavigatedTo(NavigationParameters parameters)
         {
-            if (IsDebugLog)
-            { }
-
             // A fresh search runs on every navigation to this page, not only on the first.
             SearchByLocation();
         }
@@ -135,9 +129,6 @@ namespace SoltaRen.ViewModels
 
         private void OnMapClicked(ResponseModelCommonMachineListSearch.Data item)
         {
-            if (IsDebugLog)
-            { }
-
             // The map URI is built from the user settings as well as the item, so its form can
             // depend on those settings.
             var geo = Util.CreateMapUri(AppMgr.ApplicationUserSettings, item);
@@ -150,9 +141,6 @@ namespace SoltaRen.ViewModels
         // 地図空間検索のレスポンス処理
         async Task OnDataLoadedAsync_CommonMachineListSearch(int hitCount, IList<ResponseModelCommonMachineListSearch.Data> elements)
         {
-            if (IsDebugLog)
-            { }
-
             // An empty result shows the "no results" dialog and returns before MachineCount is
             // updated. Because SearchByLocation clears the list first, the count can stay at its
             // old value while the list is empty.
@@ -209,9 +197,6 @@ namespace SoltaRen.ViewModels
             var latitude = ApplicationManager.Instance.ApplicationDeviceStatus.Latitude;
             var longitude = ApplicationManager.Instance.ApplicationDeviceStatus.Longitude;
 
-            if (IsDebugLog)
-            { }
-
             var mgr = RestManager.GetInstance();
 
             // 地図位置情報提供設定がOFFの場合、北京超図取得API格納
@@ -241,8 +226,6 @@ namespace SoltaRen.ViewModels
                 latitude = chinaLatitude;
                 longitude = chinaLongitude;
 
-                if (IsDebugLog)
-                { }
             }
 
             // The list is cleared only once the search is about to run, so a failed check or
@@ -294,8 +277,6 @@ namespace SoltaRen.ViewModels
                     chinaLatitude = result[0].X;
                     chinaLongitude = result[0].Y;
 
-                    if (IsDebugLog)
-                    { }
                 }
 
             }

@@ -93,9 +93,6 @@ namespace SoltaRen.ViewModels
 
         public SearchByMachineryInformationPageViewModel(INavigationService navigationService, IPageDialogService pageDialogService, IDependencyService dependencyService) : base(navigationService, pageDialogService, dependencyService)
         {
-            if (IsDebugLog)
-            { }
-
             IsDispSearchResult.Value = false;
 
             #region サジェストリスト更新通知変数初期化処理
@@ -157,10 +154,6 @@ namespace SoltaRen.ViewModels
         /// <returns></returns>
         private async Task Search()
         {
-            if (IsDebugLog)
-            { }
-            ;
-
             var pin = Pin.Value;
             // Model code takes precedence. The model name is sent in the same model parameter only
             // when the code is empty.
@@ -218,9 +211,6 @@ namespace SoltaRen.ViewModels
         /// <returns></returns>
         async Task OnDataLoadedAsync_CommonMachineListSearch(int hitCount, IList<ResponseModelCommonMachineListSearch.Data> elements)
         {
-            if (IsDebugLog)
-            { }
-
             // ヒットカウントを保存
             MachineListSearchHitCount = hitCount;
 
@@ -255,10 +245,6 @@ namespace SoltaRen.ViewModels
         /// <returns></returns>
         private async Task OfflineSearch()
         {
-            if (IsDebugLog)
-            { }
-            ;
-
             // Thread起動前に、メンバ変数からローカル変数に格納する
             var tmpPin = Pin.Value;
             var tmpModel = ModelCode.Value;
@@ -384,9 +370,6 @@ namespace SoltaRen.ViewModels
         /// <param name="data"></param>
         private async void OnSuggested(SuggestResult data)
         {
-            if (IsDebugLog)
-            { }
-
             await CmnSuggested(data.Id, data.Key);
         }
 
@@ -399,9 +382,6 @@ namespace SoltaRen.ViewModels
         /// <returns></returns>
         private async Task CmnSuggested(int id, string key)
         {
-            if (IsDebugLog)
-            { }
-
             // サジェスト絞り込み条件　機種コード/機種名は同じフィールドに保存
             var ext = new SuggestManager.SuggestExtract();
 
@@ -415,9 +395,6 @@ namespace SoltaRen.ViewModels
             // The ModelDenyMask bits are removed to get the base key. They are checked again below
             // for the Serial case.
             var tmpId = id & (~(int)SuggestManager.SuggestKey.ModelDenyMask);
-
-            if (IsDebugLog)
-            { }
 
             var isManualEntry = false;
 
@@ -506,9 +483,6 @@ namespace SoltaRen.ViewModels
                     break;
             }
 
-            if (IsDebugLog)
-            { }
-
             // Candidate lists are refreshed only for the groups other than the one just chosen, so
             // the selected group's list stays as it is.
             if (((int)SuggestManager.SuggestKey.ModelCode != tmpId) && ((int)SuggestManager.SuggestKey.ModelName != tmpId))
@@ -526,9 +500,6 @@ namespace SoltaRen.ViewModels
                 // 2020/04/08 SuggestManagerの改修により、isManualEntryパラメータを追加
                 await SgtMgr.ExtractCustomer(ext, isManualEntry);
             }
-
-            if (IsDebugLog)
-            { }
 
             // 上記、処理で検索・抽出したサジェスト候補のリスト表示する通知を行う
             // 一時クラス返却時に破棄処理が行われ無いようにする
@@ -576,9 +547,6 @@ namespace SoltaRen.ViewModels
 
             string[] strAry = str.Split(':');
 
-            if (IsDebugLog)
-            { }
-
             return strAry[0];
         }
 
@@ -606,9 +574,6 @@ namespace SoltaRen.ViewModels
             }
 
             var strAry = str.Split(':');
-
-            if (IsDebugLog)
-            { }
 
             return strAry[1];
         }

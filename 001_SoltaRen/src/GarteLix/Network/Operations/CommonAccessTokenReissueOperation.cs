@@ -20,7 +20,6 @@ namespace GarteLix.Network.Operations
 
         public CommonAccessTokenReissueOperation()
         {
-            if (IsDebugLog) { }
             // The builder is static and shared by every instance; it is reset before reuse, so
             // concurrent construction could mix bodies.
             StrBuilder.Length = 0;
@@ -41,7 +40,6 @@ namespace GarteLix.Network.Operations
 
         protected override async Task<object> ParseJsonAsync(string json)
         {
-            if (IsDebugLog) { }
             Result res = Newtonsoft.Json.JsonConvert.DeserializeObject<Result>(json);
             // On failure the stored tokens are left unchanged.
             if (!string.Equals(res.Result, ResultCodes.Success))

@@ -38,7 +38,6 @@ namespace GarteLix.Network.Operations
 
         protected override async Task<object> ParseJsonAsync(string json)
         {
-            if (IsDebugLog) { }
             Result res = Newtonsoft.Json.JsonConvert.DeserializeObject<Result>(json);
             // Subscribers are only called on success and are cleared in both paths, so each
             // subscription fires at most once.

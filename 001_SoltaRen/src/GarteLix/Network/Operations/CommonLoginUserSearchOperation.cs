@@ -38,9 +38,6 @@ namespace GarteLix.Network.Operations
             {
                 return res;
             }
-            if (IsDebugLog)
-            {
-            }
             ApplicationManager.Instance.SaveLoginUserInfo(res.Value);
             return res;
         }

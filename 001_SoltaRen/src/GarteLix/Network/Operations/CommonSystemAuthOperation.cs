@@ -33,7 +33,6 @@ namespace GarteLix.Network.Operations
 
         protected override async Task<object> ParseJsonAsync(string json)
         {
-            if (IsDebugLog) { }
             Result res = Newtonsoft.Json.JsonConvert.DeserializeObject<Result>(json);
             // Listeners are dropped on a failed result without being called, so the caller learns
             // of the failure only through the returned result.
@@ -42,7 +41,6 @@ namespace GarteLix.Network.Operations
                 OnDataLoadedAsync = null;
                 return res;
             }
-            if (IsDebugLog) { }
             if (OnDataLoadedAsync != null)
             {
                 await OnDataLoadedAsync.Invoke(res.Value);

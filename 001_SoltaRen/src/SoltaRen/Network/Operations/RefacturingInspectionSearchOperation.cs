@@ -117,9 +117,6 @@ namespace SoltaRen.Network.Operations
         /// </summary>
         protected override async Task<object> ParseJsonAsync(string json)
         {
-            if (IsDebugLog)
-            {
-            }
             if (UseDammyJson)
             {
                 json = DammyJson;
@@ -132,10 +129,6 @@ namespace SoltaRen.Network.Operations
             {
                 OnDataLoadedAsync = null;
                 return res;
-            }
-
-            if (IsDebugLog)
-            {
             }
 
 

@@ -86,9 +86,6 @@ namespace SoltaRen.Network.Operations
         /// </summary>
         protected override async Task<object> ParseJsonAsync(string json)
         {
-            if (IsDebugLog)
-            {
-            }
             if (UseDammyJson)
             {
                 json = DammyJson;
@@ -99,10 +96,6 @@ namespace SoltaRen.Network.Operations
             {
                 OnDataLoadedAsync = null;
                 return res;
-            }
-
-            if (IsDebugLog)
-            {
             }
 
             if (OnDataLoadedAsync != null)

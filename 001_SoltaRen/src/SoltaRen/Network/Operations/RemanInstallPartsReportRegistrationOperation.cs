@@ -188,10 +188,6 @@ namespace SoltaRen.Network.Operations
         {
             _primaryKey = primaryKey;
 
-            if (IsDebugLog)
-            {
-            }
-
             StrBuilder.Length = 0;
             StrBuilder.Append("{");
             if (!string.IsNullOrEmpty(args.ReportNo))
@@ -225,10 +221,6 @@ namespace SoltaRen.Network.Operations
             // OperationTm and UnitCd, so a comma is always there to remove.
             StrBuilder.Remove(StrBuilder.Length - 1, 1);
             StrBuilder.Append("}");
-
-            if (IsDebugLog)
-            {
-            }
 
             // Content is fixed here; changing Args after construction has no effect on the
             // request.
@@ -280,10 +272,6 @@ namespace SoltaRen.Network.Operations
         /// </summary>
         protected override async Task<object> ParseJsonAsync(string json)
         {
-            if (IsDebugLog)
-            {
-            }
-
             Result res = JsonConvert.DeserializeObject<Result>(json);
             // On failure subscribers are dropped, so the handler below is skipped and the raw
             // result is still returned.

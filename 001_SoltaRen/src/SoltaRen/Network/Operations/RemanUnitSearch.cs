@@ -91,9 +91,6 @@ namespace SoltaRen.Network.Operations
         /// </summary>
         protected override async Task<object> ParseJsonAsync(string json)
         {
-            if (IsDebugLog)
-            {
-            }
             if (UseDammyJson)
             {
                 json = DammyJson;
@@ -104,10 +101,6 @@ namespace SoltaRen.Network.Operations
             {
                 OnDataLoadedAsync = null;
                 return res;
-            }
-
-            if (IsDebugLog)
-            {
             }
 
             if (OnDataLoadedAsync != null)
