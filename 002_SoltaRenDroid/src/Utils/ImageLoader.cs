@@ -49,7 +49,7 @@ namespace SoltaRen.Droid.Utils
                     }
                     if (next == null)
                     {
-                        System.Threading.Thread.Sleep(500);
+                        System.Threading.Thread.Sleep(_loopSleepTime);
                         continue;
                     }
                     // Errors in one job are swallowed so the loop survives. A job that throws

@@ -213,7 +213,7 @@ namespace SoltaRen.Droid.Widget
                         }
                         if (job == null)
                         {
-                            System.Threading.Thread.Sleep(500);
+                            System.Threading.Thread.Sleep(loopSleepTime);
                             continue;
                         }
                         // Any exception from a single job is swallowed so the loop keeps running.
