@@ -115,7 +115,7 @@ namespace GarteLix.Network
                 // registration. For that operation the first error matching a code and item pair
                 // below returns its own message, and any remaining errors are dropped. An error
                 // that matches none of them falls through to the general rules.
-                if (129 == OperationId)   // Reman共通取付部品検査報告書登録
+                if (OperationIds.SoltaRenRemanInstallPartsReportRegistration == OperationId)   // Reman共通取付部品検査報告書登録
                 {
                     if (error.Code.Equals(ErrorCodes.RequireNonInput))
                     {

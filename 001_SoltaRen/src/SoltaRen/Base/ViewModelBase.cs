@@ -485,7 +485,7 @@ namespace SoltaRen.Base
             }
 
             // アプリケーション終了の確認
-            ShowDialogAsync(1);
+            ShowDialogAsync(DialogCreator.DialogIdExitApplication);
             // The exit dialog is started but not awaited, so false is returned while it is still
             // open.
             return false;

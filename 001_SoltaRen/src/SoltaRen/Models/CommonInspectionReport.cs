@@ -7,6 +7,7 @@ using Color = Xamarin.Forms.Color;
 using DateTime = System.DateTime;
 using ImageSource = Xamarin.Forms.ImageSource;
 using Util = GarteLix.Common.Util;
+using SoltaRen.Utils;
 
 namespace SoltaRen.Models
 {
@@ -370,11 +371,11 @@ namespace SoltaRen.Models
             // over input errors.
             if (!isOnline)
             {
-                return 4353;
+                return DialogCreator.DialogIdOfflineModeCanNotSendReport;
             }
             if (!isLoggedIn)
             {
-                return 4104;
+                return DialogCreator.DialogIdAskLogin;
             }
 
             // Each maker branch returns its first nonzero code. Zero means the report may be
@@ -410,12 +411,12 @@ namespace SoltaRen.Models
             bool serialIsInvalid = string.IsNullOrEmpty(SerialNumber) || string.IsNullOrEmpty(ModelCode);
             if (pinIsInvalid && serialIsInvalid)
             {
-                return 16641;
+                return DialogCreator.DialogIdSaveValidationRequire;
             }
             // This catches the -1 "not entered" value that Reset sets.
             if (0 > OperatingTime)
             {
-                return 16644;
+                return DialogCreator.DialogIdValidationRequireOperatingTime;
             }
             return 0;
         }
@@ -427,11 +428,11 @@ namespace SoltaRen.Models
         {
             // Other makers need both a manufacturer and a serial number. No PIN or model is
             // required.
-            if (string.IsNullOrEmpty(Manufacturer)) { return 16641; }
-            if (string.IsNullOrEmpty(SerialNumber)) { return 16641; }
+            if (string.IsNullOrEmpty(Manufacturer)) { return DialogCreator.DialogIdSaveValidationRequire; }
+            if (string.IsNullOrEmpty(SerialNumber)) { return DialogCreator.DialogIdSaveValidationRequire; }
             if (0 > OperatingTime)
             {
-                return 16644;
+                return DialogCreator.DialogIdValidationRequireOperatingTime;
             }
             return 0;
         }

@@ -3,6 +3,7 @@ namespace SoltaRen.Models
     using System;
     using Core;
     using Controls;
+    using Utils;
 
     /// <summary>
     /// Report model for a disassembly inspection. Property setters keep the caution flags in step
@@ -398,11 +399,11 @@ namespace SoltaRen.Models
         {
             if (!isOnline)
             {
-                return 4353;
+                return DialogCreator.DialogIdOfflineModeCanNotSendReport;
             }
             if (!isLoggedIn)
             {
-                return 4104;
+                return DialogCreator.DialogIdAskLogin;
             }
             if (Draviria)
             {
@@ -424,13 +425,13 @@ namespace SoltaRen.Models
             // which accepts a name.
             if (String.IsNullOrEmpty(Pin) && (String.IsNullOrEmpty(SerialNumber) || String.IsNullOrEmpty(ModelCode)))
             {
-                return 16641;
+                return DialogCreator.DialogIdSaveValidationRequire;
             }
             // A report left at the Reset default of -1 fails here until an operating time is
             // entered.
             if (OperatingTime < 0)
             {
-                return 16644;
+                return DialogCreator.DialogIdValidationRequireOperatingTime;
             }
             return 0;
         }

@@ -279,7 +279,7 @@ namespace SoltaRen.ViewModels
                     Where(x => !x.IsDeleted).Count();
                 if (otherCount >= 10)
                 {
-                    await ShowDialogAsync(16391);
+                    await ShowDialogAsync(DialogCreator.DialogIdOverMaxOtherPartsListSize);
                     return;
                 }
             }

@@ -309,7 +309,7 @@ namespace SoltaRen.ViewModels
             switch (param)
             {
                 case ConstParamSave:
-                    await ShowDialogAsync(8);
+                    await ShowDialogAsync(DialogCreator.DialogIdAskSavePhoto);
                     break;
                 case ConstParamDelete:
                     DeleteParts();
@@ -358,7 +358,7 @@ namespace SoltaRen.ViewModels
                 path, name);
             // Not awaited, so the download request is made without waiting for the dialog to
             // close.
-            _ = ShowDialogAsync(5);
+            _ = ShowDialogAsync(DialogCreator.DialogIdResultSavePhoto);
         }
 
         /// <summary>
@@ -376,14 +376,14 @@ namespace SoltaRen.ViewModels
                     // deleted.
                     if (CoreMgr.CPartsList.Count < 2)
                     {
-                        await ShowDialogAsync(20483);
+                        await ShowDialogAsync(DialogCreator.DialogIdRequiredLeastThanOnePartsDataAtPartsDelete);
                         return;
                     }
                     break;
                 case "parts":
                     if (CoreMgr.CPartsList2.Count < 2)
                     {
-                        await ShowDialogAsync(20483);
+                        await ShowDialogAsync(DialogCreator.DialogIdRequiredLeastThanOnePartsDataAtPartsDelete);
                         return;
                     }
                     break;
@@ -392,7 +392,7 @@ namespace SoltaRen.ViewModels
                     Where(x => !x.IsDeleted).Count();
                     if (otherCount < 2)
                     {
-                        await ShowDialogAsync(20483);
+                        await ShowDialogAsync(DialogCreator.DialogIdRequiredLeastThanOnePartsDataAtPartsDelete);
                         return;
                     }
                     break;
@@ -401,7 +401,7 @@ namespace SoltaRen.ViewModels
             }
 
             // Deletion happens only when the confirmation dialog returns 1.
-            var result = await ShowDialogAsyncForResult(20481);
+            var result = await ShowDialogAsyncForResult(DialogCreator.DialogIdDeletePartsInformation);
             if (1 == result)
             {
                 await CmnDeleteParts();
@@ -434,7 +434,7 @@ namespace SoltaRen.ViewModels
                 // there.
                 ChangePartsData();
             }
-            _ = ShowDialogAsync(20482);
+            _ = ShowDialogAsync(DialogCreator.DialogIdDeletePartsInformationResult);
         }
 
         /// <summary>

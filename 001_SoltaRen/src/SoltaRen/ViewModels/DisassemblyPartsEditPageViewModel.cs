@@ -224,7 +224,7 @@ namespace SoltaRen.ViewModels
             {
                 case ConstParamSave:
                     SavePhoto(CurrentParts.ImgPathMain, CurrentParts.ImgNameMain);
-                    await ShowDialogAsync(8);
+                    await ShowDialogAsync(DialogCreator.DialogIdAskSavePhoto);
                     break;
                 case ConstParamDelete:
                     DeleteParts();
@@ -246,11 +246,11 @@ namespace SoltaRen.ViewModels
             // shown.
             if (!DisMgr.Status.CanDeletePart)
             {
-                await ShowDialogAsync(20483);
+                await ShowDialogAsync(DialogCreator.DialogIdRequiredLeastThanOnePartsDataAtPartsDelete);
                 return;
             }
 
-            int ans = await ShowDialogAsyncForResult(20481);
+            int ans = await ShowDialogAsyncForResult(DialogCreator.DialogIdDeletePartsInformation);
             // The delete goes ahead only when the dialog returns 1.
             if (1 == ans)
             {
@@ -271,7 +271,7 @@ namespace SoltaRen.ViewModels
             Invalidator.Value++;
             ChangePartsData();
 
-            await ShowDialogAsync(20482);
+            await ShowDialogAsync(DialogCreator.DialogIdDeletePartsInformationResult);
         }
         #endregion
 

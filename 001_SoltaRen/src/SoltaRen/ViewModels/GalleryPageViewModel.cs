@@ -11,6 +11,7 @@ using System;
 using System.Globalization;
 using System.Threading.Tasks;
 using Xamarin.Forms;
+using SoltaRen.Utils;
 
 namespace SoltaRen.ViewModels
 {
@@ -231,7 +232,7 @@ namespace SoltaRen.ViewModels
             }
             // Fire-and-forget: the method must return synchronously, and the dialog's OK result is
             // handled in OnDialogClosedAsyncWithPositive.
-            _ = ShowDialogAsync(17153);
+            _ = ShowDialogAsync(DialogCreator.DialogIdAskLeaveGallery);
 
             return false;
         }

@@ -13,6 +13,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
+using SoltaRen.Utils;
 
 namespace SoltaRen.ViewModels
 {
@@ -171,7 +172,7 @@ namespace SoltaRen.ViewModels
             // is handled in OnDialogClosedAsyncWithPositive.
             if (InsMgr.IsReportEdited())
             {
-                ShowDialogAsync(16392);
+                ShowDialogAsync(DialogCreator.DialogIdAskDiscardChanges);
                 return false;
             }
 
@@ -188,10 +189,10 @@ namespace SoltaRen.ViewModels
             {
                 // 4104 is the not-logged-in dialog from OnSaveClicked. Confirming it saves the
                 // report locally first so nothing is lost when the user is sent to log in.
-                case 4104:
+                case DialogCreator.DialogIdAskLogin:
                     await TemporarySaveReportAndGoLoginPage();
                     break;
-                case 16392:
+                case DialogCreator.DialogIdAskDiscardChanges:
                     await GoBackAsync();
                     break;
                 default:
@@ -207,7 +208,7 @@ namespace SoltaRen.ViewModels
             HideIndicator();
             if (!ret)
             {
-                await ShowDialogAsync(16389);
+                await ShowDialogAsync(DialogCreator.DialogIdFailureSaveReportToLocal);
                 return;
             }
 
@@ -285,7 +286,7 @@ namespace SoltaRen.ViewModels
                 return;
             }
 
-            var ret = await ShowDialogAsyncForResult(16388);
+            var ret = await ShowDialogAsyncForResult(DialogCreator.DialogIdTemporarySaveReport);
 
             // 1 is the confirm result from the dialog.
             if (1 == ret)
@@ -304,7 +305,7 @@ namespace SoltaRen.ViewModels
             HideIndicator();
             if (!ret)
             {
-                await ShowDialogAsync(16389);
+                await ShowDialogAsync(DialogCreator.DialogIdFailureSaveReportToLocal);
                 return;
             }
             // The reset and list refresh come before navigating back, so the report list shows the
@@ -334,7 +335,7 @@ namespace SoltaRen.ViewModels
             if (!IsOnline())
             {
                 // オフラインのため報告を送信できない
-                await ShowDialogAsync(4353);
+                await ShowDialogAsync(DialogCreator.DialogIdOfflineModeCanNotSendReport);
                 return;
             }
 
@@ -350,7 +351,7 @@ namespace SoltaRen.ViewModels
             // ログイン中かどうか
             if (!ApplicationManager.Instance.IsLoggedIn)
             {
-                await ShowDialogAsync(4104);
+                await ShowDialogAsync(DialogCreator.DialogIdAskLogin);
                 return;
             }
 
@@ -359,7 +360,7 @@ namespace SoltaRen.ViewModels
 
 
             // 整備報告書を送信してよいかどうかの確認ダイアログを出す
-            var result = await ShowDialogAsyncForResult(16386);
+            var result = await ShowDialogAsyncForResult(DialogCreator.DialogIdSaveReport);
 
             if (1 != result)
             {
@@ -386,7 +387,7 @@ namespace SoltaRen.ViewModels
             if (!ret)
             {
                 HideIndicator();
-                await ShowDialogAsync(16389);
+                await ShowDialogAsync(DialogCreator.DialogIdFailureSaveReportToLocal);
                 return;
             }
             await ReportListManager.Instance.Update();
@@ -425,7 +426,7 @@ namespace SoltaRen.ViewModels
         /// </summary>
         private async Task DeleteReportAndGoBack()
         {
-            var result = await ShowDialogAsyncForResult(16385);
+            var result = await ShowDialogAsyncForResult(DialogCreator.DialogIdDeleteReport);
 
             if (1 != result)
             {
@@ -470,40 +471,40 @@ namespace SoltaRen.ViewModels
 
             if (isEmptyPin && isModelCodeAndSerialNoEmpty)
             {
-                return 16641;
+                return DialogCreator.DialogIdSaveValidationRequire;
             }
 
             // ユニットコードが未入力の場合のチェック
             if (string.IsNullOrEmpty(report.UnitCd))
             {
-                return 16660;
+                return DialogCreator.DialogIdSaveValidationRemoveUnitCd;
             }
 
             // 取り外しパーツNoが未入力の場合のチェック
             if (string.IsNullOrEmpty(report.RemovePartsNo))
             {
-                return 16661;
+                return DialogCreator.DialogIdSaveValidationRemovePartsNo;
             }
             // 取り外しパーツ連番が未入力の場合のチェック
             if (string.IsNullOrEmpty(report.RemovePartsSerialNumber))
             {
-                return 16662;
+                return DialogCreator.DialogIdSaveValidationRemovePartsSerialNumber;
             }
             // 取り付けパーツNoが未入力の場合のチェック
             if (string.IsNullOrEmpty(report.InstallPartsNo))
             {
-                return 16663;
+                return DialogCreator.DialogIdSaveValidationInstallPartsNo;
             }
             // 取り付けパーツ連番が未入力の場合のチェック
             if (string.IsNullOrEmpty(report.InstallPartsSerialNumber))
             {
-                return 16664;
+                return DialogCreator.DialogIdSaveValidationInstallPartsSerialNumber;
             }
 
             // 稼働時間がマイナス
             if (isOperatingTimeMinus)
             {
-                return 16644;
+                return DialogCreator.DialogIdValidationRequireOperatingTime;
             }
 
 

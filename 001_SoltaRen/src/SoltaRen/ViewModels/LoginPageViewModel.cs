@@ -245,7 +245,7 @@ namespace SoltaRen.ViewModels
 
 			if (!Util.IsValidOfGesIdAndPassword(gesId, password))
 			{
-				return 4099;
+				return DialogCreator.DialogIdContainsInvalidateCharacterGesIdOrPassword;
 			}
 
 			var isOnline = IsOnline();
@@ -361,7 +361,7 @@ namespace SoltaRen.ViewModels
 			if (result == DialogId.RemoteLoginUserId)
 			{
 				//リモートによる認証エラー
-				await ShowDialogAsync(4);
+				await ShowDialogAsync(DialogCreator.DialogIdInvalidRefreshToken);
 			}
 			else if (!rmgr.Canceled)
 			{
@@ -467,7 +467,7 @@ namespace SoltaRen.ViewModels
 					return;
 
 				case "02":
-					await ShowDialogAsync(4102);
+					await ShowDialogAsync(DialogCreator.DialogIdLoginAuthenticationExpiringClose);
 					break;
 
 				case "00":

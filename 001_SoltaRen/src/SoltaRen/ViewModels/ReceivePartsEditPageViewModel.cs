@@ -9,6 +9,7 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using static SoltaRen.Consts.AppConstants;
+using SoltaRen.Utils;
 
 
 namespace SoltaRen.ViewModels
@@ -178,7 +179,7 @@ namespace SoltaRen.ViewModels
             switch (param)
             {
                 case ConstParamSave:
-                    await ShowDialogAsync(8);
+                    await ShowDialogAsync(DialogCreator.DialogIdAskSavePhoto);
                     break;
                 case ConstParamDelete:
                     DeleteParts();
@@ -205,7 +206,7 @@ namespace SoltaRen.ViewModels
         {
             GetDependencyService().Get<IApplicationUtil>().DownloadPhoto(path, name);
             // The dialog task is not awaited, so this method returns before the dialog closes.
-            ShowDialogAsync(5);
+            ShowDialogAsync(DialogCreator.DialogIdResultSavePhoto);
         }
 
         private async void DeleteParts()
@@ -217,20 +218,20 @@ namespace SoltaRen.ViewModels
                     // deletion is refused with a dialog.
                     if (RcvMgr.CPartsList.Count < 2)
                     {
-                        await ShowDialogAsync(20483);
+                        await ShowDialogAsync(DialogCreator.DialogIdRequiredLeastThanOnePartsDataAtPartsDelete);
                         return;
                     }
                     break;
                 case "parts":
                     if (RcvMgr.CPartsList2.Count < 2)
                     {
-                        await ShowDialogAsync(20483);
+                        await ShowDialogAsync(DialogCreator.DialogIdRequiredLeastThanOnePartsDataAtPartsDelete);
                         return;
                     }
                     break;
             }
 
-            var result = await ShowDialogAsyncForResult(20481);
+            var result = await ShowDialogAsyncForResult(DialogCreator.DialogIdDeletePartsInformation);
             // Only result 1 from the confirmation dialog deletes.
             if (1 == result)
             {
@@ -263,7 +264,7 @@ namespace SoltaRen.ViewModels
             }
 
             Invalidator.Value += 1;
-            await ShowDialogAsync(20482);
+            await ShowDialogAsync(DialogCreator.DialogIdDeletePartsInformationResult);
         }
         public override bool OnBackButtonPressed()
         {

@@ -10,6 +10,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using static SoltaRen.Consts.AppConstants;
+using SoltaRen.Utils;
 
 namespace SoltaRen.ViewModels
 {
@@ -161,7 +162,7 @@ namespace SoltaRen.ViewModels
             switch (param)
             {
                 case ConstParamSave:
-                    await ShowDialogAsync(8);
+                    await ShowDialogAsync(DialogCreator.DialogIdAskSavePhoto);
                     break;
                 case ConstParamDelete:
                     DeletePhotos();
@@ -185,7 +186,7 @@ namespace SoltaRen.ViewModels
         private void SavePhoto(string path, string name)
         {
             GetDependencyService().Get<IApplicationUtil>().DownloadPhoto(path, name);
-            ShowDialogAsync(5);
+            ShowDialogAsync(DialogCreator.DialogIdResultSavePhoto);
         }
 
         private async void DeletePhotos()
@@ -194,12 +195,12 @@ namespace SoltaRen.ViewModels
             var photoCount = CurrentPhotosList.Where(x => !x.Deleted).Count();
             if (photoCount < 2)
             {
-                await ShowDialogAsync(20483);
+                await ShowDialogAsync(DialogCreator.DialogIdRequiredLeastThanOnePartsDataAtPartsDelete);
                 return;
             }
     
  
-            var result = await ShowDialogAsyncForResult(20481);
+            var result = await ShowDialogAsyncForResult(DialogCreator.DialogIdDeletePartsInformation);
             if (1 == result)
             {
                 await CmnDeletePhotos();
@@ -220,7 +221,7 @@ namespace SoltaRen.ViewModels
             CurrentPhotos.Deleted = true;
             Invalidator.Value += 1;
 
-            await ShowDialogAsync(20482);
+            await ShowDialogAsync(DialogCreator.DialogIdDeletePartsInformationResult);
         }
 
         public override bool OnBackButtonPressed()

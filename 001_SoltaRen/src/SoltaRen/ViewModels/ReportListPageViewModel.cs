@@ -83,7 +83,7 @@ namespace SoltaRen.ViewModels
             {
                 if (!ApplicationManager.Instance.ApplicationDeviceStatus.IsProviderAvailable)
                 {
-                    await ShowDialogAsync(2);
+                    await ShowDialogAsync(DialogCreator.DialogIdLocationDisabled);
                 }
 
                 // Order number suggestions are fetched only when an office code is set and the

@@ -100,7 +100,7 @@ namespace SoltaRen.ViewModels
 
             // A return code of 39313 shows the RANT0004 error dialog and stops before the canceled
             // and result checks, so no navigation happens.
-            if (rtn == 39313) {
+            if (rtn == RestManager.ErrorCodeInvalidRefreshToken) {
                 await ShowDialogAsync(PageDialogMessageType.RANT0004Error);
                 return;
             }

@@ -70,7 +70,7 @@ namespace SoltaRen.ViewModels
 				case 7:
 					await cmnUpdateHome();
 					break;
-				case 4104:
+				case DialogCreator.DialogIdAskLogin:
 					AppManager.Logout ();
 					await NavigateAsync("/" + nameof(LoginPage));
 					break;
@@ -200,7 +200,7 @@ namespace SoltaRen.ViewModels
 			{
 				switch (operationId)
 				{
-					case 39313:
+					case RestManager.ErrorCodeInvalidRefreshToken:
 						await ShowDialogAsync (4);
 						break;
 					default:

@@ -121,7 +121,7 @@ namespace SoltaRen.ViewModels
 
 			// 39313 gets dialog 4. Any other nonzero id falls through to the Canceled check, so a
 			// failure that does not set Canceled still continues to save and navigate.
-			if (operationId == 39313)
+			if (operationId == RestManager.ErrorCodeInvalidRefreshToken)
 			{
 				await ShowDialogAsync (4);
 			}
