@@ -266,7 +266,7 @@ namespace SoltaRen.Droid.CustomRenderers
                 {
                     using (BitmapFactory.Options options = new BitmapFactory.Options())
                     {
-                        ContentResolver resolver = MainApplication._Activity?.ContentResolver; ;
+                        ContentResolver resolver = MainApplication._Activity?.ContentResolver;
                         Android.Net.Uri uri = Android.Net.Uri.Parse(path);
                         // Every image is decoded twice: first only its bounds, then the pixels. Each
                         // pass opens a new stream, because the first one has been read through.

@@ -348,7 +348,7 @@ namespace SoltaRen.Droid.CustomViews
             // Index badge sits in the lower-right quarter of each cell. Example: a cell of 150
             // gives x offset 82, top at height - 37, and text centred at x 116, height - 18.
             var selectCellOffsetX = (int)(_listCellSize * 0.55f);
-            var selectCellOffsetY = _canvasHeight - (int)(_listCellSize * 0.25f); ;
+            var selectCellOffsetY = _canvasHeight - (int)(_listCellSize * 0.25f);
             var textOffsetX = (int)(_listCellSize * 0.775f);
             var textCenterVertical = _canvasHeight - (int)(_listCellSize * 0.125f);
             var length= _showingItemCount;

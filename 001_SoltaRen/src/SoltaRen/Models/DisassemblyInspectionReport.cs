@@ -240,7 +240,7 @@ namespace SoltaRen.Models
         {
             get
             {
-                return _isVisibleCautionOfPin; ;
+                return _isVisibleCautionOfPin;
             }
             set
             {
