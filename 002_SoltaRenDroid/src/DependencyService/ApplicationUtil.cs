@@ -325,8 +325,8 @@ namespace SoltaRen.Droid.DependencyService
                 return -1;
             }
 
-            // The "GarteLix" folder must exist even though the final path is built from the root or
-            // dirName, not inside it.
+            // With no dirName the file is looked up in the "GarteLix" folder, where the help manual
+            // is saved; a dirName names the folder instead.
             var directory = MainApplication.GetApplicationContext().GetExternalFilesDir("GarteLix");
             if (!directory.Exists())
             {
