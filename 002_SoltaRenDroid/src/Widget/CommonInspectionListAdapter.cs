@@ -242,7 +242,7 @@ namespace SoltaRen.Droid.Widget {
         }
 
         public void GroupCheckedChange(int groupPosition,int index) {
-            PartCondition.IndexOf(index);
+            PartCondition.CodeAt(index);
 
             CommonInspectionHeader header = _headers[groupPosition];
             

@@ -27,7 +27,7 @@ namespace SoltaRen.Consts
         /// <summary>
         /// Code at the given picker position; outside the list, the first code.
         /// </summary>
-        public static int IndexOf(int index)
+        public static int CodeAt(int index)
         {
             return (0 <= index && index < Values.Length) ? Values[index] : Values[0];
         }
@@ -35,7 +35,7 @@ namespace SoltaRen.Consts
         /// <summary>
         /// Picker position of the given code; an unknown code gives the first position.
         /// </summary>
-        public static int ValueOf(int code)
+        public static int IndexOf(int code)
         {
             return Math.Max(0, Array.IndexOf(Values, code));
         }

@@ -131,10 +131,10 @@ namespace SoltaRen.Models
 		{
 			// The stored code is derived from StatusIndex through PartCondition, so only
 			// StatusIndex holds state and raises change events.
-			get { return PartCondition.IndexOf(StatusIndex); }
+			get { return PartCondition.CodeAt(StatusIndex); }
 			// Setting the code converts it back to an index, so the code and index always stay in
 			// step.
-			set { StatusIndex = PartCondition.ValueOf(value); }
+			set { StatusIndex = PartCondition.IndexOf(value); }
 		}
 
 		/// <summary>

@@ -65,8 +65,8 @@ namespace SoltaRen.Models
         {
             // The code is derived from StatusIndex through PartCondition and has no backing field,
             // so setting StatusCode only changes StatusIndex and raises its notification.
-            get { return PartCondition.IndexOf(StatusIndex); }
-            set { StatusIndex = PartCondition.ValueOf(value); }
+            get { return PartCondition.CodeAt(StatusIndex); }
+            set { StatusIndex = PartCondition.IndexOf(value); }
         }
 
         /// <summary>

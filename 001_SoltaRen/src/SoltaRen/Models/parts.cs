@@ -66,8 +66,8 @@ namespace SoltaRen.Models
         /// </summary>
         public int StatusCode
         {
-            get => Consts.PartCondition.IndexOf(StatusIndex);
-            set => StatusIndex = Consts.PartCondition.ValueOf(value);
+            get => Consts.PartCondition.CodeAt(StatusIndex);
+            set => StatusIndex = Consts.PartCondition.IndexOf(value);
         }
         private int _statusCode;
 
