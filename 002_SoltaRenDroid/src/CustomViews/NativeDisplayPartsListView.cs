@@ -129,9 +129,6 @@ namespace SoltaRen.Droid.CustomViews
         {
             _mainPartsIndex = 0;
 
-            // Resets a static counter shared by every instance, so loads still pending in another
-            // instance can be miscounted.
-            _loadingImageCnt = 0;
             _gesture = new GestureDetector(Context, this)
             {
                 IsLongpressEnabled = true
@@ -162,9 +159,6 @@ namespace SoltaRen.Droid.CustomViews
             if (ObservablePartsList != null)
             {
                 ObservablePartsList.CollectionChanged -= OnCollectionChanged;
-                // Clear empties the caller's collection too, because the list is held by
-                // reference.
-                ObservablePartsList.Clear();
                 ObservablePartsList = null;
             }
 
@@ -194,7 +188,16 @@ namespace SoltaRen.Droid.CustomViews
                 ObservablePartsList.CollectionChanged += OnCollectionChanged;
             });
 
+            if (_disposing)
+            {
+                list.CollectionChanged -= OnCollectionChanged;
+                ObservablePartsList = null;
+                return;
+            }
+
             Parts first = list.FirstOrDefault(x => !x.IsDeleted);
+            SetCurrentParts(first);
+            Invalidate();
         }
 
         private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)

@@ -158,9 +158,8 @@ namespace SoltaRen.Droid.CustomViews
             if (ObservablePartsList != null) {
                 ObservablePartsList.CollectionChanged -= OnCollectionChanged;
             }
-            // Clear empties the caller's collection as well, since the same instance was passed to
+            // The caller's collection is only detached, since the same instance was passed to
             // SetItemsSource.
-            ObservablePartsList?.Clear();
             ObservablePartsList = null;
 
             _renderer = null;
@@ -189,6 +188,12 @@ namespace SoltaRen.Droid.CustomViews
                 ObservablePartsList = list;
                 ObservablePartsList.CollectionChanged += OnCollectionChanged;
             });
+
+            if (_disposing) {
+                list.CollectionChanged -= OnCollectionChanged;
+                ObservablePartsList = null;
+                return;
+            }
 
             // The renderer is told the initial part instead of this view's SetCurrentParts being
             // called directly.
@@ -343,7 +348,7 @@ namespace SoltaRen.Droid.CustomViews
             // Index badge sits in the lower-right quarter of each cell. Example: a cell of 150
             // gives x offset 82, top at height - 37, and text centred at x 116, height - 18.
             var selectCellOffsetX = (int)(_listCellSize * 0.55f);
-            var selectCellOffsetY = _canvasHeight - (int)(_listCellSize * 0.25f); ;
+            var selectCellOffsetY = _canvasHeight - (int)(_listCellSize * 0.25f);
             var textOffsetX = (int)(_listCellSize * 0.775f);
             var textCenterVertical = _canvasHeight - (int)(_listCellSize * 0.125f);
             var length= _showingItemCount;
@@ -560,7 +565,9 @@ namespace SoltaRen.Droid.CustomViews
             // Invalidate instead of one per image.
             _loadingImageCnt++;
             await ImageCache.GetInstance().CreateBitmapFromFile(path, isResizing, 640);
-            _loadingImageCnt--;
+            if (_loadingImageCnt > 0) {
+                _loadingImageCnt--;
+            }
 
             if (_loadingImageCnt != 0) {
                 return;

@@ -58,7 +58,6 @@ namespace SoltaRen.Database
 
 		private SQLiteManager()
 		{
-			_ = IsDebugLog;
 			Open();
 		}
 
@@ -66,7 +65,6 @@ namespace SoltaRen.Database
 		{
 			if (IsDatabaseOpened())
 			{
-				_ = IsDebugLog;
 				return;
 			}
 
@@ -213,9 +211,13 @@ namespace SoltaRen.Database
             }
             catch (SQLiteException e)
             {
-				_ = IsDebugLog;
                 Rollback();
                 return false;
+            }
+            catch (Exception)
+            {
+                Rollback();
+                throw;
             }
             _connection.Commit();
             return true;
@@ -240,9 +242,13 @@ namespace SoltaRen.Database
             }
             catch (SQLiteException e)
             {
-				_ = IsDebugLog;
                 Rollback();
                 return false;
+            }
+            catch (Exception)
+            {
+                Rollback();
+                throw;
             }
             _connection.Commit();
             return true;
@@ -260,9 +266,13 @@ namespace SoltaRen.Database
             }
             catch (SQLiteException e)
             {
-				_ = IsDebugLog;
                 Rollback();
                 return false;
+            }
+            catch (Exception)
+            {
+                Rollback();
+                throw;
             }
             _connection.Commit();
             return true;
@@ -280,9 +290,13 @@ namespace SoltaRen.Database
 			}
 			catch (SQLiteException e)
 			{
-				_ = IsDebugLog;
 				Rollback();
 				return false;
+			}
+			catch (Exception)
+			{
+				Rollback();
+				throw;
 			}
 			_connection.Commit();
 			return true;
@@ -319,7 +333,6 @@ namespace SoltaRen.Database
 					{
 						DBObject dbParts = parts.ToDBObject();
 						
-						_ = IsDebugLog;
 						if (InsertOrReplace(dbParts) == 0)
 						{
 							Rollback();
@@ -329,9 +342,13 @@ namespace SoltaRen.Database
 				}
 				catch (SQLiteException e)
 				{
-					_ = IsDebugLog;
 					Rollback();
 					return false;
+				}
+				catch (Exception)
+				{
+					Rollback();
+					throw;
 				}
 			}
 			_connection.Commit();
@@ -399,7 +416,6 @@ namespace SoltaRen.Database
 			string sqlText =
 					 "SELECT * FROM DBClassMasterInfo " +
 					 "WHERE Id = 1;";
-			_ = IsDebugLog;
 			DBClassMasterInfo[] infoList = _connection.Query<DBClassMasterInfo>(sqlText).ToArray();
 			if (!infoList.Any())
 			{
@@ -447,7 +463,6 @@ namespace SoltaRen.Database
 				InsertOrReplace(dbInfo);
 				foreach (var dbClassMaster in classMasterList)
 				{
-					_ = IsDebugLog;
 					DBClassMaster dbClass = DBClassMaster.CreateDBClassMaster(dbClassMaster);
 					if (InsertOrReplace(dbClass) == 0)
 					{
@@ -458,7 +473,6 @@ namespace SoltaRen.Database
 
 				foreach (var dbTypeMaster in inspectionTypeMasterList)
 				{
-					_ = IsDebugLog;
 					DBInspectionTypeMaster dbType = DBInspectionTypeMaster.CreateDBInspectionTypeMaster(dbTypeMaster);
 					if (InsertOrReplace(dbType) == 0)
 					{
@@ -469,9 +483,13 @@ namespace SoltaRen.Database
 			}
 			catch (SQLiteException e)
 			{
-				_ = IsDebugLog;
 				Rollback();
 				return false;
+			}
+			catch (Exception)
+			{
+				Rollback();
+				throw;
 			}
 			_connection.Commit();
 			return true;
@@ -614,7 +632,6 @@ namespace SoltaRen.Database
 				}
 				catch (SQLiteException e)
 				{
-					_ = IsDebugLog;
 					return -1;
 				}
 			});
@@ -650,7 +667,7 @@ namespace SoltaRen.Database
 						}
 					}
 					return true;
-				}))
+				}).ConfigureAwait(false))
 				{
 					Rollback();
 					return false;
@@ -658,9 +675,13 @@ namespace SoltaRen.Database
 			}
 			catch (SQLiteException e)
 			{
-				_ = IsDebugLog;
 				Rollback();
 				return false;
+			}
+			catch (Exception)
+			{
+				Rollback();
+				throw;
 			}
 			_connection.Commit();
 			return true;
@@ -797,9 +818,8 @@ namespace SoltaRen.Database
 		/// <returns></returns>
 		public async Task<int> GetMasterVersion<T>() where T : MasterDBObject, new()
 		{
-			// The version is read from the first row of the table, so the table must hold at least
-			// one row.
-			return await Task.Run(() => _connection.Table<T>().FirstOrDefault().MasterVersion);
+			// The version is read from the first row of the table, and an empty table gives 0.
+			return await Task.Run(() => _connection.Table<T>().FirstOrDefault()?.MasterVersion ?? 0);
 		}
 
 		/// <summary>
@@ -822,7 +842,6 @@ namespace SoltaRen.Database
 
 		public SQLiteConnection Connect()
 		{
-			_ = IsDebugLog;
 			// The platform service opens the connection to the file name given here, and every
 			// call opens a new connection.
 			return DependencyService.Get<ISQLiteService>().GetConnection(DataBaseFileName);
@@ -830,7 +849,6 @@ namespace SoltaRen.Database
 
 		public void BeginTransaction()
 		{
-			_ = IsDebugLog;
 			// SQLite-net does not nest transactions and throws if BeginTransaction is called while
 			// one is open, so this waits until the shared connection has no open transaction. It
 			// blocks the calling thread until then.
@@ -844,7 +862,6 @@ namespace SoltaRen.Database
 		/// </summary>
 		public void Rollback()
 		{
-			_ = IsDebugLog;
 			if (_connection.IsInTransaction)
 			{
 				_connection.Rollback();
@@ -856,7 +873,6 @@ namespace SoltaRen.Database
 		/// </summary>
 		public void Commit()
 		{
-			_ = IsDebugLog;
 			if (_connection.IsInTransaction)
 			{
 				_connection.Commit();
@@ -870,14 +886,10 @@ namespace SoltaRen.Database
 		/// </summary>
 		private int InsertOrReplace(DBObject obj)
 		{
-			_ = IsDebugLog;
 			if (obj.Id == 0)
 			{
-				_ = IsDebugLog;
-				_ = IsDebugLog;
 				return _connection.Insert(obj);
 			}
-			_ = IsDebugLog;
 			return _connection.Update(obj);
 		}
 

@@ -513,10 +513,10 @@ namespace SoltaRen.ViewModels
 						OnSendMailClicked();
 						break;
 					case ButtonId.TemporarySave:
-						OnTemporarySaveClicked();
+						await OnTemporarySaveClicked();
 						break;
 					case ButtonId.Save:
-						OnSaveClicked();
+						await OnSaveClicked();
 						break;
 					case ButtonId.Delete:
 						await DeleteReportAndGoBack();
@@ -740,6 +740,7 @@ namespace SoltaRen.ViewModels
 			// shown and navigation stays here.
 			bool c = await CoreMgr.Save(this, ErrorReportRegistrationOperation, ApplicationManager.Instance.ApplicationUserSettings.CanSendLocationInfo);
 			if (!c) {
+				HideIndicator();
 				await ShowDialogAsync(DialogId.Err_16389);
 				return;
 			}

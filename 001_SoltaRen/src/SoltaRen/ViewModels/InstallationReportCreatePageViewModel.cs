@@ -13,6 +13,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
+using SoltaRen.Utils;
 
 namespace SoltaRen.ViewModels
 {
@@ -171,7 +172,7 @@ namespace SoltaRen.ViewModels
             // is handled in OnDialogClosedAsyncWithPositive.
             if (InsMgr.IsReportEdited())
             {
-                ShowDialogAsync(16392);
+                ShowDialogAsync(DialogCreator.DialogIdAskDiscardChanges);
                 return false;
             }
 
@@ -188,10 +189,10 @@ namespace SoltaRen.ViewModels
             {
                 // 4104 is the not-logged-in dialog from OnSaveClicked. Confirming it saves the
                 // report locally first so nothing is lost when the user is sent to log in.
-                case 4104:
+                case DialogCreator.DialogIdAskLogin:
                     await TemporarySaveReportAndGoLoginPage();
                     break;
-                case 16392:
+                case DialogCreator.DialogIdAskDiscardChanges:
                     await GoBackAsync();
                     break;
                 default:
@@ -207,7 +208,7 @@ namespace SoltaRen.ViewModels
             HideIndicator();
             if (!ret)
             {
-                await ShowDialogAsync(16389);
+                await ShowDialogAsync(DialogCreator.DialogIdFailureSaveReportToLocal);
                 return;
             }
 
@@ -222,7 +223,6 @@ namespace SoltaRen.ViewModels
         /// </summary>
         public async void OnInputQRRemovalClicked()
         {
-            var isDebugLog = IsDebugLog;
             var searchCR9Parame = new NavigationParameters();
             // The "QRIndex" value tells the QR page which field it is scanning; the result comes
             // back in OnNavigatedToBackAsync under RemovePartsDataKey.
@@ -236,7 +236,6 @@ namespace SoltaRen.ViewModels
         /// </summary>
         public async void OnInputQRInstallClicked()
         {
-            var isDebugLog = IsDebugLog;
             var searchCR9Parame = new NavigationParameters();
             searchCR9Parame.Add("QRIndex", "InstallPartsNo");
             await NavigateAsync("SearchReportQRCodePage", searchCR9Parame);
@@ -258,12 +257,12 @@ namespace SoltaRen.ViewModels
                 switch (pId)
                 {
                     case ButtonId.TemporarySave:
-                        // The save handlers are not awaited, so their exceptions are not seen here
-                        // and the command can finish before they do.
-                        OnTemporarySaveClicked();
+                        // The save handlers are awaited, so the command finishes only after they
+                        // do.
+                        await OnTemporarySaveClicked();
                         break;
                     case ButtonId.Save:
-                        OnSaveClicked();
+                        await OnSaveClicked();
                         break;
                     case ButtonId.Delete:
                         await DeleteReportAndGoBack();
@@ -279,8 +278,6 @@ namespace SoltaRen.ViewModels
         /// </summary>
         private async Task OnTemporarySaveClicked()
         {
-            var isDebugLog = IsDebugLog;
-
             // 整備報告書が必須入力が入力不備あり場合はエラーダイアログを表示する
             var errorId = ValidateSaveReport();
             if (errorId != 0)
@@ -289,7 +286,7 @@ namespace SoltaRen.ViewModels
                 return;
             }
 
-            var ret = await ShowDialogAsyncForResult(16388);
+            var ret = await ShowDialogAsyncForResult(DialogCreator.DialogIdTemporarySaveReport);
 
             // 1 is the confirm result from the dialog.
             if (1 == ret)
@@ -308,7 +305,7 @@ namespace SoltaRen.ViewModels
             HideIndicator();
             if (!ret)
             {
-                await ShowDialogAsync(16389);
+                await ShowDialogAsync(DialogCreator.DialogIdFailureSaveReportToLocal);
                 return;
             }
             // The reset and list refresh come before navigating back, so the report list shows the
@@ -332,15 +329,13 @@ namespace SoltaRen.ViewModels
         /// </summary>
         private async Task OnSaveClicked()
         {
-            var isDebugLog = IsDebugLog;
-
             // Checks run in this order: online, then required fields, then login, then
             // confirmation. So an offline user sees the offline message even when fields are
             // missing.
             if (!IsOnline())
             {
                 // オフラインのため報告を送信できない
-                await ShowDialogAsync(4353);
+                await ShowDialogAsync(DialogCreator.DialogIdOfflineModeCanNotSendReport);
                 return;
             }
 
@@ -356,7 +351,7 @@ namespace SoltaRen.ViewModels
             // ログイン中かどうか
             if (!ApplicationManager.Instance.IsLoggedIn)
             {
-                await ShowDialogAsync(4104);
+                await ShowDialogAsync(DialogCreator.DialogIdAskLogin);
                 return;
             }
 
@@ -365,7 +360,7 @@ namespace SoltaRen.ViewModels
 
 
             // 整備報告書を送信してよいかどうかの確認ダイアログを出す
-            var result = await ShowDialogAsyncForResult(16386);
+            var result = await ShowDialogAsyncForResult(DialogCreator.DialogIdSaveReport);
 
             if (1 != result)
             {
@@ -392,7 +387,7 @@ namespace SoltaRen.ViewModels
             if (!ret)
             {
                 HideIndicator();
-                await ShowDialogAsync(16389);
+                await ShowDialogAsync(DialogCreator.DialogIdFailureSaveReportToLocal);
                 return;
             }
             await ReportListManager.Instance.Update();
@@ -417,7 +412,6 @@ namespace SoltaRen.ViewModels
         {
             // Saving locally before showing the error keeps the user's input even though the
             // submission failed.
-            var isDebugLog = IsDebugLog;
 
             // ローカルに一時保存する
             await InsMgr.SaveTemporary();
@@ -432,9 +426,7 @@ namespace SoltaRen.ViewModels
         /// </summary>
         private async Task DeleteReportAndGoBack()
         {
-            var isDebugLog = IsDebugLog;
-
-            var result = await ShowDialogAsyncForResult(16385);
+            var result = await ShowDialogAsyncForResult(DialogCreator.DialogIdDeleteReport);
 
             if (1 != result)
             {
@@ -479,40 +471,40 @@ namespace SoltaRen.ViewModels
 
             if (isEmptyPin && isModelCodeAndSerialNoEmpty)
             {
-                return 16641;
+                return DialogCreator.DialogIdSaveValidationRequire;
             }
 
             // ユニットコードが未入力の場合のチェック
             if (string.IsNullOrEmpty(report.UnitCd))
             {
-                return 16660;
+                return DialogCreator.DialogIdSaveValidationRemoveUnitCd;
             }
 
             // 取り外しパーツNoが未入力の場合のチェック
             if (string.IsNullOrEmpty(report.RemovePartsNo))
             {
-                return 16661;
+                return DialogCreator.DialogIdSaveValidationRemovePartsNo;
             }
             // 取り外しパーツ連番が未入力の場合のチェック
             if (string.IsNullOrEmpty(report.RemovePartsSerialNumber))
             {
-                return 16662;
+                return DialogCreator.DialogIdSaveValidationRemovePartsSerialNumber;
             }
             // 取り付けパーツNoが未入力の場合のチェック
             if (string.IsNullOrEmpty(report.InstallPartsNo))
             {
-                return 16663;
+                return DialogCreator.DialogIdSaveValidationInstallPartsNo;
             }
             // 取り付けパーツ連番が未入力の場合のチェック
             if (string.IsNullOrEmpty(report.InstallPartsSerialNumber))
             {
-                return 16664;
+                return DialogCreator.DialogIdSaveValidationInstallPartsSerialNumber;
             }
 
             // 稼働時間がマイナス
             if (isOperatingTimeMinus)
             {
-                return 16644;
+                return DialogCreator.DialogIdValidationRequireOperatingTime;
             }
 
 

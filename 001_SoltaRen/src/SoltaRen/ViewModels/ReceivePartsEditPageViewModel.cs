@@ -9,6 +9,7 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using static SoltaRen.Consts.AppConstants;
+using SoltaRen.Utils;
 
 
 namespace SoltaRen.ViewModels
@@ -82,7 +83,6 @@ namespace SoltaRen.ViewModels
         }
         protected override void OnNavigatingToNew(NavigationParameters parameters)
         {
-            if (IsDebugLog) {};
             Category.Value = parameters.GetValue<string>(CaptureIndexKey);
             // Any category other than "entire" or "parts" leaves the list empty and CurrentParts
             // null.
@@ -111,8 +111,6 @@ namespace SoltaRen.ViewModels
 
         protected override void OnNavigatedToBack(NavigationParameters parameters)
         {
-            if (IsDebugLog) {};
-
             // Clears FileId after returning from the editor, presumably so the edited image is not
             // tied to its earlier stored file.
             if (!string.IsNullOrEmpty(CurrentParts.FileId))
@@ -181,7 +179,7 @@ namespace SoltaRen.ViewModels
             switch (param)
             {
                 case ConstParamSave:
-                    await ShowDialogAsync(8);
+                    await ShowDialogAsync(DialogCreator.DialogIdAskSavePhoto);
                     break;
                 case ConstParamDelete:
                     DeleteParts();
@@ -192,7 +190,6 @@ namespace SoltaRen.ViewModels
 
         private void SaveParts()
         {
-            if (IsDebugLog) {};
             switch (Category.Value)
             {
                 case "entire":
@@ -207,15 +204,13 @@ namespace SoltaRen.ViewModels
 
         private void SavePhoto(string path, string name)
         {
-            if (IsDebugLog) {};
             GetDependencyService().Get<IApplicationUtil>().DownloadPhoto(path, name);
             // The dialog task is not awaited, so this method returns before the dialog closes.
-            ShowDialogAsync(5);
+            ShowDialogAsync(DialogCreator.DialogIdResultSavePhoto);
         }
 
         private async void DeleteParts()
         {
-            if (IsDebugLog) {};
             switch (Category.Value)
             {
                 case "entire":
@@ -223,20 +218,20 @@ namespace SoltaRen.ViewModels
                     // deletion is refused with a dialog.
                     if (RcvMgr.CPartsList.Count < 2)
                     {
-                        await ShowDialogAsync(20483);
+                        await ShowDialogAsync(DialogCreator.DialogIdRequiredLeastThanOnePartsDataAtPartsDelete);
                         return;
                     }
                     break;
                 case "parts":
                     if (RcvMgr.CPartsList2.Count < 2)
                     {
-                        await ShowDialogAsync(20483);
+                        await ShowDialogAsync(DialogCreator.DialogIdRequiredLeastThanOnePartsDataAtPartsDelete);
                         return;
                     }
                     break;
             }
 
-            var result = await ShowDialogAsyncForResult(20481);
+            var result = await ShowDialogAsyncForResult(DialogCreator.DialogIdDeletePartsInformation);
             // Only result 1 from the confirmation dialog deletes.
             if (1 == result)
             {
@@ -246,13 +241,30 @@ namespace SoltaRen.ViewModels
 
         private async Task CmnDeleteParts()
         {
-            if (IsDebugLog) {};
-            // The manager removes the current part of the category; this view model does not
-            // update its cloned list.
+            // The manager removes the current part of the category; this view model then rebuilds
+            // its cloned list and current part from the manager.
             RcvMgr.DeletePart(Category.Value);
+            CurrentPartsList.Clear();
+            switch (Category.Value)
+            {
+                case "entire":
+                    foreach (var item in RcvMgr.CPartsList)
+                    {
+                        CurrentPartsList.Add(item.Clone());
+                    }
+                    CurrentParts = RcvMgr.CParts;
+                    break;
+                case "parts":
+                    foreach (var item in RcvMgr.CPartsList2)
+                    {
+                        CurrentPartsList.Add(item.Clone());
+                    }
+                    CurrentParts = RcvMgr.CParts2;
+                    break;
+            }
 
             Invalidator.Value += 1;
-            await ShowDialogAsync(20482);
+            await ShowDialogAsync(DialogCreator.DialogIdDeletePartsInformationResult);
         }
         public override bool OnBackButtonPressed()
         {

@@ -10,6 +10,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using static SoltaRen.Consts.AppConstants;
+using SoltaRen.Utils;
 
 namespace SoltaRen.ViewModels
 {
@@ -86,7 +87,6 @@ namespace SoltaRen.ViewModels
 
         protected override void OnNavigatingToNew(NavigationParameters parameters)
         {
-            if (IsDebugLog) {};
             CoreProductCd.Value = parameters.GetValue<string>(CoreProductCdKey);
             CheckProductCd.Value = parameters.GetValue<string>(CheckProductCdKey);
 
@@ -105,8 +105,6 @@ namespace SoltaRen.ViewModels
 
         protected override void OnNavigatedToBack(NavigationParameters parameters)
         {
-            if (IsDebugLog) {};
-
             if (!string.IsNullOrEmpty(CurrentPhotos.FileId))
             {
                 CurrentPhotos.FileId = string.Empty;
@@ -164,7 +162,7 @@ namespace SoltaRen.ViewModels
             switch (param)
             {
                 case ConstParamSave:
-                    await ShowDialogAsync(8);
+                    await ShowDialogAsync(DialogCreator.DialogIdAskSavePhoto);
                     break;
                 case ConstParamDelete:
                     DeletePhotos();
@@ -175,8 +173,6 @@ namespace SoltaRen.ViewModels
 
         private void SaveParts()
         {
-            if (IsDebugLog) {};
-
             var cp = RcvMgr.Photos.Where(x => {
                 return
                     string.Equals(x.CoreCode, CurrentPhotos.CoreCode) &&
@@ -189,25 +185,22 @@ namespace SoltaRen.ViewModels
 
         private void SavePhoto(string path, string name)
         {
-            if (IsDebugLog) {};
             GetDependencyService().Get<IApplicationUtil>().DownloadPhoto(path, name);
-            ShowDialogAsync(5);
+            ShowDialogAsync(DialogCreator.DialogIdResultSavePhoto);
         }
 
         private async void DeletePhotos()
         {
-            if (IsDebugLog) {};
-
             // Counts photos not yet marked deleted, so one photo always remains.
             var photoCount = CurrentPhotosList.Where(x => !x.Deleted).Count();
             if (photoCount < 2)
             {
-                await ShowDialogAsync(20483);
+                await ShowDialogAsync(DialogCreator.DialogIdRequiredLeastThanOnePartsDataAtPartsDelete);
                 return;
             }
     
  
-            var result = await ShowDialogAsyncForResult(20481);
+            var result = await ShowDialogAsyncForResult(DialogCreator.DialogIdDeletePartsInformation);
             if (1 == result)
             {
                 await CmnDeletePhotos();
@@ -216,8 +209,6 @@ namespace SoltaRen.ViewModels
 
         private async Task CmnDeletePhotos()
         {
-            if (IsDebugLog) {};
- 
             var cp = RcvMgr.Photos.Where(x => {
                 return
                     string.Equals(x.CoreCode, CurrentPhotos.CoreCode) &&
@@ -230,7 +221,7 @@ namespace SoltaRen.ViewModels
             CurrentPhotos.Deleted = true;
             Invalidator.Value += 1;
 
-            await ShowDialogAsync(20482);
+            await ShowDialogAsync(DialogCreator.DialogIdDeletePartsInformationResult);
         }
 
         public override bool OnBackButtonPressed()

@@ -86,8 +86,8 @@ namespace SoltaRen.ViewModels
                             .SetSticker(sticker)
                             .Build());
             // SearchResult is set by this callback during StartAsync, so the checks below read the
-            // first element of the response, or the value left by an earlier search when the
-            // response is null.
+            // first element of the response, or null when the response is null.
+            SearchResult = null;
             op.OnDataLoadedAsync += OnDataLoadedCommonMachineSearch;
             mgr.SetOperation(op);
             // The error handler is attached only around StartAsync and detached after it, because
@@ -100,7 +100,7 @@ namespace SoltaRen.ViewModels
 
             // A return code of 39313 shows the RANT0004 error dialog and stops before the canceled
             // and result checks, so no navigation happens.
-            if (rtn == 39313) {
+            if (rtn == RestManager.ErrorCodeInvalidRefreshToken) {
                 await ShowDialogAsync(PageDialogMessageType.RANT0004Error);
                 return;
             }

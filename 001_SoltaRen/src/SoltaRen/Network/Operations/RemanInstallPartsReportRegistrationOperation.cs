@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Text;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 using System.Net.Http.Headers;
 using System.Threading.Tasks;
@@ -187,10 +188,6 @@ namespace SoltaRen.Network.Operations
         {
             _primaryKey = primaryKey;
 
-            if (IsDebugLog)
-            {
-            }
-
             StrBuilder.Length = 0;
             StrBuilder.Append("{");
             if (!string.IsNullOrEmpty(args.ReportNo))
@@ -225,10 +222,6 @@ namespace SoltaRen.Network.Operations
             StrBuilder.Remove(StrBuilder.Length - 1, 1);
             StrBuilder.Append("}");
 
-            if (IsDebugLog)
-            {
-            }
-
             // Content is fixed here; changing Args after construction has no effect on the
             // request.
             Content = new System.Net.Http.StringContent(StrBuilder.ToString(), Encoding.UTF8, "application/json");
@@ -244,9 +237,11 @@ namespace SoltaRen.Network.Operations
             if (value == null || value == "null")
                 return "null";
             double number;
-            // Numeric text is emitted as-is, so a code like "007" is sent as an unquoted number
-            // literal.
-            if (double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+            // Numeric text that is already a valid finite JSON number is emitted as-is; a code
+            // like "007" stays a string.
+            if (double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out number)
+                && !double.IsInfinity(number)
+                && Regex.IsMatch(value, @"^-?(0|[1-9][0-9]*)(\.[0-9]+)?([eE][+-]?[0-9]+)?\z"))
                 return value;
             if (value.Length >= 2 && value[0] == '"' && value[value.Length - 1] == '"')
             {
@@ -277,10 +272,6 @@ namespace SoltaRen.Network.Operations
         /// </summary>
         protected override async Task<object> ParseJsonAsync(string json)
         {
-            if (IsDebugLog)
-            {
-            }
-
             Result res = JsonConvert.DeserializeObject<Result>(json);
             // On failure subscribers are dropped, so the handler below is skipped and the raw
             // result is still returned.
