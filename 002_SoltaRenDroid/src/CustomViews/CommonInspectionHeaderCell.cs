@@ -98,7 +98,7 @@ namespace SoltaRen.Droid.CustomViews
 
 			operation.SetAction((bmp) =>
 			{
-				// A failed load leaves the previous bitmap in place.
+				// A failed load leaves the thumbnail empty, as SetItem cleared it.
 				if (bmp == null)
 					return;
 
