@@ -64,6 +64,9 @@ namespace SoltaRen.Tests.Jobs
             app.Tap("OnReSearchClickedCommandAsync", LocationSearchFooter.ButtonType.ReSearch);
             Assert.Contains(App.Text("Common_Message_03"), app.Dialogs.Last());
             Assert.Empty(app.Requests("Common_Machine_List_Search"));
+            // the same by pulling the list down: the spinner stops again
+            MainThread.Invoke(() => app.Page.Descendants().OfType<ListView>().Single().BeginRefresh());
+            Assert.False((bool)app.Settle().Get("IsRefreshing"));
 
             app.Location(35.697, 139.701);
             app.Tap("OnReSearchClickedCommandAsync", LocationSearchFooter.ButtonType.ReSearch);

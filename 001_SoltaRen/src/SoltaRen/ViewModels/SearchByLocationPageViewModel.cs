@@ -141,6 +141,12 @@ namespace SoltaRen.ViewModels
         // 地図空間検索のレスポンス処理
         async Task OnDataLoadedAsync_CommonMachineListSearch(int hitCount, IList<ResponseModelCommonMachineListSearch.Data> elements)
         {
+            // The page was destroyed while the request was in flight.
+            if (MachineList == null)
+            {
+                return;
+            }
+
             // An empty result shows the "no results" dialog and returns before MachineCount is
             // updated. Because SearchByLocation clears the list first, the count can stay at its
             // old value while the list is empty.
@@ -167,8 +173,7 @@ namespace SoltaRen.ViewModels
             // 蓄積したデータをクリア
             MachineList.Clear();
 
-            // Setting the list to null means any late search callback after Destroy would fail on
-            // MachineList.
+            // A search answer that arrives after Destroy finds the list null and is dropped.
             MachineList = null;
         }
 
@@ -180,6 +185,7 @@ namespace SoltaRen.ViewModels
         {
             if (false == IsOnline())
             {
+                IsRefreshing = false;
                 await ShowDialogAsync(Resx.AppResources.Common_Message_02);
                 return;
             }
@@ -188,6 +194,7 @@ namespace SoltaRen.ViewModels
             // shown here.
             if (false == CheckLocationFunction())
             {
+                IsRefreshing = false;
                 return;
             }
 
@@ -214,10 +221,10 @@ namespace SoltaRen.ViewModels
 
                 var ret_bso = await mgr.StartAsync();
                 // The conversion counts as successful only on 204 NoContent. Any other status
-                // hides the indicator and stops without searching. In that case IsRefreshing is
-                // not reset.
+                // hides the indicator and stops without searching.
                 if (HttpStatusCode.NoContent != ret_bso)
                 {
+                    IsRefreshing = false;
                     HideIndicator();
                     return;
                 }
@@ -229,8 +236,9 @@ namespace SoltaRen.ViewModels
             }
 
             // The list is cleared only once the search is about to run, so a failed check or
-            // conversion keeps the previous results on screen.
-            MachineList.Clear();
+            // conversion keeps the previous results on screen. The page may have been destroyed
+            // during the conversion.
+            MachineList?.Clear();
 
             CommonMachineListSearchOperation ops =
                 new CommonMachineListSearchOperation(new CommonMachineListSearchOperation.Args.Builder()
