@@ -47,8 +47,7 @@ namespace SoltaRen.Droid.Widget
         }
 
         /// <summary>
-        /// Cheap change check that never compares the full contents. Equal counts always count as
-        /// unchanged, even when the strings differ.
+        /// True when the count or any entry differs.
         /// </summary>
         public bool IsElementsChanged(IList<string> items)
         {
@@ -56,16 +55,9 @@ namespace SoltaRen.Droid.Widget
 
             var pre = _items.Length;
             var current = items.Count;
-            if (pre == current) return false;
+            if (pre != current) return true;
 
-            var preFirst = _items.FirstOrDefault();
-            var preLast = _items.LastOrDefault();
-            var currentFirst = items.FirstOrDefault();
-            var currentLast = items.LastOrDefault();
-
-            // The counts differ here, so this returns false only when the first and last entries
-            // still match. For example, [A,B,C] to [A,X,Y,C] counts as unchanged.
-            return !(string.Equals(preFirst, currentFirst) && string.Equals(preLast, currentLast));
+            return !_items.SequenceEqual(items);
         }
 
         public string GetMatchedItem(int position)

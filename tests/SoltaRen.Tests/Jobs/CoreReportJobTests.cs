@@ -69,6 +69,10 @@ namespace SoltaRen.Tests.Jobs
             Assert.Equal(new[] { "1N48367001329", "1N48367001330" }, ((SoltaRen.Utils.SuggestDeliveryInfoManeger)app.Get("SgtdMgr")).SuggestOrderNo);   // the deliveries of tanaka's office
             app.Type(partsNo, "PU").Pick(partsNo, "9251874PU");
             Expect("SoltaRen_DialogMsg_ReportSaveValidation_DeliveryData");
+            // another parts number picked in its place, then the first again: the order suggestions follow each pick
+            app.Type(partsNo, "PU").Pick(partsNo, "4640525PU").Type(orderNo, "1N");
+            Assert.Equal(new[] { "1N48367001330" }, app.DropDown(orderNo));
+            app.Type(partsNo, "PU").Pick(partsNo, "9251874PU");
             app.Type(orderNo, "1N");
             Assert.Equal(new[] { "1N48367001329" }, app.DropDown(orderNo));   // not 1N48367001330, the order of 4640525PU
             app.Pick(orderNo, "1N48367001329").Set("CoreMgr.CReport.ReturnType", 2);
