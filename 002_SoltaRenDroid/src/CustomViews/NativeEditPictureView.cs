@@ -576,10 +576,10 @@ namespace SoltaRen.Droid.CustomViews
                 }
             }
 
-            // The dragged marker is stored relative to the view centre, with no pan offset
-            // removed, while OnDraw adds the pan back.
-            var mx = x - CanvasCx;
-            var my = y - CanvasCy;
+            // The dragged marker is stored relative to the photo centre: the pan is taken off
+            // here, and OnDraw adds it back.
+            var mx = x - CanvasCx - TargetPhoto.DistanceX;
+            var my = y - CanvasCy - TargetPhoto.DistanceY;
             if (TmpMarker != null)
             {
                 TmpMarker.mx = mx;
@@ -856,7 +856,8 @@ namespace SoltaRen.Droid.CustomViews
                 ScaleFactor = System.Math.Max(Min, ScaleFactor);
                 ScaleFactor = System.Math.Min(ScaleFactor, Max);
 
-                return base.OnScale(detector);
+                // Handled, so the detector's next factor is relative to this event's span.
+                return true;
             }
         }
     }
