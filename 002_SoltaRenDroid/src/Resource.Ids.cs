@@ -43,8 +43,8 @@ namespace SoltaRen.Droid
 			public const int etPrimary = 0x7F080010;
 			public const int etSecondary = 0x7F080011;
 			public const int floor = 0x7F080012;
-			public const int headerPictureButton = 0x7F080168; // CommonInspectionListAdapter.Clicked compares with 2131231080
-			public const int headerThumbnail = 0x7F080178; // and with 2131231096
+			public const int headerPictureButton = 0x7F080168;
+			public const int headerThumbnail = 0x7F080178;
 			public const int headerThumbnailCount = 0x7F080015;
 			public const int headerTitle = 0x7F080016;
 			public const int ib_clear = 0x7F080017;

@@ -289,13 +289,12 @@ namespace SoltaRen.Droid.Widget {
                 return;
             }
             int viewId = b.Id;
-            // The sender's id is compared against literal resource values. A view with any other
-            // id is ignored.
-            if(viewId == 2131231080) {
+            // A view with any other id is ignored.
+            if(viewId == Resource.Id.headerPictureButton) {
                 TakePictureClicked(groupPosition);
                 return;
             }
-            else if(viewId == 2131231096) {
+            else if(viewId == Resource.Id.headerThumbnail) {
                 PopupPictureClicked(groupPosition);
                 return;
             }
