@@ -116,6 +116,9 @@ namespace SoltaRen.Droid
 			public const int value_selector = 0x7F080059;
 			public const int Wrapper = 0x7F08005A;
 			public const int wrapper = 0x7F08005B;
+			public const int inspection_dial = 0x7F08005C;
+			public const int inspection_shot_button = 0x7F08005D;
+			public const int inspection_check_button = 0x7F08005E;
 		}
 		public partial class Layout
 		{

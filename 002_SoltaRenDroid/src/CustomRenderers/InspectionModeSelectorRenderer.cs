@@ -45,6 +45,9 @@ namespace SoltaRen.Droid.CustomRenderers
 				_mainButton = view.FindViewById<ImageButton>(Resource.Id.inspection_main_button);
 				_mainButton.Click += OnClicked;
 				_mainButton.Touch += OnTouchedImageButton;
+				_dial = view.FindViewById<RelativeLayout>(Resource.Id.inspection_dial);
+				_shotButton = view.FindViewById<ImageButton>(Resource.Id.inspection_shot_button);
+				_checkButton = view.FindViewById<ImageButton>(Resource.Id.inspection_check_button);
 				// Hidden until the show animation starts, so it cannot catch taps while the dial
 				// is closed.
 				_bg.Visibility = ViewStates.Gone;
